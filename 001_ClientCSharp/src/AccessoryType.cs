@@ -1,0 +1,6 @@
+public enum AccessoryType
+{
+    WEAPON1,
+    WING,
+
+};

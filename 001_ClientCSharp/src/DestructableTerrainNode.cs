@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This is an empty marker component.
+/// </summary>
+public class DestructableTerrainNode : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HoldVectors
+{
+	public Transform[] vectors;
+}
