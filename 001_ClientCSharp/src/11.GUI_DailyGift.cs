@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrivaRex;
 
 /// <summary>
 /// Shows the daily login reward dialog with one picture per collected day.

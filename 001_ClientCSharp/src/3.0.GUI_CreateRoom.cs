@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using PrivaRex;
 
 /// <summary>
 /// Room-creation dialog: switches between versus (PVP) and co-op (PVE) layouts, builds an

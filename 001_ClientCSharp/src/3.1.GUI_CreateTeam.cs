@@ -1,5 +1,4 @@
 using UnityEngine;
-using PrivaRex;
 
 /// <summary>
 /// Team-creation dialog: collects a name and password and sends a CreateTeam request.

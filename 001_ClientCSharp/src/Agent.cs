@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class Agent : MonoBehaviour {
+	public enum AGENT_TYPE { AGENT_INVALID = 0 }
 	
 	[HideInInspector]
 	public int id;
@@ -119,6 +120,7 @@ public class Agent : MonoBehaviour {
 		BF_TYPE_SILENCE_SHOOT,
 		BF_TYPE_SILENCE,
 		BF_TYPE_WEAK,
+		BF_TYPE_NULL = BF_TYPE_EMPTY,
 	}
 
 	public enum HEALTH_CHANGE_TYPE

@@ -827,6 +827,7 @@ public class ItemGuid
 /// </summary>
 public class SItemAttribTypeEnum
 {
+	public const int SItemAttribType_HpBonus = 1, SItemAttribType_AttackBonus = 2, SItemAttribType_DenfenceBonus = 4;
 	public const int SITEMATTR_NULL=0;
 	public const int SITEMATTR_HP=1;
 	public const int SITEMATTR_PHYATK=2;

@@ -1,7 +1,6 @@
 ///this file is generate by game tools automatically don't modify it!
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Int-backed chat kind. Any int is accepted, including values outside the constants, and it goes
@@ -27,6 +26,8 @@ public class EChatType {
 	/// Bound marker one past the last real kind; adding a kind means moving this value up.
 	/// </summary>
 	public const int eChatType_Max = 14;
+	public const int ALL = eChatType_Lobby, ROOM = eChatType_Room, TEAM = eChatType_Team, PRIVATE = eChatType_Private, ALL_TOP = eChatType_All, SYSTEM_LOG = eChatType_System, GUILD = eChatType_Guild, TOURNAMENT = eChatType_Tournament, TEAM_PLAY = eChatType_TournamentTeam, NPC_CHAT = eChatType_Boss, NOTICE_CHAT = eChatType_JoustResult, BROADCAST = eChatType_Crafting, REPLY = eChatType_PrivateResponse, NOTICE_LOG = 15, SOLUTION = 16;
+	public enum Enum { Chat_System = eChatType_System }
 	private int _value;
 	
 	public EChatType()

@@ -38,6 +38,7 @@ public class EClientType
 	public const int eClientType_Standalone_OSX = 4;
 
 	public const int eClientType_Standalone_Win = 5;
+	public const int ECT_WP_Android = eClientType_Android, ECT_WP_iPhone = eClientType_IOS_Phone, ECT_WP_iPad = eClientType_IOS_Pad;
 
 	public static void Write(Packet ins, EClientType v)
 	{

@@ -24,6 +24,7 @@ public class EMoneyType
 	/// 2.
 	/// </summary>
 	public const int eMoney_Max = 3;
+	public const int GOLD = eMoney_Gold, TYPE_CASH = eMoney_Gold, EMAMT_GOLD = eMoney_Gold, EMAMT_COIN = eMoney_Coin, _eMT_GOLD = eMoney_Gold, _eMT_COIN = eMoney_Coin;
 
 	public static void Write(Packet ins, EMoneyType v)
 	{

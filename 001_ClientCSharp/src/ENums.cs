@@ -63,20 +63,8 @@ public enum FirstBuyFlag
 public enum GameType
 {
 	FREEFORALL,
-	TEAM
-}
-
-public enum SetType
-{
-    Attack=1,
-    Defence,
-    Energy,
-    Hp,
-    Money,
-    Dodge,
-    Critical,
-    PowerUp,
-    Protect,
+	TEAM,
+	practice = FREEFORALL, Melee = FREEFORALL
 }
 
 /// <summary>
@@ -93,6 +81,7 @@ public enum ItemFlag
 	ItemFlag_SellZero  = 0x00000010,    //出售价格为0
     ItemFlag_Epic      = 0x00000020,    //传奇装备
     ItemFlag_Blue      = 0x00000100,    //蓝色装备
+    FLAG_DISPLAY       = ItemFlag_Set,
 }
 public enum ToolTipDataType
 {

@@ -17,6 +17,7 @@ public class EServerErrorType
 	/// Codes 0 to 9 cover login and account checks.
 	/// </summary>
 	public const int eSuccess = 0;
+	public const int ESET_NOERR = eSuccess, eServerResult_Success = eSuccess;
 
 	public const int eUnknownError = 1;
 

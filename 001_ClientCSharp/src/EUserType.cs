@@ -24,6 +24,7 @@ public class EUserType
 	public const int eUserType_Armor = 4;
 
 	public const int eUserType_Amazon = 5;
+	public const int EUT_SG = eUserType_Kongregate, EUT_FB = eUserType_Facebook, EUT_HG_WAP = 2, EUT_SQ = eUserType_Aeria, EUT_UC = eUserType_Armor, EUT_AZ = eUserType_Amazon, USER_KONGREGATE = eUserType_Kongregate, USER_FACEBOOK = eUserType_Facebook, USER_SPICYWORLD = 2, AMAZON = eUserType_Amazon;
 
 	public static void Write(Packet ins, EUserType v)
 	{

@@ -1,3 +1,4 @@
+using SettingType = EGameSetting;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -175,7 +176,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 				m_CoinIcon.enabled = true;
 			}
 			
-			if (info.moneyType.Get() == (int)(ENUM_CHARACETER_STATUS.GOLD))
+			if (info.moneyType.Get() == (int)(EMoneyType.eMoney_Gold))
 			{
 				if (m_CoinIcon != null)
 				{

@@ -1,3 +1,4 @@
+using SPlayerEquipmentPart = EEquipmentSlot;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -224,7 +224,7 @@ public class GUI_ClanBoard : MonoBehaviour {
             {
                 if (itemIndex < m_ScoreTable.Count)
                 {
-                    m_Items[i].Set(m_ScoreTable[itemIndex]);
+                    m_Items[i].Set((SLeaderboardInfo)m_ScoreTable[itemIndex]);
                 }
                 else
                 {
@@ -235,7 +235,7 @@ public class GUI_ClanBoard : MonoBehaviour {
             {
                 if (itemIndex < m_GuildScoreTable.Count)
                 {
-                    m_Items[i].Set(m_GuildScoreTable[itemIndex]);
+                    m_Items[i].Set((SGuildLeaderboardInfo)m_GuildScoreTable[itemIndex]);
                 }
                 else
                 {

@@ -359,7 +359,7 @@ public class GUI_DraggableItem : MonoBehaviour
 		{
 			return;
 		}
-		if (PanelManagerCtrl.GetPanelComponent<GUI_Home>("PlayerHome_Panel").CurrentOpt != GUI_Home.ShopOption.NONE)
+		if (PanelManagerCtrl.GetPanelComponent<GUI_Home>("PlayerHome_Panel").CurrentOpt != GUI_Home.currentOption.eNone)
 		{
 			return;
 		}

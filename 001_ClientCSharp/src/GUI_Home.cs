@@ -1,5 +1,4 @@
 using UnityEngine;
-using CProtocol.Message;
 
 public class GUI_Home : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CProtocol.Message;
 using System.Collections.Generic;
 
 public class GUI_HomeDecoDisplay : MonoBehaviour {

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using CrazyFairy;
-using JSONSharp;
 
 public class GUI_Login : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JSONSharp;
 
 public class GUI_LoginServer : MonoBehaviour
 {

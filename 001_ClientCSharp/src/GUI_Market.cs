@@ -1,3 +1,4 @@
+using ERARITY = EItemRarity;
 using System.Text.RegularExpressions;
 using System;
 using System.Collections.Generic;
@@ -395,25 +396,25 @@ public class GUI_Market : MonoBehaviour
 		switch (m_PartOption.selection)
 		{
 			case "MarketSearch_Weapon":
-				m_SearchOption.itemPart = (short)EPART.EPART_WEAPON;
+				m_SearchOption.itemPart = (short)ItemType.WEAPON;
 				break;
 			case "MarketSearch_Ring":
-				m_SearchOption.itemPart = (short)EPART.EPART_RING;
+				m_SearchOption.itemPart = (short)ItemType.RING;
 				break;
 			case "MarketSearch_Necklace":
-				m_SearchOption.itemPart = (short)EPART.EPART_NECKLACE;
+				m_SearchOption.itemPart = (short)ItemType.NECKLACE;
 				break;
 			case "MarketSearch_Belt":
-				m_SearchOption.itemPart = (short)EPART.EPART_BELT;
+				m_SearchOption.itemPart = (short)ItemType.BELT;
 				break;
 			case "MarketSearch_Material":
-				m_SearchOption.itemPart = (short)EPART.EPART_MATERIAL;
+				m_SearchOption.itemPart = (short)ItemType.MATERIAL;
 				break;
 			case "MarketSearch_Wing":
-				m_SearchOption.itemPart = (short)EPART.EPART_WING;
+				m_SearchOption.itemPart = (short)ItemType.WING;
 				break;
             case "MarketSearch_Mask":
-                m_SearchOption.itemPart = (short)EPART.EPART_MASK;
+                m_SearchOption.itemPart = (short)ItemType.AVATAR;
                 break;
 			default:
 				m_SearchOption.itemPart = -1;

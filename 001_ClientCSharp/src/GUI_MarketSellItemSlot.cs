@@ -176,7 +176,7 @@ public class GUI_MarketSellItemSlot : MonoBehaviour
 			// not call CancelDrag.
 			foreach (SItemAttributeInfo attr in item.ItemInfo.property)
             {
-                if (attr.attrID == (int)eAvatarProperty.eAP_TimeOutSave)
+                if (attr.attrID == (int)SItemAttribTypeEnum.SITEMATTR_TIME)
                 {
                     GUI_PopUpManager.Instance.ShowErrorPopup(string.Empty, Localization.instance.Get("Warn_SellRentItem"), null);
 	                return;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
-public delegate void ValueChangeDelegate();
 
 public class GUI_NumberField : MonoBehaviour
 {

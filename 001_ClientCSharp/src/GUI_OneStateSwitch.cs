@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void OnSwitchDelegate(string s, int index);
 
 /// <summary>
 /// Left/right picker over strings. Holding a button repeats the step every m_SwitchInterval

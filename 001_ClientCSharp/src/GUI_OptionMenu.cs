@@ -1,5 +1,4 @@
 using UnityEngine;
-using Multiplayer;
 
 /// <summary>
 /// Options dialog. Slider and checkbox changes apply live; OK writes them to PlayerPrefs, Cancel

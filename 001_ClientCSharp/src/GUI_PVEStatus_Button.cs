@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Multiplayer;
 
 /// <summary>
 /// Map button. m_Status is 0 for playable, 1 for cooling down with a paid unlock, 3 for locked by

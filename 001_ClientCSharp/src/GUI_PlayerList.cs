@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-using Multiplayer;
 
 /// <summary>
 /// Paged list of channel players or friends, filled by reusing the fixed row items in

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Multiplayer;
 
 /// <summary>
 /// One list row. m_CharaID is -1 while the row is empty, and clicks on it are ignored.

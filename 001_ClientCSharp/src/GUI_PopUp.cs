@@ -266,6 +266,8 @@ public enum PopupEndResult
 	Ok,
 	Cancel,
 	Alt,
+	OK = Ok, CANCEL = Cancel, ALT = Alt,
+	YES = Ok, PER_YES = Ok, PER_Yes = Ok, PER_OK = Ok, POPRESULT_OK = Ok, POPUP_ACCEPT = Ok, Confirm = Ok, eYes = Ok,
 }
 
 public enum PopupType

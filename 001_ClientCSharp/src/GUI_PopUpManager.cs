@@ -123,7 +123,7 @@ public class GUI_PopUpManager : MonoBehaviour {
 		}
 	}
 	
-	public void ShowSimplePopup(string title, string content, PopUpEndEvent function )
+	public void ShowSimplePopup(string title, string content, PopUpEndEvent function = null)
 	{
 		ShowSimplePopup(title,content,Localization.instance.Get("CANCEL"),Localization.instance.Get("OK"),function);
 	}
@@ -200,7 +200,7 @@ public class GUI_PopUpManager : MonoBehaviour {
 		GUI_ToolTipManager.Instance.HideAll();
 	}
 	
-	public void ShowErrorPopup(string title, string content, PopUpEndEvent function )
+	public void ShowErrorPopup(string title, string content, PopUpEndEvent function = null)
 	{
 		ShowErrorPopup(title,content,Localization.instance.Get("OK"),function);
 	}

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GUI_RoomPlayerItem : MonoBehaviour
 {
+    public enum PlayerPositionState { Red, Blue }
 
     [SerializeField]
     private NGUILabel m_NameText;
@@ -397,7 +398,7 @@ public class GUI_RoomPlayerItem : MonoBehaviour
         int? weaponId = null;
         foreach (SPlayerSimpleEquipment simpleEquipment in list)
         {
-            if (simpleEquipment.part == (int)EquipmentPart.EP_WEAPON)
+            if (simpleEquipment.part == (int)EEquipmentSlot.EEquipSlot_Weapon1)
             {
                 if (simpleEquipment.itemID > 0)
                 {

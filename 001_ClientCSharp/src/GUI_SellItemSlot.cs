@@ -44,7 +44,7 @@ public class GUI_SellItemSlot : MonoBehaviour {
             prize = data.Name;
             cost = ( data.CoinSell * m_CurrentItemInfo.count ).ToString( );
         }
-        if ( ( m_CurrentItemInfo.flag & (int)EItemFlag.NoSell ) > 0 )
+        if ( ( m_CurrentItemInfo.flag & (int)ItemFlag.ItemFlag_SellZero ) > 0 )
         {
             cost = "0";
         }

@@ -1,3 +1,4 @@
+using SHARE_ACCOUNT_TYPE = EUserType;
 using UnityEngine;
 using System;
 using System.Collections;

@@ -124,10 +124,10 @@ public class GUI_Tournament : MonoBehaviour{
 			
 			// Non-normal modes show item rewards from the first entry of each list; quick match
 			// has only one reward slot.
-			m_DetailReward[0].Set(info.R1R2[0]);
+			m_DetailReward[0].Set((SItemInfo)info.R1R2[0]);
 			m_DetailReward[2].Disable();
 			if( info.mode.Get() != SActivityInfo.ETournamentMode.TOURNAMENT_QUICK_MATCH ){
-				m_DetailReward[1].Set(info.R2R4[0]);
+				m_DetailReward[1].Set((SItemInfo)info.R2R4[0]);
 			} else {
 				m_DetailReward[1].Disable();
 			}

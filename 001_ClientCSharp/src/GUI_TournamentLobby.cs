@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ProtocolGame;
 
 /// <summary>
 /// Lobby for a joined tournament: start countdown, team list or own team, rewards, chat and
@@ -250,14 +249,14 @@ public class GUI_TournamentLobby : MonoBehaviour {
 		}
 		
 		// Each chosen list must have at least one entry whose ID exists in ItemManager.
-		StartCoroutine(IconManager.LoadIcon(ItemManager.Instance.Items[itemList[0].ID].BundleName, m_Reward1.transform.GetChild(0).gameObject));
+		StartCoroutine(IconManager.LoadIcon(ItemManager.Instance.Items[((SItemInfo)itemList[0]).ID].BundleName, m_Reward1.transform.GetChild(0).gameObject));
 
 		if( TournamentInfo.mode.Get() == SActivityInfo.ETournamentMode.TOURNAMENT_QUICK_MATCH ){
 			// Quick match hides the second reward by scaling its group to zero.
 			m_Reward2Group.localScale = Vector3.zero;
 		} else {
 			m_Reward2Group.localScale = Vector3.one;
-			StartCoroutine(IconManager.LoadIcon(ItemManager.Instance.Items[itemListLevel[0].ID].BundleName, m_Reward2.transform.GetChild(0).gameObject));
+			StartCoroutine(IconManager.LoadIcon(ItemManager.Instance.Items[((SItemInfo)itemListLevel[0]).ID].BundleName, m_Reward2.transform.GetChild(0).gameObject));
 		}
 	}
 

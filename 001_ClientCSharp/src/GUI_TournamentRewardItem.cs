@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ProtocolGame;
 
 /// <summary>
 /// One reward slot showing either an item icon or a gold amount.

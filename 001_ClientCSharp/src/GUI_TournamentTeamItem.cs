@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtocolGame;
 
 /// <summary>
 /// One row of the team list; clicking it joins the team, going through the password flow when one

@@ -7,7 +7,7 @@ public abstract class InputController
     /// have no slot there.
     /// </summary>
     public enum ControllerButtons { AxisLeft, AxisRight, AxisUp, AxisDown, Fire1, Fire2, Fire3, Jump, Esc, Pause, Start, Reset, Switch, FreeAim, ScrollScreen, PinchScreen, Touched, ButtonCount , Teleport, TeleportCancel};
-    public enum ControllerType { PC, Mobile}
+    public enum ControllerType { PC, Mobile, Standalone = PC }
     public static ControllerType controlType = ControllerType.PC;
 
     private static InputController ins = null;

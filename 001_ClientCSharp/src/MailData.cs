@@ -4,6 +4,7 @@ public class EMailState
 		public const int eMailState_Read = 1;
 		public const int eMailState_RecvMoney = 2;
 		public const int eMailState_Deleted = 3;
+		public const int MAIL_NEW = eMailState_Unread;
 		public EMailState(){ _value = 0; }
 		public EMailState(int v){ _value = v; }
 		public static void Write(Packet ins,EMailState v){ins.WriteInt(v._value);}
@@ -41,6 +42,7 @@ public class EMailReason
 	}
 public class SMailInfo
 	{
+		public enum State { Unread = EMailState.eMailState_Unread, Read = EMailState.eMailState_Read, FinishCoinGold = EMailState.eMailState_RecvMoney }
 		public string senderName = string.Empty;
 		public string recvName = string.Empty;
 		public string title = string.Empty;
@@ -409,6 +411,7 @@ public class EMarketState
 		public const int eMarketState_valid = 0;
 		public const int eMarketState_timeout = 1;
 		public const int eMarketState_cancel = 2;
+		public const int EMAS_SELLING = eMarketState_valid, EMAS_TIMEOUT = eMarketState_timeout, EMAS_CANCEL = eMarketState_cancel, _eMS_TIMEOUT = eMarketState_timeout, _eMS_CANCEL = eMarketState_cancel;
 		public EMarketState(){ _value = 0; }
 		public EMarketState(int v){ _value = v; }
 		public static void Write(Packet ins,EMarketState v){ins.WriteInt(v._value);}
@@ -430,6 +433,8 @@ public class EMarketTime
 		public const int eMarketTime_ThreeDays = 2;
 		public const int eMarketTime_SevenDays = 3;
 		public const int eMarketTime_Max = 4;
+		public const int EMATT_24H = eMarketTime_OneDay, EMATT_3D = eMarketTime_ThreeDays, EMATT_6D = eMarketTime_SevenDays;
+		public static EMarketTime _eMKT_3DAY { get { return new EMarketTime(eMarketTime_ThreeDays); } }
 		public EMarketTime(){ _value = 0; }
 		public EMarketTime(int v){ _value = v; }
 		public static void Write(Packet ins,EMarketTime v){ins.WriteInt(v._value);}
@@ -453,6 +458,7 @@ public class EMarketSortType
 		public const int eMarketSortType_Seller = 4;
 		public const int eMarketSortType_Price = 5;
 		public const int eMarketSortType_Max = 6;
+		public const int EMAKETST_UNKNOWN = eMarketSortType_Name, EMAKETST_KEY = eMarketSortType_Name, EMAKETST_LEVEL = eMarketSortType_Level, EMAKETST_ENDTIME = eMarketSortType_TimeLeft, EMAKETST_SELLERNAME = eMarketSortType_Seller, EMAKETST_PRICE = eMarketSortType_Price;
 		public EMarketSortType(){ _value = 0; }
 		public EMarketSortType(int v){ _value = v; }
 		public static void Write(Packet ins,EMarketSortType v){ins.WriteInt(v._value);}

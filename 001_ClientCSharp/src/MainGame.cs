@@ -1,3 +1,4 @@
+using GameMode = EGameMode;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using System;
 
 public partial class MenuObject : MonoBehaviour
 {
+    public enum EItemType { DecoBag = 3, HomeDeco = 4 }
 	
 	//Events
     public delegate void voidDelegate();

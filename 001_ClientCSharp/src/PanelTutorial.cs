@@ -50,7 +50,7 @@ public class PanelTutorial : MonoBehaviour {
 	
 	}
 	
-    public bool ShowToolTip(int stateflag, bool forcebly)
+    public bool ShowToolTip(int stateflag, bool forcebly = false)
     {
         // Only positive states block others, so a tooltip in state -1 never stops a new one.
         if (!forcebly && m_StateFlag > 0)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MSGPackSpace;
 
 /// <summary>
 /// Loading screen that cycles loadingPics every SwitchTime seconds, cross-fading into the next one,

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Proto;
 
 /// <summary>
 /// Process-wide holder of the logged-in player's account, room, guild, bag, mail and tournament

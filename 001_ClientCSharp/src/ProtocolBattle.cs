@@ -651,6 +651,7 @@ public class EGameType
 	public const int eGameType_DemonRush = 4;
 	public const int eGameType_Angel = 5;
 	public const int eGameType_Max = 6;
+	public const int PVP = eGameType_Team, TYPE_SHOWDOWN = eGameType_Single;
 
 
 	public EGameType()
@@ -702,6 +703,7 @@ public class EGameMode
 	public const int eGameMode_PvE = 1;
 	public const int eGameMode_Train = 2;
 	public const int eGameMode_Both = 3;
+	public const int FREE = eGameMode_PvP, EP = eGameMode_PvE, TRAINING = eGameMode_Train, MODE_TUTORIAL = eGameMode_Train, MODE_NONE = eGameMode_Both, pve = eGameMode_PvE, storyMode = eGameMode_Train;
 
 
 	public EGameMode()
@@ -791,6 +793,7 @@ public class EGameSetting
 	public const int eGameSetting_FriendDmg = 4;
 	public const int eGameSetting_Robot = 8;
 	public const int eGameSetting_DeadEye = 16;
+	public const int ENABLE_VOICE = 32, NO_ENTER = eGameSetting_Wind, NO_CHAT = eGameSetting_Item, NO_SKILL = eGameSetting_FriendDmg, SNIPE = eGameSetting_DeadEye;
 
 
 	public EGameSetting()
@@ -841,6 +844,7 @@ public class EQuickType
 	public const int eQuickType_Any = 4;
 	public const int eQuickType_MapPvE = 5;
 	public const int eQuickType_Max = 6;
+	public const int QUICK_SINGLE = eQuickType_Single, QUICK_TEAMPVP = eQuickType_Team, QUICK_PVE = eQuickType_PVE, QUICK_QUEST_PVE = eQuickType_MapPvE;
 
 
 	public EQuickType()

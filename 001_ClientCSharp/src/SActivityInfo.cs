@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Wire record for one tournament activity. Read must consume fields in exactly the order Write
@@ -22,7 +21,8 @@ public class SActivityInfo {
 	public SActivityRewardInfo reward3;
 	public int statdata1;
 	public int repeat24;
-	public ETournamentMode mode;
+	public global::ETournamentMode mode;
+	public static class ETournamentMode { public const int TOURNAMENT_NORMAL = global::ETournamentMode.eTournamentMode_Normal, TOURNAMENT_QUICK_MATCH = global::ETournamentMode.eTournamentMode_DemonRush; }
 	public int maxUserNum;
 	public int minLevel;
 	public int maxLevel;
@@ -73,7 +73,7 @@ public class SActivityInfo {
 		SActivityRewardInfo.Write(os,v.reward3);
 		os.WriteInt(v.statdata1);
 		os.WriteInt(v.repeat24);
-		ETournamentMode.Write(os,v.mode);
+		global::ETournamentMode.Write(os,v.mode);
 		os.WriteInt(v.maxUserNum);
 		os.WriteInt(v.minLevel);
 		os.WriteInt(v.maxLevel);
@@ -108,7 +108,7 @@ public class SActivityInfo {
 		SActivityRewardInfo.Read(ins,out v.reward3);
 		v.statdata1 = ins.ReadInt();
 		v.repeat24 = ins.ReadInt();
-		ETournamentMode.Read(ins,out v.mode);
+		global::ETournamentMode.Read(ins,out v.mode);
 		v.maxUserNum = ins.ReadInt();
 		v.minLevel = ins.ReadInt();
 		v.maxLevel = ins.ReadInt();

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Leaderboard row for an activity. The field order here is the wire order and must match Read.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Tournament leaderboard row; unlike the activity row it carries an item vector between gold and

@@ -73,7 +73,8 @@ public class ShopItem
 	{
 		Normal,
 		Rent,
-		Guild
+		Guild,
+		Avatar = Normal
 	}
 
 	public ShopItemType ItemType { get; private set;}

@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class WeaponBase : MonoBehaviour
 {
+    public static class eWeaponState { public const int Idle = 0; }
     public List<int> ItemBaseID;
     public GameObject BulletPerfab;
     public WeaponItemData WeaponData;

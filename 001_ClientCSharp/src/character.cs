@@ -260,6 +260,7 @@ public class EItemRarity
 	public const int			eItemRarity_Yellow				=2;
 	public const int		eItemRarity_Epic			        = 3;
 	public const int		eItemRarity_Blue				    = 4;
+	public const int ERARITY_0 = eItemRarity_White, ERARITY_1 = eItemRarity_Green, ERARITY_2 = eItemRarity_Yellow, ERARITY_3 = eItemRarity_Epic, ERARITY_4 = eItemRarity_Blue;
 
     private int _value;
 
@@ -375,6 +376,7 @@ public class EEquipmentSlot
 	public const int		EEquipSlot_Belt				        = 5;
 	public const int		EEquipSlot_Suit					    = 6;
 	public const int			EEquipSlot_Wing					=7;
+	public const int Weapon = EEquipSlot_Weapon1, Head = EEquipSlot_Ring1, Upper = EEquipSlot_Ring2, Lower = EEquipSlot_Necklace, Shoe = EEquipSlot_Belt, Character = EEquipSlot_Suit, Wing = EEquipSlot_Wing;
 	public const int			EEquipSlot_Reservation2                    = 8;
 	public const int			EEquipSlot_Reservation3					=9;
 	public const int		EEquipSlot_Reservation4					    = 10;
@@ -515,6 +517,7 @@ public class AttribTypeEnum
 	public const int		ATTR_POWERUP				        = 15;
 	public const int		ATTR_PROTECT					    = 16;
 	public const int			ATTR_MAX					=17;
+	public static class Type { public const int MAXHP = ATTR_MAXHP, PHYSICALATTACK = ATTR_PHYATK, MAGICATTACK = ATTR_MAGICATK, PHYSICALDEFENSE = ATTR_PHYDEF, MAGICDEFENSE = ATTR_MAGICDEF, HURT = ATTR_HURT, DODGE = ATTR_DODGE, ATTACKCRITICAL = ATTR_ATKCRITICAL, EXPERIENCEINCREASE = ATTR_EXP, SKILLPOINT = ATTR_AP, MAXATTRIBUTE = ATTR_MAX; }
 
     private int _value;
 
@@ -931,6 +934,7 @@ public class LeaderboardEnum
     public const int LEADERBOARD_WIN = 4;
     public const int LEADERBOARD_PVPRANK = 5;
     public const int LEADERBOARD_TSCORE = 6;
+    public const int TPScoreTop100 = LEADERBOARD_TSCORE;
 
     private int _value ;
 

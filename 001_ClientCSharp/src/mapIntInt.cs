@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Int to int map sent as count and then key, value pairs. A repeated key in the input makes Read

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Float list. The elements must be boxed floats; a boxed double fails the unbox cast in Write.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Int list sent as a count followed by that many ints. Elements must be boxed ints or the foreach

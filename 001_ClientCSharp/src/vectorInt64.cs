@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Long list with an int count. Elements must be boxed longs, because a boxed int fails the unbox.

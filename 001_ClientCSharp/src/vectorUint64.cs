@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using DalvaRia.Protocol.Net;
 
 /// <summary>
 /// Unsigned 64-bit list. The elements must be boxed UInt64; a boxed long does not unbox to UInt64.

@@ -50,7 +50,7 @@ namespace ClientCSharp.Logic
             {
                 // In zombie mode the room loadout is ignored and every player gets the same ten
                 // weapons.
-                if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == (int)GAMEMODE.ZOMBIE)
+                if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == (int)EGameMode.eGameMode_Train)
                 {
                     bs.wm.EquipWeapons.Clear();
                     for (int j = 0; j < 10; j++)
@@ -73,7 +73,7 @@ namespace ClientCSharp.Logic
                         // The list is cleared before parsing, so a player with no part-0 or part-1
                         // entry ends up with no weapons from this event.
                         bs.wm.EquipWeapons.Clear();
-                        foreach (var tempEquip in roomInfo.simpleEquipmentlist)
+                        foreach (SPlayerSimpleEquipment tempEquip in roomInfo.simpleEquipmentlist)
                         {
                             if (tempEquip.part == 0)
                             {

@@ -67,7 +67,7 @@ namespace ClientCSharp.Logic
             // m_myCharacterData must adjust it too.
             PlayerInfomation.Instance.CharacterCount = 0;
 
-            foreach (var character in charVec)
+            foreach (SCharacterSimpleData character in charVec)
             {
                 PlayerInfomation.Instance.m_myCharacterData.Add(character.ID, character);
                 PlayerInfomation.Instance.CharacterCount++;
@@ -324,7 +324,7 @@ namespace ClientCSharp.Logic
             if (iteminfo.property.Count > 0)
             {
                 Console.WriteLine("Base: ");
-                foreach (var attr in iteminfo.property)
+                foreach (SItemAttributeInfo attr in iteminfo.property)
                 {
                     SItemAttribTypeEnum item = new SItemAttribTypeEnum((int)attr.attrID);
                     Console.Write("Attrib :{0} baseValue:{1} ", item.GetString(), attr.attrVal);
@@ -335,7 +335,7 @@ namespace ClientCSharp.Logic
             if (iteminfo.specialproperty.Count > 0)
             {
                 Console.WriteLine("Special:");
-                foreach (var attr in iteminfo.specialproperty)
+                foreach (SItemAttributeInfo attr in iteminfo.specialproperty)
                 {
                     SItemAttribTypeEnum item = new SItemAttribTypeEnum((int)attr.attrID);
                     Console.Write("Attrib :{0} baseValue:{1} ", item.GetString(), attr.attrVal);
@@ -412,7 +412,7 @@ namespace ClientCSharp.Logic
         public void On_GetChannelListResult(vectorChannelServerInfos channelList)
         {
             LogManager.Log_Debug("--- On_GetChannelListResult --- ");
-            foreach (var c in channelList)
+            foreach (SChannelInfo c in channelList)
             {
                 LogManager.Log_Debug("--- instanceName: --- " + c.instanceName);
                 LogManager.Log_Debug("--- playerCount: --- " + c.playerCount);
@@ -1271,7 +1271,7 @@ namespace ClientCSharp.Logic
             LogManager.Log_Debug("On_SendDayMissionTrackInfos :");
 
             PlayerInfomation.Instance.QuestList.Clear();
-            foreach (var info in trackinfos)
+            foreach (SMissionTrackInfo info in trackinfos)
             {
                 PlayerInfomation.Instance.QuestList.Add(info);
             }

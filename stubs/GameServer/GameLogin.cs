@@ -1,0 +1,96 @@
+// Stand-in game server: logging in on the game port.
+using System;
+
+namespace GameServer
+{
+	public partial class StandInServer
+	{
+		private void RegisterLogin()
+		{
+			On(ProtocolGame_METHOD.uMethodID_UserLogin, UserLogin);
+			RegisterJobs();
+		}
+
+		partial void RegisterJobsPartial();
+
+		private void RegisterJobs()
+		{
+			RegisterJobsPartial();
+		}
+
+		private static void Error(Packet p, int code)
+		{
+			EServerErrorType.Write(p, new EServerErrorType(code));
+		}
+
+		/// <summary>account, user type, client type, password, token (the builder's order).</summary>
+		private void UserLogin(Connection client, Packet request)
+		{
+			string accountId = request.ReadString();
+			EUserType userType;
+			EUserType.Read(request, out userType);
+			EClientType clientType;
+			EClientType.Read(request, out clientType);
+			string password = request.ReadString();
+			string token = request.ReadString();
+
+			Account account = State.FindById(accountId);
+			if (account == null || account.Token.Length == 0 || account.Token != token)
+			{
+				client.Send(ProtocolGame_METHOD.uMethodID_UserLoginFailed, p => { Error(p, EServerErrorType.eWrongAccountOrPwd); p.WriteLong(0); });
+				return;
+			}
+			if (account.Online)
+			{
+				client.Send(ProtocolGame_METHOD.uMethodID_UserLoginFailed, p => { Error(p, EServerErrorType.eUserAlreadyOnline); p.WriteLong(0); });
+				return;
+			}
+			account.Online = true;
+			client.Account = account;
+			client.Send(ProtocolGame_METHOD.uMethodID_UserLoginOK, p =>
+			{
+				p.WriteBool(false);
+				SAccountInfo.Write(p, AccountInfo(account, userType));
+				vectorCharSimpleData.Write(p, CharacterList(account));
+			});
+			client.Send(ProtocolGame_METHOD.uMethodID_SyncServerTime, p => p.WriteLong(DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+		}
+
+		private static SAccountInfo AccountInfo(Account account, EUserType userType)
+		{
+			SAccountInfo info = new SAccountInfo();
+			info.account = account.Name;
+			info.userType = userType;
+			info.password = string.Empty;
+			info.nickName = account.Name;
+			info.id = account.Id;
+			info.gold = account.Gold;
+			info.wholeGold = account.Gold;
+			info.createTime = string.Empty;
+			info.lastLoginIP = "127.0.0.1";
+			info.currentIP = "127.0.0.1";
+			info.goldcharNum = account.Characters.Count;
+			return info;
+		}
+
+		private static vectorCharSimpleData CharacterList(Account account)
+		{
+			vectorCharSimpleData list = new vectorCharSimpleData();
+			foreach (Character c in account.Characters)
+				list.Add(SimpleData(c));
+			return list;
+		}
+
+		private static SCharacterSimpleData SimpleData(Character c)
+		{
+			SCharacterSimpleData data = new SCharacterSimpleData();
+			data.ID = c.Id;
+			data.nickName = c.Name;
+			data.avatar = c.Avatar;
+			data.level = c.Level;
+			data.valid = true;
+			data.simpleEquipmentlist = new vectorPlayerSimpleEquipment();
+			return data;
+		}
+	}
+}
