@@ -24,7 +24,10 @@ public class EMoneyType
 	/// 2.
 	/// </summary>
 	public const int eMoney_Max = 3;
-	public const int GOLD = eMoney_Gold, TYPE_CASH = eMoney_Gold, EMAMT_GOLD = eMoney_Gold, EMAMT_COIN = eMoney_Coin, _eMT_GOLD = eMoney_Gold, _eMT_COIN = eMoney_Coin;
+	public const int GOLD = eMoney_Gold, TYPE_CASH = eMoney_Gold, EMAMT_GOLD = eMoney_Gold, EMAMT_COIN = eMoney_Coin;
+	public static EMoneyType _eMT_GOLD { get { return new EMoneyType(eMoney_Gold); } }
+	public static EMoneyType _eMT_COIN { get { return new EMoneyType(eMoney_Coin); } }
+	public static explicit operator int(EMoneyType v) { return v._value; }
 
 	public static void Write(Packet ins, EMoneyType v)
 	{
