@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class GUI_DailyQuest : MonoBehaviour
 {
-	[SerializeField] List<GUI_DailyQuestItem> m_Items;
+	[SerializeField] List<GUI_DailyQuestItem> m_Items = new List<GUI_DailyQuestItem>();
 	[SerializeField] XUIButton m_PrevPageButton;
 	[SerializeField] XUIButton m_NextPageButton;
 	[SerializeField] NGUILabel m_PageText;

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 public class GUI_Mail : MonoBehaviour
 {
 	[SerializeField] private GUI_ReadMail m_ReadMail;
-	[SerializeField] private List<XUIButton> m_MailButtons;
+	[SerializeField] private List<XUIButton> m_MailButtons = new List<XUIButton>();
 
 	[SerializeField] private XUIButton m_PrevPageButton;
 	[SerializeField] private XUIButton m_NextPageButton;

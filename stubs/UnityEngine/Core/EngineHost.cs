@@ -38,7 +38,12 @@ namespace UnityEngine
 		{
 			s_scenes[name] = build;
 		}
-		public static void RegisterPrefab(string path, Func<GameObject> build) { s_prefabs[path] = build; }
+		public static void RegisterPrefab(string path, Func<GameObject> build)
+		{
+			s_prefabs[path] = build;
+			s_templates.Remove(path);
+			foreach (string key in new List<string>(s_assets.Keys)) if (key.Contains(":" + path + "|")) s_assets.Remove(key);
+		}
 
 		// ---------------- frame ----------------
 		/// <summary>One frame: Start, FixedUpdate, Update, Invoke timers, coroutines, LateUpdate, then destroys and level loads.</summary>
@@ -108,22 +113,21 @@ namespace UnityEngine
 		internal static void RequestLevel(string name, AsyncOperation op)
 		{
 			if (op == null && !s_inStep && s_deferDepth == 0) { LoadLevelNow(name); return; }
+			if (s_pendingOp != null) s_pendingOp.m_done = true;	// superseded: the later request wins
 			s_pendingLevel = name;
 			s_pendingOp = op;
 		}
 
+		/// <summary>Destroys every root not kept by DontDestroyOnLoad, then builds the registered scene (an unknown name gives an empty scene).</summary>
 		static void LoadLevelNow(string name)
 		{
 			Action build;
-			if (!s_scenes.TryGetValue(name, out build))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
+			s_scenes.TryGetValue(name, out build);
 			foreach (GameObject go in s_objects.ToArray())
 				if ((object)go.transform.m_parent == null && !go.m_dontDestroy) DestroyNow(go);
 			s_destroys.RemoveAll(d => Object.IsNull(d.Key));
 			Application.s_loadedLevelName = name;
+			if (build == null) return;
 			int start = BeginDefer();
 			try { build(); }
 			catch (Exception e) { Debug.LogException(e); }
