@@ -273,7 +273,7 @@ public class GUI_Login : MonoBehaviour
 				LogManager.Log_Info("ipandport"+i_ipandport[0]+":"+i_ipandport[1]);
 				
 				m_myIPEditText.text=i_ipandport[0];
-				port=short.Parse(i_ipandport[1]);
+				port=(short)ushort.Parse(i_ipandport[1]);
 				CS_Main.Instance.g_commModule.Connect(m_myIPEditText.text, port);
 			}
 			else

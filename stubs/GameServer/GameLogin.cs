@@ -11,11 +11,33 @@ namespace GameServer
 			RegisterJobs();
 		}
 
-		partial void RegisterJobsPartial();
+		// Each job area registers its request handlers in its own file.
+		partial void RegisterAccount();
+		partial void RegisterLobby();
+		partial void RegisterRooms();
+		partial void RegisterBattle();
+		partial void RegisterItems();
+		partial void RegisterCrafting();
+		partial void RegisterMarketMail();
+		partial void RegisterClans();
+		partial void RegisterTournaments();
+		partial void RegisterMisc();
+
+		// What each area pushes when a character enters the world (after UserSelectCharacterOK).
+		partial void EnterWorldItems(Connection client);
+		partial void EnterWorldLobby(Connection client);
+		partial void EnterWorldMarketMail(Connection client);
+		partial void EnterWorldClans(Connection client);
+
+		private void EnterWorld(Connection client)
+		{
+			EnterWorldItems(client); EnterWorldLobby(client); EnterWorldMarketMail(client); EnterWorldClans(client);
+		}
 
 		private void RegisterJobs()
 		{
-			RegisterJobsPartial();
+			RegisterAccount(); RegisterLobby(); RegisterRooms(); RegisterBattle(); RegisterItems();
+			RegisterCrafting(); RegisterMarketMail(); RegisterClans(); RegisterTournaments(); RegisterMisc();
 		}
 
 		private static void Error(Packet p, int code)

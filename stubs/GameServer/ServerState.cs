@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 
 namespace GameServer
 {
-	public class Account
+	public partial class Account
 	{
 		public int Id;
 		public string Name;
@@ -16,7 +16,7 @@ namespace GameServer
 		public readonly List<Character> Characters = new List<Character>();
 	}
 
-	public class Character
+	public partial class Character
 	{
 		public int Id;
 		public string Name;
@@ -25,7 +25,7 @@ namespace GameServer
 		public Account Owner;
 	}
 
-	public class ServerState
+	public partial class ServerState
 	{
 		public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
 		private int m_NextAccountId = 1000;

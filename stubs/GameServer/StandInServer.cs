@@ -139,11 +139,13 @@ namespace GameServer
 				return m_Connections.FindAll(c => c != except && c.Character != null);
 		}
 
-		partial void OnDisconnectJobs(Connection client);
+		partial void LeaveRooms(Connection client);
+		partial void LeaveTeams(Connection client);
 
 		private void OnDisconnect(Connection client)
 		{
-			OnDisconnectJobs(client);
+			LeaveRooms(client);
+			LeaveTeams(client);
 			if (client.Account != null)
 				client.Account.Online = false;
 		}

@@ -68,12 +68,15 @@ namespace GameServer
 			return WebJobs(path, form);
 		}
 
-		partial void WebJobsPartial(string path, Dictionary<string, string> form, ref string reply);
+		partial void WebAccount(string path, Dictionary<string, string> form, ref string reply);
+		partial void WebPayments(string path, Dictionary<string, string> form, ref string reply);
 
 		private string WebJobs(string path, Dictionary<string, string> form)
 		{
 			string reply = null;
-			WebJobsPartial(path, form, ref reply);
+			WebAccount(path, form, ref reply);
+			if (reply == null)
+				WebPayments(path, form, ref reply);
 			return reply;
 		}
 

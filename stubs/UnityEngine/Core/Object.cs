@@ -61,7 +61,10 @@ namespace UnityEngine
 				foreach (Component c in go.m_components)
 					if (type.IsInstanceOfType(c) && !c.m_destroyed) list.Add(c);
 			}
-			return list.ToArray();
+			// Typed like Unity's result, so `as T[]` works.
+			Object[] result = (Object[])Array.CreateInstance(type, list.Count);
+			list.CopyTo(result);
+			return result;
 		}
 	}
 
