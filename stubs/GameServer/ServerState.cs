@@ -23,6 +23,18 @@ namespace GameServer
 		public int Avatar;
 		public int Level = 1;
 		public Account Owner;
+		public uint Coin;
+		/// <summary>Items by bag id (1 equipment, 2 personal bag, 3 home decoration bag, 4 placed
+		/// decorations), each keyed by slot.</summary>
+		public readonly Dictionary<byte, SortedDictionary<int, SItemInfo>> Bags = new Dictionary<byte, SortedDictionary<int, SItemInfo>>();
+
+		public SortedDictionary<int, SItemInfo> Bag(byte bagId)
+		{
+			SortedDictionary<int, SItemInfo> bag;
+			if (!Bags.TryGetValue(bagId, out bag))
+				Bags[bagId] = bag = new SortedDictionary<int, SItemInfo>();
+			return bag;
+		}
 	}
 
 	public partial class ServerState
@@ -30,6 +42,22 @@ namespace GameServer
 		public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
 		private int m_NextAccountId = 1000;
 		public int NextCharacterId = 5000;
+		private uint m_NextSerial;
+
+		/// <summary>A new item instance with its own guid and empty attribute lists.</summary>
+		public SItemInfo NewItem(int itemId, int count, int slot)
+		{
+			SItemInfo item = new SItemInfo();
+			item.ID = itemId;
+			item.count = count;
+			item.slot = slot;
+			item.guid = new ItemGuid();
+			item.guid.worldID = 1;
+			item.guid.serialID = ++m_NextSerial;
+			item.property = new vectorSItemAttributeInfos();
+			item.specialproperty = new vectorSItemAttributeInfos();
+			return item;
+		}
 
 		/// <summary>Adds an account; false when the name is taken or a field is empty.</summary>
 		public bool AddAccount(string name, string password)
