@@ -354,12 +354,12 @@ public class GUI_DraggableItem : MonoBehaviour
 	}
 	public void OnDoubleClick()
 	{
-		// Double-click acts only on the home panel with no shop option open.
+		// Double-click acts only in the home panel's bag view (the inventory).
 		if (PanelManagerCtrl.CurrentPanel.name != "PlayerHome_Panel")
 		{
 			return;
 		}
-		if (PanelManagerCtrl.GetPanelComponent<GUI_Home>("PlayerHome_Panel").CurrentOpt != GUI_Home.currentOption.eNone)
+		if (PanelManagerCtrl.GetPanelComponent<GUI_Home>("PlayerHome_Panel").CurrentOpt != GUI_Home.currentOption.eBag)
 		{
 			return;
 		}

@@ -28,10 +28,11 @@ namespace GameServer
 		partial void EnterWorldLobby(Connection client);
 		partial void EnterWorldMarketMail(Connection client);
 		partial void EnterWorldClans(Connection client);
+		partial void EnterWorldMisc(Connection client);
 
 		private void EnterWorld(Connection client)
 		{
-			EnterWorldItems(client); EnterWorldLobby(client); EnterWorldMarketMail(client); EnterWorldClans(client);
+			EnterWorldItems(client); EnterWorldLobby(client); EnterWorldMarketMail(client); EnterWorldClans(client); EnterWorldMisc(client);
 		}
 
 		private void RegisterJobs()
@@ -69,13 +70,15 @@ namespace GameServer
 			}
 			account.Online = true;
 			client.Account = account;
+			account.UserType = userType;
+			account.ClientType = clientType;
 			client.Send(ProtocolGame_METHOD.uMethodID_UserLoginOK, p =>
 			{
 				p.WriteBool(false);
 				SAccountInfo.Write(p, AccountInfo(account, userType));
 				vectorCharSimpleData.Write(p, CharacterList(account));
 			});
-			client.Send(ProtocolGame_METHOD.uMethodID_SyncServerTime, p => p.WriteLong(DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+			client.Send(ProtocolGame_METHOD.uMethodID_SyncServerTime, p => p.WriteLong(State.UnixTime));
 		}
 
 		private static SAccountInfo AccountInfo(Account account, EUserType userType)
@@ -91,7 +94,8 @@ namespace GameServer
 			info.createTime = string.Empty;
 			info.lastLoginIP = "127.0.0.1";
 			info.currentIP = "127.0.0.1";
-			info.goldcharNum = account.Characters.Count;
+			info.goldcharNum = account.GoldSlots;
+			info.firstBuy = account.FirstBuy;
 			return info;
 		}
 
@@ -110,7 +114,10 @@ namespace GameServer
 			data.nickName = c.Name;
 			data.avatar = c.Avatar;
 			data.level = c.Level;
-			data.valid = true;
+			data.valid = c.Valid;
+			data.retentiontimeover = RetentionOver(c);
+			data.deltime = c.DelTime;
+			data.pvprank = c.PvpRank;
 			data.simpleEquipmentlist = new vectorPlayerSimpleEquipment();
 			return data;
 		}

@@ -24,6 +24,13 @@ namespace GameServer
 		public int Level = 1;
 		public Account Owner;
 		public uint Coin;
+		public uint Energy = 100, MaxEnergy = 100;
+		public int Spirit;
+		/// <summary>VIP level and the end of its term (unix seconds; 0 = none).</summary>
+		public int VipLevel;
+		public long VipUntil;
+		/// <summary>Slots of the personal bag (bag 2): 64, extended up to 128.</summary>
+		public int BagCapacity = 64;
 		/// <summary>Items by bag id (1 equipment, 2 personal bag, 3 home decoration bag, 4 placed
 		/// decorations), each keyed by slot.</summary>
 		public readonly Dictionary<byte, SortedDictionary<int, SItemInfo>> Bags = new Dictionary<byte, SortedDictionary<int, SItemInfo>>();

@@ -141,11 +141,13 @@ namespace GameServer
 
 		partial void LeaveRooms(Connection client);
 		partial void LeaveTeams(Connection client);
+		partial void LeaveLobby(Connection client);
 
 		private void OnDisconnect(Connection client)
 		{
 			LeaveRooms(client);
 			LeaveTeams(client);
+			LeaveLobby(client);
 			if (client.Account != null)
 				client.Account.Online = false;
 		}

@@ -81,14 +81,27 @@ namespace UnityEngine
 	{
 		public float height { get; set; } = 2f;
 		public float radius { get; set; } = 0.5f;
-		// Nothing to stand on without a physics scene: false unless the host or a test sets it.
+		// Set by Move when a downward move lands on ground (a host or test may also set it).
 		public bool isGrounded { get; set; }
 
-		// Moves by the full motion (no collision) and reports no contact.
+		// Moves by the full motion; a downward move stops on the top of a mesh collider's box that the feet
+		// (the position) cross, which is the only contact reported.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			transform.position += motion;
-			return CollisionFlags.None;
+			Vector3 from = transform.position, to = from + motion;
+			isGrounded = false;
+			if (motion.y < 0f)
+				foreach (Object o in Object.FindObjectsOfType(typeof(MeshCollider)))
+				{
+					MeshCollider c = (MeshCollider)o;
+					Vector3 min, max;
+					c.WorldBox(out min, out max);
+					if (!c.enabled || c.isTrigger || to.x < min.x || to.x > max.x || from.y < max.y - 0.05f || to.y > max.y) continue;
+					to.y = max.y;
+					isGrounded = true;
+				}
+			transform.position = to;
+			return isGrounded ? CollisionFlags.CollidedBelow : CollisionFlags.None;
 		}
 
 		internal override void LocalBox(out Vector3 center, out Vector3 size)

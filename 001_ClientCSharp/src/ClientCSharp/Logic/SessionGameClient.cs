@@ -275,11 +275,13 @@ namespace ClientCSharp.Logic
 
         public void On_MoveItemFromBoxFailed(EServerErrorType reason)
         {
+            MenuObject.Instance.On_MoveItemFromBoxFailed(reason);
         }
 
         public void On_MoveAllItemFromBoxOK()
         {
             Console.WriteLine("On_MoveAllItemFromBoxOK");
+            MenuObject.Instance.On_MoveAllItemFromBoxOK();
         }
 
         public void On_MoveAllItemFromBoxFailed(EServerErrorType reason)
