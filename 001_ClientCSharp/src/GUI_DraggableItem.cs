@@ -449,7 +449,7 @@ public class GUI_DraggableItem : MonoBehaviour
 					text = "[ffdd00]#$Gold#[-]" + text;
 					text2 = "[ffdd00]#$Gold#[-]" + text2;
 				}
-				GUI_PopUpManager.Instance.ShowAltPopup(string.Empty, string.Format(Localization.instance.Get("Confirm_RenewItem"), text, text2), "CANCEL", "7 DAYS", "30 DAYS", new PopUpEndEvent(this.RentRenewPopupDelegate));
+				GUI_PopUpManager.Instance.ShowAltPopup(string.Empty, string.Format(Localization.instance.Get("Confirm_RenewItem"), text, text2), "CANCEL", "1 DAY", "7 DAYS", new PopUpEndEvent(this.RentRenewPopupDelegate));
 				return;
 			}
 			// Items without bit 1 ask for binding confirmation before equipping.

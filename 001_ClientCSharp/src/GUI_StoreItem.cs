@@ -17,6 +17,11 @@ public class GUI_StoreItem : MonoBehaviour
 	UIButton m_Icon;
 	[SerializeField]
 	XUIButton m_BuyButton;
+	/// <summary>
+	/// Opens Buy_Dlg as a gift: the friend is picked first, then the order goes to that friend.
+	/// </summary>
+	[SerializeField]
+	XUIButton m_GiftButton;
 	[SerializeField]
 	NGUILabel m_BuyText;
 	/// <summary>
@@ -34,6 +39,7 @@ public class GUI_StoreItem : MonoBehaviour
 	void Start()
 	{
 		m_BuyButton.AddClickDelegate(BuyDelegate);
+		m_GiftButton.AddClickDelegate(GiftDelegate);
 		m_Icon.AddInputDelegate(IconInputDelegate);
 	}
 
@@ -100,6 +106,18 @@ public class GUI_StoreItem : MonoBehaviour
 		{
 			buy.Set(m_ShopItem, false);
 		}
+	}
+
+	void GiftDelegate(GameObject obj)
+	{
+		if (m_ShopItem == null)
+		{
+			return;
+		}
+		PanelManagerCtrl.ShowDialog("Buy_Dlg");
+		GUI_Buy buy = PanelManagerCtrl.GetDialogComponent<GUI_Buy>("Buy_Dlg");
+		buy.Set(m_ShopItem, true);
+		buy.ShowGiftPanel();
 	}
 
 	void IconInputDelegate(ref POINTER_INFO ptr)

@@ -22,6 +22,7 @@ namespace GameServer
 		partial void RegisterClans();
 		partial void RegisterTournaments();
 		partial void RegisterMisc();
+		partial void RegisterHome();
 
 		// What each area pushes when a character enters the world (after UserSelectCharacterOK).
 		partial void EnterWorldItems(Connection client);
@@ -38,7 +39,7 @@ namespace GameServer
 		private void RegisterJobs()
 		{
 			RegisterAccount(); RegisterLobby(); RegisterRooms(); RegisterBattle(); RegisterItems();
-			RegisterCrafting(); RegisterMarketMail(); RegisterClans(); RegisterTournaments(); RegisterMisc();
+			RegisterCrafting(); RegisterMarketMail(); RegisterClans(); RegisterTournaments(); RegisterMisc(); RegisterHome();
 		}
 
 		private static void Error(Packet p, int code)

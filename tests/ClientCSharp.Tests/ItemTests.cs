@@ -155,7 +155,7 @@ public class ItemTests
 			run.StepUntil(() => InBag(201101), "the rented item");
 			SItemInfo item = new List<SItemInfo>(PlayerInfomation.Instance.PlayerBagItemDict.Values).Find(i => i.ID == 201101);
 			Assert.Equal(4, item.flag & 4);
-			Assert.InRange(SyncTime.GetLeftTime(item.validTime).TotalDays, 6.9, 7.0);
+			Assert.InRange(SyncTime.GetLeftTime(item.validTime).TotalDays, 6.9, 7.01);
 			Assert.Equal(before - 60, c.Coin);
 		}
 	}

@@ -22,6 +22,8 @@ public sealed class JobHarness : IDisposable
 		EngineHost.Reset();
 		EngineHost.WebRedirect = "http://127.0.0.1:" + Server.WebPort;
 		typeof(PlayerInfomation).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		// A notice left showing when the previous run's objects were destroyed would hold the queue.
+		typeof(GUI_FloatingInfo).GetField("m_IsShowing", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Host.Scenes.Register();
 		Application.LoadLevel(Host.Scenes.FirstScene);
 	}

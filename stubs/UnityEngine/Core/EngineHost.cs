@@ -46,7 +46,7 @@ namespace UnityEngine
 		}
 
 		// ---------------- frame ----------------
-		/// <summary>One frame: Start, FixedUpdate, Update, Invoke timers, coroutines, LateUpdate, then destroys and level loads.</summary>
+		/// <summary>One frame: Start, FixedUpdate, the bodies' flight, Update, Invoke timers, coroutines, LateUpdate, then destroys and level loads.</summary>
 		public static void Step(float deltaTime)
 		{
 			s_inStep = true;
@@ -68,6 +68,7 @@ namespace UnityEngine
 					if (!any) break;
 				}
 				RunPhase("FixedUpdate");
+				Rigidbody.Simulate(deltaTime);
 				RunPhase("Update");
 				RunInvokes();
 				RunCoroutines();

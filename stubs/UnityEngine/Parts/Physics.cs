@@ -1,7 +1,8 @@
 // Stand-in for Unity's engine (UnityEngine): colliders, Rigidbody, CharacterController, Physics queries and
-// their result types (Unity 4 shapes). Nothing is simulated: bodies keep what is set and never move by
-// themselves, no collision messages are sent. Queries test against the world-space bounding boxes of the
-// enabled colliders on the masked layers (a ray starting inside a box does not hit it, as in Unity).
+// their result types (Unity 4 shapes). Bodies fly under gravity (10 down, as the game's aim maths assume) and
+// stop at the first solid box in their way; a moved body or character controller sends OnCollisionEnter /
+// OnTriggerEnter once per entry. Queries test against the world-space bounding boxes of the enabled colliders
+// on the masked layers (a ray starting inside a box does not hit it, as in Unity).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,6 +31,44 @@ namespace UnityEngine
 		}
 
 		public Bounds bounds { get { Vector3 min, max; WorldBox(out min, out max); return new Bounds((min + max) * 0.5f, max - min); } }
+
+		// What this collider overlapped or struck at its last move: the enter messages go out once per entry.
+		HashSet<Collider> m_touching = new HashSet<Collider>();
+
+		// After a move: OnTriggerEnter to both objects for each enabled collider of another object whose box now
+		// overlaps this one's, either being a trigger; OnCollisionEnter to both for the solid one a body struck.
+		internal void Touch(Collider struck, Vector3 normal)
+		{
+			HashSet<Collider> now = new HashSet<Collider>();
+			Vector3 min, max, cmin, cmax;
+			WorldBox(out min, out max);
+			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (!c.enabled || !(c.isTrigger || isTrigger) || Related(c)) continue;
+				c.WorldBox(out cmin, out cmax);
+				if (cmin.x > max.x || cmax.x < min.x || cmin.y > max.y || cmax.y < min.y || cmin.z > max.z || cmax.z < min.z) continue;
+				now.Add(c);
+				if (m_touching.Contains(c)) continue;
+				c.gameObject.SendMessage("OnTriggerEnter", this, SendMessageOptions.DontRequireReceiver);
+				if (!Object.IsNull(c)) gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+			}
+			if (struck != null && now.Add(struck) && !m_touching.Contains(struck))
+			{
+				Vector3 at = transform.position;
+				struck.gameObject.SendMessage("OnCollisionEnter", new Collision(this, new[] { new ContactPoint(at, -normal) }), SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage("OnCollisionEnter", new Collision(struck, new[] { new ContactPoint(at, normal) }), SendMessageOptions.DontRequireReceiver);
+			}
+			m_touching = now;
+		}
+
+		// On the same object tree (a unit's own parts don't touch it).
+		internal bool Related(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent) if (t == transform) return true;
+			for (Transform t = transform; t != null; t = t.parent) if (t == c.transform) return true;
+			return false;
+		}
 
 		// The collider's box in its own space (centre, size); a bare Collider is a point.
 		internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.zero; }
@@ -101,6 +140,7 @@ namespace UnityEngine
 					isGrounded = true;
 				}
 			transform.position = to;
+			if (enabled) Touch(null, Vector3.zero);
 			return isGrounded ? CollisionFlags.CollidedBelow : CollisionFlags.None;
 		}
 
@@ -136,6 +176,37 @@ namespace UnityEngine
 			if (explosionRadius > 0f && dist > explosionRadius) return;
 			float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
 			AddForce((dist > 0f ? d / dist : Vector3.up) * f);
+		}
+
+		// One frame of flight for every awake body: gravity, then the move, cut short at the first solid box of
+		// another object that the body's own box sweeps into (the velocity into it is taken away).
+		internal static void Simulate(float dt)
+		{
+			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody)))
+			{
+				Rigidbody r = (Rigidbody)o;
+				if (r.isKinematic) continue;
+				if (r.useGravity) r.velocity += new Vector3(0f, -10f, 0f) * dt;
+				Vector3 from = r.position, motion = r.velocity * dt, half = Vector3.zero, normal = Vector3.zero;
+				Collider own = r.GetComponent<Collider>(), struck = null;	// a body without a collider meets nothing
+				if (own != null) { Vector3 min, max; own.WorldBox(out min, out max); half = (max - min) * 0.5f; }
+				float first = 1f;
+				foreach (Object oc in own != null && own.enabled && !own.isTrigger ? Object.FindObjectsOfType(typeof(Collider)) : new Object[0])
+				{
+					Collider c = (Collider)oc;
+					if (!c.enabled || c.isTrigger || own.Related(c)) continue;
+					Vector3 min, max;
+					c.WorldBox(out min, out max);
+					float t0, t1; int axis;
+					if (!Physics.Slab(from, motion, min - half, max + half, out t0, out t1, out axis) || t0 < 0f || t0 > first) continue;
+					first = t0; struck = c;
+					float sign = Physics.At(motion, axis) > 0f ? -1f : 1f;
+					normal = axis == 0 ? new Vector3(sign, 0f, 0f) : axis == 1 ? new Vector3(0f, sign, 0f) : new Vector3(0f, 0f, sign);
+				}
+				r.position = from + motion * first;
+				if (struck != null) r.velocity -= normal * Vector3.Dot(r.velocity, normal);
+				if (own != null && own.enabled) own.Touch(struck, normal);
+			}
 		}
 	}
 
@@ -270,7 +341,7 @@ namespace UnityEngine
 		}
 
 		// Ray/box slab test: entry t0, exit t1 and the axis of entry.
-		static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t0, out float t1, out int axis)
+		internal static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t0, out float t1, out int axis)
 		{
 			t0 = float.NegativeInfinity; t1 = float.PositiveInfinity; axis = 0;
 			for (int i = 0; i < 3; i++)
@@ -289,6 +360,6 @@ namespace UnityEngine
 			return t0 <= t1;
 		}
 
-		static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
+		internal static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 	}
 }
