@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One entry of the store pages (GUI_Store, GUI_MiniShop): name, icon and price of a ShopItem. The
-/// buy button opens Buy_Dlg for it, and pointing at the icon shows its tooltip. Buy_Dlg keeps one
+/// buy button opens Buy_Dlg for it (the gift button as a gift), and pointing at the icon shows its tooltip. Buy_Dlg keeps one
 /// too, as the holder of the item being bought, so its tooltip shows the chosen rent options.
 /// </summary>
 public class GUI_StoreItem : MonoBehaviour

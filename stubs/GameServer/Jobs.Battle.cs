@@ -54,6 +54,10 @@ namespace GameServer
 		public ushort NextBullet = 1;
 		/// <summary>Craters: x, y and radius.</summary>
 		public readonly List<float[]> Craters = new List<float[]>();
+		/// <summary>Ground objects (the coins fallen fighters leave) by id, and whether fog lies on the field.</summary>
+		public readonly Dictionary<ushort, Vector2> Coins = new Dictionary<ushort, Vector2>();
+		public ushort NextObject = 1;
+		public bool Fog;
 		public Random Rng;
 
 		public bool Solid(Vector2 p)
@@ -198,11 +202,15 @@ namespace GameServer
 			ToAll(b, B.uMethodID_WeatherChange, p => { p.WriteInt8(1); p.WriteInt8((sbyte)b.Wind); });
 		}
 
+		/// <summary>Every third round fog lies on the field (weather 2); it lifts the round after.</summary>
 		private static void NewRound(Battle b)
 		{
 			b.Round++;
 			b.TurnsInRound = 0;
 			ToAll(b, B.uMethodID_NewRound, p => p.WriteUshort((ushort)b.Round));
+			if (b.Fog == (b.Round % 3 == 0)) return;
+			b.Fog = !b.Fog;
+			ToAll(b, B.uMethodID_WeatherChange, p => { p.WriteInt8(2); p.WriteInt8((sbyte)(b.Fog ? 1 : 0)); });
 		}
 
 		// ---------------- turns ----------------
@@ -388,7 +396,9 @@ namespace GameServer
 		/// <summary>
 		/// The bullet bursts: a crater of the weapon's range is cut (a 12-point circle, shape 1) and every living fighter
 		/// within range + 1 of it loses the weapon's attack, half of it at the edge. A kill gives the shooter's team
-		/// experience (10 a level of the fallen) and the shooter achievement 6. Then the match ends or the turn passes.
+		/// experience (10 a level of the fallen) and the shooter achievement 6. A fall shakes the field (weather 4) and
+		/// leaves a coin for the ghosts where the fighter fell; coins over a crater drop to the ground below. Then the
+		/// match ends or the turn passes.
 		/// </summary>
 		private void Explode(Battle b, Fighter shooter, WeaponItemData gun, ushort id, Vector2 at, bool inside)
 		{
@@ -406,11 +416,24 @@ namespace GameServer
 					f.Hp -= damage;
 					Fighter hit = f;
 					ToAll(b, B.uMethodID_AgentHPChange, p => { p.WriteUshort(hit.Id); p.WriteShort((short)-damage); p.WriteUshort(shooter.Id); p.WriteInt8((sbyte)Agent.HEALTH_CHANGE_TYPE.HC_TYPE_DAMAGE_PHYSICS); });
-					if (f.Hp > 0 || f.Team == shooter.Team) continue;
+					if (f.Hp > 0) continue;
+					ToAll(b, B.uMethodID_WeatherChange, p => { p.WriteInt8(4); p.WriteInt8(0); });
+					ushort coin = b.NextObject++;
+					b.Coins[coin] = f.Pos;
+					ToAll(b, B.uMethodID_GroundObjectEnter, p => { p.WriteUshort(coin); p.WriteInt8(4); p.WriteFloat(hit.Pos.x); p.WriteFloat(hit.Pos.y); p.WriteFloat(1f); p.WriteFloat(0f); p.WriteFloat(0f); });
+					if (f.Team == shooter.Team) continue;
 					shooter.Kills++;
 					shooter.Achievements++;
 					ToAll(b, B.uMethodID_TeamGetExperience, p => { p.WriteByte((byte)shooter.Team); p.WriteInt(10 * hit.Level); p.WriteByte((byte)hit.Level); });
 					ToAll(b, B.uMethodID_AgentInGameAchievement, p => { p.WriteUshort(shooter.Id); p.WriteByte(6); });
+				}
+				foreach (ushort id2 in new List<ushort>(b.Coins.Keys))
+				{
+					Vector2 c = b.Coins[id2], to = c;
+					while (to.y > Battle.Bottom && !b.Solid(to - new Vector2(0f, 0.05f))) to.y -= 0.05f;
+					if (to == c) continue;
+					b.Coins[id2] = to;
+					ToAll(b, B.uMethodID_GroundObjectPosition, p => { p.WriteUshort(id2); p.WriteFloat(to.x); p.WriteFloat(to.y); });
 				}
 			}
 			if (!Finished(b) && b.Current == shooter) EndTurn(b, 100f);
@@ -470,7 +493,8 @@ namespace GameServer
 			if (data.SubType == 5) EndTurn(b, 60f);
 		}
 
-		/// <summary>position, angle, action: a fallen fighter's ghost acts (action 10 picks up a coin: 10 coins).</summary>
+		/// <summary>position, angle, action: a fallen fighter's ghost acts. Action 10 picks up the coin under the
+		/// position (0.9 above it): the coin leaves the field and the player gets 10 coins.</summary>
 		private void TryGhostAction(Connection client, Packet request)
 		{
 			Vector2 at = new Vector2(request.ReadFloat(), request.ReadFloat());
@@ -481,6 +505,13 @@ namespace GameServer
 			if (f == null || b.Over || f.Hp > 0) return;
 			ToAll(b, B.uMethodID_AgentGhostAction, p => { p.WriteUshort(f.Id); p.WriteFloat(at.x); p.WriteFloat(at.y); p.WriteFloat(angle); p.WriteByte(action); }, client);
 			if (action != 10) return;
+			ushort coin = 0;
+			foreach (KeyValuePair<ushort, Vector2> c in b.Coins)
+				if ((c.Value + new Vector2(0f, 0.9f) - at).magnitude < 1.5f) coin = c.Key;
+			if (coin == 0) return;
+			Vector2 spot = b.Coins[coin];
+			b.Coins.Remove(coin);
+			ToAll(b, B.uMethodID_GroundObjectDestroy, p => { p.WriteUshort(coin); p.WriteFloat(spot.x); p.WriteFloat(spot.y); p.WriteByte(1); });
 			client.Character.Coin += 10;
 			PushMoney(client);
 		}

@@ -77,7 +77,7 @@ public class BattleTests
 	}
 
 	/// <summary>Holds a key (or the fire button) for some frames, then lets go.</summary>
-	static void Hold(JobHarness run, KeyCode key, int frames, string button = null)
+	internal static void Hold(JobHarness run, KeyCode key, int frames, string button = null)
 	{
 		if (button != null) Input.SetButton(button, true); else Input.SetKey(key, true);
 		run.Steps(frames);
