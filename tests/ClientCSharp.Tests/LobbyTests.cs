@@ -311,14 +311,14 @@ public class LobbyTests
 		{
 			Character me = Enter(run);
 			List<GUI_DailyQuestItem> rows = QuestRows(run);
-			Assert.Equal(3, PlayerInfomation.Instance.QuestList.Count);
+			run.StepUntil(() => PlayerInfomation.Instance.QuestList.Count == 3, "the three quests");
 			int id = me.Missions[1].id;
 			uint coin = me.Coin;
 
 			run.Server.AdvanceDayMission(me, id);	// e.g. a battle won
 			GUI_FloatingInfo notice = PanelManagerCtrl.GetDialogComponent<GUI_FloatingInfo>("FloatingInfo_Dlg");
 			run.StepUntil(() => JobHarness.Field<NGUILabel>(notice, "m_Title").text == "Quest Complete", "the quest-complete notice");
-			Assert.Equal(id, rows[0].ItemInfo.id);	// finished quests come first
+			run.StepUntil(() => rows[0].ItemInfo.id == id, "the finished quest on top");	// finished quests come first
 
 			JobHarness.Click(rows[0].GetComponent<XUIButton>());
 			GUI_DailyQuestFinish reward = PanelManagerCtrl.GetDialogComponent<GUI_DailyQuestFinish>("QuestSuccess_Dlg");
