@@ -32,6 +32,8 @@ namespace GameServer
 		public int Kills, Achievements;
 		/// <summary>Left the match (quit or disconnected).</summary>
 		public bool Gone;
+		/// <summary>A PvE map's monster: its kind (the client's enemy prefab), else -1; and the turns it has had.</summary>
+		public int Monster = -1, MonsterTurns;
 		public bool Alive { get { return Hp > 0 && !Gone; } }
 		public WeaponItemData Gun { get { return ItemManager.Instance.WeaponItems[Weapons[Weapon]]; } }
 	}
@@ -131,11 +133,28 @@ namespace GameServer
 				Fighter f = NewFighter(b, master.Client.Character, Team(room, i + 1), i + 1, perTeam);
 				f.Name = "Robot";
 			}
+			int[] kinds;
+			if (room.GameMode == EGameMode.eGameMode_PvE && s_Monsters.TryGetValue(room.CombatMap, out kinds))
+				for (int i = 0; i < kinds.Length && master != null; i++)
+				{
+					Fighter f = NewFighter(b, master.Client.Character, 1, room.Players.Count + i, perTeam);
+					f.Monster = kinds[i];
+					f.Name = "Monster" + (i + 1);
+					f.Level = DataManager.Instance.LevelData[room.CombatMap].Level;
+					f.MaxHp = f.Hp = 100 + 10 * f.Level;
+					f.Weapons.Clear();
+					f.Weapons.Add(201101);
+				}
 			State.Battles.Add(b);
 		}
 
+		/// <summary>The monsters a PvE map holds (enemy kinds): the cave's goblins, the castle's lord with a goblin.</summary>
+		private static readonly Dictionary<int, int[]> s_Monsters = new Dictionary<int, int[]> { { 101, new[] { 0, 1 } }, { 102, new[] { 2, 0 } } };
+
+		/// <summary>PvE: the players together (team 0) against the map's monsters (team 1).</summary>
 		private static int Team(Room room, int seat)
 		{
+			if (room.GameMode == EGameMode.eGameMode_PvE) return 0;
 			return room.IsTeam || room.Quick || room.GameMode != EGameMode.eGameMode_PvP ? (seat < room.Settings.maxNum / 2 ? 0 : 1) : seat;
 		}
 
@@ -150,6 +169,11 @@ namespace GameServer
 			{
 				SItemInfo item;
 				if (c.Bag(1).TryGetValue(slot, out item) && ItemManager.Instance.WeaponItems.ContainsKey(item.ID)) f.Weapons.Add(item.ID);
+			}
+			if (b.Room.GameMode == EGameMode.eGameMode_Train)	// the ten practice weapons every training fighter holds
+			{
+				f.Weapons.Clear();
+				for (int j = 0; j < 10; j++) f.Weapons.Add(200101 + j * 100);
 			}
 			if (f.Weapons.Count == 0) f.Weapons.Add(201101);
 			f.MaxHp = 100 + 10 * c.Level;
@@ -185,8 +209,10 @@ namespace GameServer
 			{
 				Fighter a = f;
 				int charId = a.Client == null ? 0 : a.Character.Id;
-				ToAll(b, B.uMethodID_AgentEnterWorld, p => { p.WriteUshort(a.Id); p.WriteFloat(a.Pos.x); p.WriteFloat(a.Pos.y); p.WriteInt8(0); p.WriteInt8((sbyte)a.Avatar); p.WriteString(a.Name); p.WriteByte((byte)a.Level); p.WriteInt(charId); });
-				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(-1); p.WriteInt(-1); p.WriteFloat(a.Delay); });
+				sbyte type = (sbyte)(a.Monster >= 0 ? 1 : 0), kind = (sbyte)(a.Monster >= 0 ? a.Monster : a.Avatar);
+				int gun = a.Monster >= 0 ? a.Weapons[0] : -1;
+				ToAll(b, B.uMethodID_AgentEnterWorld, p => { p.WriteUshort(a.Id); p.WriteFloat(a.Pos.x); p.WriteFloat(a.Pos.y); p.WriteInt8(type); p.WriteInt8(kind); p.WriteString(a.Name); p.WriteByte((byte)a.Level); p.WriteInt(charId); });
+				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(-1); p.WriteFloat(a.Delay); });
 				ToAll(b, B.uMethodID_AgentSelectWeapon, p => { p.WriteUshort(a.Id); p.WriteInt8(0); });
 			}
 			ChangeWind(b);
@@ -251,9 +277,18 @@ namespace GameServer
 			int turn = ++b.Turn;
 			ToAll(b, B.uMethodID_SetCurrentPlayer, p => p.WriteUshort(next.Id));
 			ToAll(b, B.uMethodID_NextPlayer, p => p.WriteFloat(prevDelay));
+			if (next.Monster >= 0) Speak(b, next);
 			if (next.Client == null)
 				Later(State.RobotSeconds, () => { if (b.Turn == turn && !b.Over) RobotShot(b, next); });
 			Later(State.TurnSeconds, () => { if (b.Turn == turn && !b.Over && !next.Shot) EndTurn(b, 60f); });
+		}
+
+		/// <summary>A monster's n-th turn: it says its n-th line (info type 1) when PVETexts has one for its kind.</summary>
+		private static void Speak(Battle b, Fighter monster)
+		{
+			byte line = (byte)Math.Min(++monster.MonsterTurns, 99);
+			if (DataManager.Instance.PVETextData.ContainsKey(monster.Monster * 1000 + line * 10 + 1))
+				ToAll(b, B.uMethodID_AgentSpeak, p => { p.WriteUshort(monster.Id); p.WriteByte(1); p.WriteByte(line); });
 		}
 
 		private void Later(double seconds, Action action)
@@ -517,7 +552,7 @@ namespace GameServer
 		}
 
 		// ---------------- end ----------------
-		/// <summary>Ends the match when at most one team has a living fighter: each player gets experience (40 for a win,
+		/// <summary>Ends the match when at most one team has a living fighter (a training match: none): each player gets experience (40 for a win,
 		/// 15 for a loss, 10 a kill), PvP experience in PvP rooms (20 / 5) and coins (100 / 30), then GameFinish (flag 1
 		/// for the winners); the room is idle again.</summary>
 		private bool Finished(Battle b)
@@ -527,7 +562,7 @@ namespace GameServer
 			List<int> teams = new List<int>();
 			foreach (Fighter f in b.Fighters)
 				if (f.Alive && !teams.Contains(f.Team)) teams.Add(f.Team);
-			if (teams.Count > 1) return false;
+			if (teams.Count > 1 || (teams.Count == 1 && b.Room.GameMode == EGameMode.eGameMode_Train)) return false;	// training runs until the player leaves
 			int winner = teams.Count == 1 ? teams[0] : -1;
 			b.Over = true;
 			foreach (Fighter f in b.Fighters)

@@ -65,6 +65,8 @@ namespace GameServer
 				return ServerList(form);
 			if (path.EndsWith("/message.php"))
 				return SelectServer(form);
+			if (path.EndsWith("/version.php"))
+				return VersionCheck(form);
 			return WebJobs(path, form);
 		}
 
@@ -113,6 +115,20 @@ namespace GameServer
 				return "Invalid";
 			account.Token = ServerState.NewToken();
 			return "{\"token\":\"" + account.Token + "\",\"user\":\"" + account.Id + "\",\"servers\":[{\"id\":\"1\"," + ServerEntry() + "}]}";
+		}
+
+		/// <summary>Version codes the Android app check lists; "true" means current, "false" outdated.</summary>
+		public int MinAppVersion;
+		public readonly List<int> AppVersionChecks = new List<int>();
+
+		/// <summary>The Android app's version check: its posted code against the oldest one still served.</summary>
+		private string VersionCheck(Dictionary<string, string> form)
+		{
+			int version;
+			if (!int.TryParse(Field(form, "Ver"), out version))
+				return "false";
+			AppVersionChecks.Add(version);
+			return version >= MinAppVersion ? "true" : "false";
 		}
 
 		/// <summary>Choosing a server: a valid token gets "ip:port" back.</summary>

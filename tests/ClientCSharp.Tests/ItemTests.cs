@@ -68,6 +68,8 @@ public class ItemTests
 			AccountTests.Tap(JobHarness.Field<UIButton>(buy, "m_BuyButton"));
 			run.StepUntil(() => InBag(201101) && buy == null, "the bought item, the buy dialog closed");
 			Assert.True(Shown("BuySuccess_Dlg"));
+			JobHarness.Click(JobHarness.Field<List<XUIButton>>(PanelManagerCtrl.GetDialogComponent<GUI_BuySuccess>("BuySuccess_Dlg"), "m_PostButton")[0]);
+			Assert.Contains("get_state(2, " + PlayerInfomation.Instance.NickName + ", Bazooka, 0)", EngineHost.PageCalls);	// posted to the host page
 			Assert.Equal(before - 500, c.Coin);
 			Assert.Equal(c.Coin, PlayerInfomation.Instance.MoneyInfo.coin);
 			Assert.Contains(PlayerInfomation.Instance.PlayerBagItemDict.Values, i => i.ID == 201101);

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Tutorial offer and progress bits, options, charging gold, hints, PvE map unlock, the Android loader off Android.</summary>
+/// <summary>Tutorial offer and progress bits, options, charging gold, hints, PvE map unlock, the Android loader.</summary>
 public class MiscTests
 {
 	/// <summary>Adds alice with one character of the level, logs in and presses Play; ends with the tutorial offer (if any) open.</summary>
@@ -241,21 +241,24 @@ public class MiscTests
 	}
 
 	[Fact]
-	public void OffAndroidTheMobileLoaderWaitsAtTheResourceCheck()
+	public void OnAndroidTheVersionCheckReachesTheServerAndTheLoaderWaitsForTheExpansionCheck()
 	{
 		using (JobHarness run = new JobHarness())
 		{
-			EngineHost.RegisterScene("MobileLoader", () =>
+			try
 			{
-				new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-				Host.Scenes.Make(new GameObject("Check"), typeof(CheckDataResPack));
-				Host.Scenes.Make(new GameObject("Loader"), typeof(PerLoaderMobile));
-			});
-			Application.LoadLevel("MobileLoader");
-			run.Steps(200);
-			Assert.NotEqual(RuntimePlatform.Android, Application.platform);
-			Assert.False(CheckDataResPack.resCheckOK);
-			Assert.Equal("MobileLoader", Application.loadedLevelName);
+				EngineHost.Android = true;
+				Application.LoadLevel(Host.Scenes.FirstScene);
+				run.StepUntil(() => run.Server.AppVersionChecks.Count > 0, "the version check");
+				run.Steps(200);
+				Assert.Equal(new[] { 1 }, run.Server.AppVersionChecks);
+				Assert.False(CheckDataResPack.resCheckOK);	// the bridge's expansion-file check never validates
+				Assert.Equal(Host.Scenes.FirstScene, Application.loadedLevelName);
+			}
+			finally
+			{
+				EngineHost.Android = false;
+			}
 		}
 	}
 }

@@ -16,8 +16,8 @@ namespace UnityEngine
 		internal static string s_loadedLevelName = "";
 
 		public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
-		/// <summary>Web-player JavaScript bridge: nothing to call here.</summary>
-		public static void ExternalCall(string functionName, params object[] args) { }
+		/// <summary>Web-player JavaScript bridge: the stand-in host page only records the calls (EngineHost.PageCalls).</summary>
+		public static void ExternalCall(string functionName, params object[] args) { EngineHost.PageCalls.Add(functionName + "(" + string.Join(", ", args) + ")"); }
 
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad and builds the registered scene (at the end of the frame when called during one).</summary>
 		public static void LoadLevel(string name) { EngineHost.RequestLevel(name, null); }
@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform
 		{
-			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
+			get { return EngineHost.Android ? RuntimePlatform.Android : OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
 		}
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }

@@ -29,6 +29,10 @@ namespace UnityEngine
 		public static bool QuitRequested { get; set; }
 		/// <summary>Base URL ("http://127.0.0.1:7080") that WWW requests for hosts ending in ".example" go to; from CLIENT_WEB_REDIRECT.</summary>
 		public static string WebRedirect { get; set; } = Environment.GetEnvironmentVariable("CLIENT_WEB_REDIRECT");
+		/// <summary>The platform the game is told it runs on: CLIENT_PLATFORM=Android makes it Android; otherwise this machine's.</summary>
+		/// <summary>What the game called on its host page (Application.ExternalCall), in order.</summary>
+		public static readonly List<string> PageCalls = new List<string>();
+		public static bool Android { get; set; } = Environment.GetEnvironmentVariable("CLIENT_PLATFORM") == "Android";
 		/// <summary>Folder of the shipped data files read by Resources.Load as TextAssets.</summary>
 		public static string DataRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 		/// <summary>Every exception a message, coroutine or Invoke threw (Unity logs them and goes on).</summary>
@@ -106,7 +110,7 @@ namespace UnityEngine
 			s_deferDepth = 0; s_templateDepth = 0; s_pendingLevel = null; s_pendingOp = null;
 			Time.Clear(); Input.Clear(); PlayerPrefs.DeleteAll();
 			Application.s_loadedLevelName = ""; Application.s_logCallback = null;
-			QuitRequested = false;
+			QuitRequested = false; PageCalls.Clear();
 			lock (Exceptions) Exceptions.Clear();
 		}
 

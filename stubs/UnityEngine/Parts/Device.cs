@@ -138,8 +138,10 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { }
 
 		public void Call(string methodName, params object[] args) { }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		// A Java object handed back is a blank handle whose calls do nothing; no Java side ever answers.
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Blank<ReturnType>(); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return Blank<FieldType>(); }
+		static T Blank<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(typeof(T).Name) : default(T); }
 		public void SetStatic<FieldType>(string fieldName, FieldType val) { }
 	}
 
