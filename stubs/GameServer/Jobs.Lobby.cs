@@ -38,7 +38,9 @@ namespace GameServer
 		/// <summary>Rooms a room-list page holds; friends and blacklist entries a character may keep.</summary>
 		internal const int RoomPageSize = 50, MaxRelations = 100;
 		/// <summary>Quests dealt a day; coin for a quest's reward and for each day of a login run.</summary>
-		public const int DayMissionCount = 3, MissionRewardCoin = 100, GiftCoinPerDay = 50;
+		public const int DayMissionCount = 3, MissionRewardCoin = 100;
+		/// <summary>Coins each day of the login run gives (a setting: tests that count coins set 0).</summary>
+		public int GiftCoinPerDay = 50;
 
 		partial void RegisterLobby()
 		{

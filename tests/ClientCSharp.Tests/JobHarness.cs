@@ -18,6 +18,7 @@ public sealed class JobHarness : IDisposable
 
 	public JobHarness()
 	{
+		Server.GiftCoinPerDay = 0;	// the daily gift arrives at no fixed time; its coins would upset the tests that count coins
 		Server.Start(0, 0);
 		EngineHost.Reset();
 		EngineHost.WebRedirect = "http://127.0.0.1:" + Server.WebPort;

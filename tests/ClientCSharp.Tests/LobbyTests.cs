@@ -281,19 +281,20 @@ public class LobbyTests
 		using (JobHarness run = new JobHarness())
 		{
 			Character me = AddPlayer(run, "alice");
+			run.Server.GiftCoinPerDay = 50;
 			long today = run.Server.State.UnixTime / 86400;
 			me.GiftDay = today - 1;
 			me.GiftDays = 2;
 			AccountTests.EnterWorld(run);
 			GUI_DailyGift gift = PanelManagerCtrl.GetDialogComponent<GUI_DailyGift>("DailyGift_Dlg");
 			run.StepUntil(() => JobHarness.Field<NGUILabel>(gift, "m_DayText").text == "3", "the daily gift of day 3");
-			Assert.Equal(3u * StandInServer.GiftCoinPerDay, me.Coin);
+			Assert.Equal(3u * run.Server.GiftCoinPerDay, me.Coin);
 
 			AccountTests.Tap(JobHarness.Field<UIButton>(gift, "m_CloseButton"));
 			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.RequestDailyLoginReward());	// as the lobby asks again
 			run.Steps(20);
 			Assert.Equal(3, me.GiftDays);
-			Assert.Equal(3u * StandInServer.GiftCoinPerDay, me.Coin);
+			Assert.Equal(3u * run.Server.GiftCoinPerDay, me.Coin);
 		}
 	}
 

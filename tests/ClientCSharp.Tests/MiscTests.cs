@@ -50,8 +50,8 @@ public class MiscTests
 		{
 			Character hero = SelectHero(run, 1);
 			AccountTests.ClosePopup(false);
+			run.StepUntil(() => { lock (run.Server.State) return hero.Tutorial == 2; }, "the declined bit stored");
 			run.StepUntil(() => PlayerInfomation.Instance.TutorialState == 2, "the declined bit echoed back");
-			lock (run.Server.State) Assert.Equal(2, hero.Tutorial);
 			Assert.Equal("Arena_Panel", JobHarness.CurrentPanelName);
 		}
 	}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Battles against the map's monsters (PvE) and training matches.</summary>
+public class PveBattleTests
+{
+	[Fact]
+	public void TheCavesGoblinsSpeakOnTheirTurnAndShoot()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			lock (run.Server.State) run.Server.State.TurnSeconds = 1;	// the hero lets his turn run out
+			Character hero = RoomTests.Enter(run);
+			List<string> chat = new List<string>();
+			MenuObject.Instance.onChatResponse += (type, sender, text) => { if (type.Get() == 10) chat.Add(text); };
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
+			GUI_CreateRoom dlg = null;
+			run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
+			run.Steps(2);
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(dlg, "m_GameModePVE"));
+			run.Steps(1);
+			JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Cave";
+			JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
+			run.Steps(2);
+			Assert.Equal(101, hero.Room.MapId);
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_GoButton"));
+			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+			Battle battle = hero.Battle;
+			Assert.Equal(3, MainGame.Instance.targets.Count);
+			Fighter goblin = battle.Fighters[1];
+			Agent npc = MainGame.Instance.targets.Find(a => a.id == goblin.Id);
+			Assert.True(npc is NPC);
+			Assert.Equal(0, npc.avatarType);
+			Assert.Equal(1, npc.teamId);
+			Assert.Equal(130, (int)npc.health);	// 100 + 10 a level of the cave (3)
+
+			// The hero's turn runs out; the goblin says one of its first lines and throws.
+			run.StepUntil(() => chat.Count > 0, "the goblin's speech");
+			List<string> lines = new List<string>();
+			foreach (string text in DataManager.Instance.PVETextData[11].Text) lines.AddRange(text.Split('+'));
+			Assert.Contains(chat[0], lines);
+			Assert.Same(npc, MainGame.Instance.cur_player);
+			run.StepUntil(() => goblin.Shot && battle.Current != goblin, "the goblin's shot");
+		}
+	}
+
+	[Fact]
+	public void ATrainingMatchStartsAtOnceWithTheTenPracticeWeapons()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Character hero = RoomTests.Enter(run);
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_QuickGame"));
+			GUI_QuickGame quick = null;
+			run.StepUntil(() => (quick = (GUI_QuickGame)Object.FindObjectOfType(typeof(GUI_QuickGame))) != null && quick.gameObject.activeInHierarchy, "the quick game");
+			run.Steps(2);
+			JobHarness.Click(JobHarness.Field<XUIButton>(quick, "m_TrainingBtn"));
+			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+			run.Steps(2);
+			Agent mine = MainGame.Instance.minePlayer;
+			Fighter me = hero.Battle.Fighters[0];
+			Assert.Equal(10, mine.wm.EquipWeapons.Count);
+			Assert.Equal(200101, mine.wm.GetCurrentWeapon().WeaponData.Id);
+			AccountTests.Tap(JobHarness.Field<UIButton>(GameUI.Instance, "m_ChangeWeaponLeftButton"));	// from the first round to the last
+			run.StepUntil(() => mine.wm.GetCurrentWeapon().WeaponData.Id == 201001, "the tenth practice weapon");
+			Assert.Equal(9, me.Weapon);
+			Assert.Equal(201001, me.Gun.Id);
+		}
+	}
+}
