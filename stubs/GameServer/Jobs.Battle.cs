@@ -228,6 +228,9 @@ namespace GameServer
 			ToAll(b, B.uMethodID_WeatherChange, p => { p.WriteInt8(1); p.WriteInt8((sbyte)b.Wind); });
 		}
 
+		/// <summary>Pushes a weather change (type, param) to the battle's players.</summary>
+		public void PushWeather(Battle b, sbyte type, sbyte param) { lock (State) ToAll(b, B.uMethodID_WeatherChange, p => { p.WriteInt8(type); p.WriteInt8(param); }); }
+
 		/// <summary>Every third round fog lies on the field (weather 2); it lifts the round after.</summary>
 		private static void NewRound(Battle b)
 		{
