@@ -60,8 +60,8 @@ public class CS_Main : MonoBehaviour
 			}
 			catch (Exception e)
 			{
-				// One failing handler must not hold back the rest of the queue.
-				LogManager.Log_Error("CS_Main: " + ev.type + " handler failed: " + e);
+				// One failing handler must not hold back the rest of the queue; the engine reports it like any script's.
+				Debug.LogException(e);
 			}
 		}
 	}

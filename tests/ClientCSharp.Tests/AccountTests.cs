@@ -280,7 +280,9 @@ public class AccountTests
 		{
 			Account alice = LogInWith(run, 5, 5);
 			UIRadioBtn second = ChoosePanel.m_myRightChoose2Btn;
-			Tap(second);
+			Tap(ChoosePanel.m_myRightChoose1Btn);
+			Tap(second);	// a quick tap on another character only chooses it
+			Assert.False(GUI_PopUpManager.Instance.HasActivePopup());
 			run.Steps(12);	// 0.6 s: too slow for a double tap
 			Tap(second);
 			Assert.False(GUI_PopUpManager.Instance.HasActivePopup());

@@ -39,8 +39,7 @@ public class ItemTests
 
 	internal static bool Shown(string dialog)
 	{
-		UIPanel d = PanelManagerCtrl.GetDialog(dialog);
-		return d != null && d.gameObject.activeInHierarchy;
+		return GameObject.Find(dialog) != null;	// the live dialog, on screen (GetDialog would create it)
 	}
 
 	static GUI_Store OpenStore(JobHarness run)

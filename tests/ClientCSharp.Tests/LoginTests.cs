@@ -63,6 +63,16 @@ public class LoginTests
 			GUI_PopUp popup = JobHarness.Field<GUI_PopUp>(GUI_PopUpManager.Instance, "m_PopupCommon");
 			Assert.Contains("Invalid username or password", JobHarness.Field<NGUILabel>(popup, "m_Content").text);
 			Assert.Equal("Login_Panel", JobHarness.CurrentPanelName);
+
+			// Answered, then tried again: the second popup is on screen too and takes its button.
+			JobHarness.Click(JobHarness.Field<XUIButton>(popup, "m_OkButton"));
+			run.StepUntil(() => !GUI_PopUpManager.Instance.HasActivePopup(), "the first popup closed");
+			JobHarness.Click(JobHarness.Field<XUIButton>(login, "m_LoginBtn"));
+			run.StepUntil(() => GUI_PopUpManager.Instance.HasActivePopup(), "the second error popup");
+			run.Steps(2);
+			Assert.True(popup.gameObject.activeInHierarchy);
+			JobHarness.Click(JobHarness.Field<XUIButton>(popup, "m_OkButton"));
+			run.StepUntil(() => !GUI_PopUpManager.Instance.HasActivePopup(), "the second popup closed");
 			Assert.False(run.Server.State.Accounts["alice"].Online);
 		}
 	}

@@ -1,7 +1,8 @@
 // Stand-in for the EZGUI UI kit (Above and Beyond Software): panels and their transitions -
 // EZTransition, UIPanelBase, UIPanel, UIInteractivePanel, UIPanelManager (its enums) and the
 // kit's animation driver EZAnimator. Nothing animates: a transition lasts one frame. BringIn
-// makes the panel's GameObject active at once; a dismiss makes it inactive when it ends. Each
+// makes the panel's GameObject active at once; a dismiss makes it inactive when it ends, where the
+// panel's deactivateAllOnDismiss is set (as a scene sets it; default false). Each
 // panel has the kit's four transitions (index = UIPanelManager.SHOW_MODE); their end delegates
 // fire in the EZAnimator's LateUpdate of the frame after the transition started (so a panel
 // instantiated and brought in during a frame has run Start first). Starting a transition ends
@@ -41,6 +42,7 @@ public class UIPanelBase : MonoBehaviour
 {
 	[System.NonSerialized] EZTransition[] m_Transitions;
 	[System.NonSerialized] EZTransition m_Running;
+	public bool deactivateAllOnDismiss;
 
 	EZTransition[] Transitions
 	{
@@ -88,7 +90,7 @@ public class UIPanelBase : MonoBehaviour
 	{
 		if (m_Running == t)
 			m_Running = null;
-		if (t.mode == UIPanelManager.SHOW_MODE.DismissForward || t.mode == UIPanelManager.SHOW_MODE.DismissBack)
+		if (deactivateAllOnDismiss && (t.mode == UIPanelManager.SHOW_MODE.DismissForward || t.mode == UIPanelManager.SHOW_MODE.DismissBack))
 			gameObject.SetActiveRecursively(false);
 		t.FireEnd();
 	}

@@ -136,9 +136,13 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
 		ptr.targetObj = this;
 		if (mgr != null)
 			mgr.TrackPointer(ptr);
+		bool valueFirst = this is UIRadioBtn;	// a radio button's value changes before its input delegates run
+		if (valueFirst)
+			OnPointer(ptr.evt);
 		if (inputDelegate != null)
 			inputDelegate(ref ptr);
-		OnPointer(ptr.evt);
+		if (!valueFirst)
+			OnPointer(ptr.evt);
 	}
 
 	public void OnInput(POINTER_INFO ptr)
