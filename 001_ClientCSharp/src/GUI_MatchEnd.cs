@@ -86,7 +86,7 @@ public class GUI_MatchEnd : MonoBehaviour
 
 		// For a nonzero game type, winners fill slots from 0 and losers always start at slot 4, so
 		// four winner slots are assumed.
-		if (PlayerInfomation.Instance.RoomSetting.gameType.Get() != 0)
+		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() != 0)
 		{
 			int count = 0;
 			// m_Win is set only if MatchEndMe is among the winners, compared by reference.
@@ -103,7 +103,7 @@ public class GUI_MatchEnd : MonoBehaviour
 				m_PlayerItemsList[count2 + 4].Set(PlayerInfomation.Instance.MatchEndLosers[count2].AgentName, false, PlayerInfomation.Instance.MatchEndLosers[count2].teamId, true);
 			}
 		}
-		else if (PlayerInfomation.Instance.RoomSetting.gameType.Get() == 0)
+		else if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() == 0)
 		{
 			// For game type 0, losers follow straight after the winners and every row uses team 1.
 			for (int count = 0; count < PlayerInfomation.Instance.MatchEndWinners.Count; count++)

@@ -101,6 +101,11 @@ public class TutorialTests
 			Assert.Equal("yes", PlayerPrefs.GetString("TutorialFinished"));
 			run.StepUntil(() => PanelTutorial.Instance.GetTutorialCompleteFlag(17), "the PC tutorial's bit echoed back");
 			lock (run.Server.State) Assert.Equal(2 | 1 << 17, hero.Tutorial);	// declined first offer, PC controls learnt
+			GUI_MatchEnd end = null;
+			run.StepUntil(() => (end = (GUI_MatchEnd)UnityEngine.Object.FindObjectOfType(typeof(GUI_MatchEnd))) != null && end.gameObject.activeInHierarchy, "the match-end dialog");
+			JobHarness.Click(JobHarness.Field<XUIButton>(end, "m_ContinueButton"));
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Arena_Panel" && MainGame.Instance == null, "back in the lobby");
+			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }
