@@ -272,10 +272,10 @@ public class GUI_OptionMenu : MonoBehaviour {
 	
 	void DiscardSetting(GameObject obj)
 	{
-		// Sets the live volumes back to the saved ones; ChangeMuteSetting below then zeroes them
-		// if mute was saved.
-		SoundManager.Instance.MainMusicVolume = PlayerPrefs.GetFloat("MusicVolumn");
-		SoundManager.Instance.MainSoundVolume = PlayerPrefs.GetFloat("SoundVolumn");
+		// Sets the sliders back to the saved volumes; ChangeMuteSetting below then applies them,
+		// or zeroes them if mute was saved.
+		m_MusicVolumn.sliderValue = PlayerPrefs.GetFloat("MusicVolumn");
+		m_SoundVolumn.sliderValue = PlayerPrefs.GetFloat("SoundVolumn");
 		
 		if (PlayerPrefs.GetInt("MuteFlag")!=0)
 			m_MuteButton.isChecked = true;

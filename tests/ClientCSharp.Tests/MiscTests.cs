@@ -99,6 +99,7 @@ public class MiscTests
 			GUI_OptionMenu options = OpenOptions(run);
 			JobHarness.Click(JobHarness.Field<NGUICheckbox>(options, "m_MuteButton"));
 			Assert.Equal(0f, SoundManager.Instance.MainMusicVolume);
+			JobHarness.Field<NGUISlider>(options, "m_MusicVolumn").sliderValue = 0.1f;	// moved, then discarded
 			JobHarness.Click(JobHarness.Field<XUIButton>(options, "m_OptionCancelBtn"));
 
 			Assert.Equal(0, PlayerPrefs.GetInt("MuteFlag"));
