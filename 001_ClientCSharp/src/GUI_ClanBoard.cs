@@ -44,6 +44,8 @@ public class GUI_ClanBoard : MonoBehaviour {
         m_MyClanButton.AddClickDelegate(MyClanDelegate);
         m_ClanListButton.AddClickDelegate(ClanListDelegate);
         m_BackButton.AddClickDelegate(BackDelegate);
+        m_NextPageBtn.AddClickDelegate(NextPageDelegate);
+        m_PrevPageBtn.AddClickDelegate(PrevPageDelegate);
 
         m_ShowClanBtn.onStateChange += ShowClanDelegate;
         m_ShowPersonBtn.onStateChange += ShowPersonDelegate;

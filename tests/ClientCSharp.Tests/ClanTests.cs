@@ -336,18 +336,25 @@ public class ClanTests
 				run.Server.State.AddGuild(b, "High", 1, "");
 				a.TournamentScore = 40; b.TournamentScore = 90;
 			}
+			for (int i = 3; i <= 10; i++) AddPlayer(run, "lead" + i, 1);	// 11 players: two pages of 10
 			AccountTests.EnterWorld(run);
 			GUI_ClanHomePage empty = OpenClan(run, "ClanEmpty_Panel");
 			Click(empty, "m_ClanBoardButton");
 			GUI_ClanBoard board = null;
 			run.StepUntil(() => (board = PanelManagerCtrl.GetPanelComponent<GUI_ClanBoard>("ClanBoard_Panel")) != null
 				&& JobHarness.Field<vectorGuildLeaderboardInfos>(board, "m_GuildScoreTable").Count == 2
-				&& JobHarness.Field<vectorLeaderboardInfos>(board, "m_ScoreTable").Count == 3, "both tables");
+				&& JobHarness.Field<vectorLeaderboardInfos>(board, "m_ScoreTable").Count == 11, "both tables");
 			JobHarness.Click(JobHarness.Field<NGUICheckbox>(board, "m_ShowClanBtn"));
 			List<GUI_ClanBoardItem> rows = JobHarness.Field<List<GUI_ClanBoardItem>>(board, "m_Items");
 			Assert.Equal(new[] { "High", "Low", "" }, rows.GetRange(0, 3).ConvertAll(r => JobHarness.Field<NGUILabel>(r, "m_NameText").text).ToArray());
-			SLeaderboardInfo top = (SLeaderboardInfo)JobHarness.Field<vectorLeaderboardInfos>(board, "m_ScoreTable")[0];
+			vectorLeaderboardInfos players = JobHarness.Field<vectorLeaderboardInfos>(board, "m_ScoreTable");
+			SLeaderboardInfo top = (SLeaderboardInfo)players[0];
 			Assert.Equal((b.Name, 1, 90), (top.nickname, top.no, top.value));
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(board, "m_ShowPersonBtn"));
+			JobHarness.Click(JobHarness.Field<XUIButton>(board, "m_NextPageBtn"));	// page 2 of the player view
+			Assert.Equal(new[] { ((SLeaderboardInfo)players[10]).nickname, "" }, rows.GetRange(0, 2).ConvertAll(r => JobHarness.Field<NGUILabel>(r, "m_NameText").text).ToArray());
+			Assert.True(board.gameObject.activeInHierarchy);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }
