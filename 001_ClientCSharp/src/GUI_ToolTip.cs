@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Hover trigger for a small icon (reward, talent, gem, user type). While the pointer is over it,
-/// or it is held down on a touch screen, the tooltip manager shows the item m_ItemID, or the text
-/// m_ToolTipText when no item is set, and follows the pointer. Works on EZGUI buttons (input
-/// delegate) and on NGUI widgets (OnHover/OnPress messages).
+/// or it is held down on a touch screen, the tooltip manager shows the item m_ItemID, or the player
+/// details held by a GUI_ModelHolder on the same object, or the text m_ToolTipText, and follows the
+/// pointer. Works on EZGUI buttons (input delegate) and on NGUI widgets (OnHover/OnPress messages).
 /// </summary>
 public class GUI_ToolTip : MonoBehaviour
 {
@@ -82,10 +82,15 @@ public class GUI_ToolTip : MonoBehaviour
 		}
 		if (isOn)
 		{
+			GUI_ModelHolder holder = gameObject.GetComponent<GUI_ModelHolder>();
 			// Unknown item ids show nothing rather than failing in the item lookup.
 			if (m_ItemID != 0 && ItemManager.Instance.Items.ContainsKey(m_ItemID))
 			{
 				manager.Show(m_ItemID);
+			}
+			else if (holder != null && holder.Info != null)
+			{
+				manager.Show(holder.Info);
 			}
 			else if (m_ItemID == 0 && !string.IsNullOrEmpty(m_ToolTipText))
 			{

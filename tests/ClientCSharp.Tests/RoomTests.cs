@@ -396,6 +396,31 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void HoveringASeatShowsThatPlayersDetails()
+	{
+		using (JobHarness run = new JobHarness())
+		using (RawPlayer bob = new RawPlayer(run, "bob"))
+		{
+			lock (run.Server.State) { bob.Character.Win = 3; bob.Character.Lose = 1; }
+			Character hero = Enter(run);
+			CreateRoom(run, "Look", string.Empty);
+			InRoomWith(run, 1);
+			bob.Send(ProtocolGame_SendRequest.JoinRoom(hero.Room.Id, string.Empty));
+			InRoomWith(run, 2);
+			GameObject holder = JobHarness.Field<List<GUI_RoomPlayerItem>>(RoomPanel, "m_RoomPlayerItemsList")[4].m_ModelHolder.gameObject;
+			run.StepUntil(() => holder.GetComponent<GUI_ModelHolder>().Info != null, "bob's details on his seat");
+			holder.SendMessage("OnHover", true);	// the pointer over bob's seat
+			GUI_ToolTipItemChar tip = (GUI_ToolTipItemChar)UnityEngine.Object.FindObjectOfType(typeof(GUI_ToolTipItemChar));
+			Assert.True(tip.gameObject.activeInHierarchy);
+			Assert.Contains("75.00%", JobHarness.Field<NGUILabel>(tip, "m_Values").text);	// 3 wins in 4
+			run.Steps(2);
+			holder.SendMessage("OnHover", false);
+			Assert.False(tip.gameObject.activeInHierarchy);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void TheMasterKicksAndPlayersVoteTheMasterOut()
 	{
 		using (JobHarness run = new JobHarness())
