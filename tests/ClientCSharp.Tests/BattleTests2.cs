@@ -131,7 +131,7 @@ public class BattleJobTests
 			Assert.Equal(me.Id, used.ReadUshort());
 			used.ReadInt8();
 			Assert.Equal(12, used.ReadInt8());
-			Assert.Equal((int)System.Math.Round(me.MaxHp * 0.5f), me.Hp);
+			run.StepUntil(() => me.Hp == (int)System.Math.Round(me.MaxHp * 0.5f), "half his health back");	// set on the server just after the card's broadcast
 			run.StepUntil(() => (int)Mine.health == me.Hp, "the hero back on his feet");
 			run.StepUntil(() => !MenuObject.Instance.GetCurrentEquipmentList().Exists(i => i.slot == 11), "the used-up card gone");
 			Assert.False(Mine.GetComponent<Player>().MyGhost.gameObject.activeSelf);
