@@ -312,7 +312,7 @@ public class ClanTests
 
 			Click(level2, "m_BuyButton");	// level II before level I: the server names the missing level
 			AccountTests.ClosePopup(true);
-			Assert.Equal(Localization.instance.Get("eGuildError_UnlockAbility_NotExist"), AwaitPopup(run));
+			Assert.Equal(string.Format(Localization.instance.Get("eGuildError_UnlockAbility_NotExist"), DataManager.Instance.ClanTalentData[1001].Name), AwaitPopup(run));
 			AccountTests.ClosePopup(true);
 			Assert.Empty(g.Abilities);
 
