@@ -156,6 +156,25 @@ public class TournamentTests
 	}
 
 	[Fact]
+	public void ATeamNeedsANameAndTheLobbyShowsItInWords()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Add(run, "Rush", 10);
+			JoinTournament(run);
+			JobHarness.Click(JobHarness.Field<XUIButton>(Lobby, "m_CreateTeamBtn"));
+			JobHarness.Click(JobHarness.Field<XUIButton>(Lobby.GetComponentInChildren<GUI_CreateTeam>(), "m_OKBtn"));
+			Assert.Equal("Please enter a team name.", AccountTests.PopupText);
+			AccountTests.ClosePopup(true);
+
+			CreateTeam(run, "Reds", string.Empty);
+			Assert.Equal("Team:Reds", JobHarness.Field<NGUILabel>(Lobby, "m_TeamNameText").text);
+			run.StepUntil(() => JobHarness.Field<NGUILabel>(Lobby, "m_StateText").text == "Teams: 1   Matches: 0", "the team count in words");
+			Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
+		}
+	}
+
+	[Fact]
 	public void TheListPollShowsAnotherPlayersTeamAndARowClickJoinsIt()
 	{
 		using (JobHarness run = new JobHarness())
