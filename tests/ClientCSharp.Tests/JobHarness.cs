@@ -29,10 +29,14 @@ public sealed class JobHarness : IDisposable
 		Application.LoadLevel(Host.Scenes.FirstScene);
 	}
 
+	/// <summary>Ends the run; a run whose engine raised an exception (a script fault Unity would log) fails.</summary>
 	public void Dispose()
 	{
+		string errors;
+		lock (EngineHost.Exceptions) errors = string.Join("\n", EngineHost.Exceptions);
 		EngineHost.Reset();
 		Server.Dispose();
+		Assert.True(errors.Length == 0, "Engine exceptions:\n" + errors);
 	}
 
 	/// <summary>Steps frames (in real time, for the network) until the condition holds.</summary>

@@ -402,13 +402,10 @@ public class MarketMailTests
 		JobHarness.Field<NGUIInput>(compose, "m_CoinTextField").text = coin;
 		if (itemId != 0)
 		{
-			JobHarness.Click(JobHarness.Field<XUIButton>(compose, "m_AddItemButton"));
-			SItemInfo item = null;
-			foreach (SItemInfo i in PlayerInfomation.Instance.PlayerBagItemDict.Values) if (i.ID == itemId) item = i;
-			ItemData data = ItemManager.Instance.Items[itemId];
-			GameObject icon = (GameObject)UnityEngine.Object.Instantiate(IconManager.Instance.ItemPrefabs[data.Type]);	// the bag's icon of the item
-			icon.GetComponent<GUI_DraggableItem>().Set(item, data, true);
-			icon.GetComponent<GUI_DraggableItem>().ItemInfo = item;
+			JobHarness.Click(JobHarness.Field<XUIButton>(compose, "m_AddItemButton"));	// the picker shows the bag grid
+			UIPanel picker = JobHarness.Field<UIPanel>(compose, "m_AddItemPanel");
+			GUI_DraggableItem icon = null;
+			run.StepUntil(() => picker.gameObject.activeInHierarchy && (icon = Array.Find(picker.GetComponentsInChildren<GUI_DraggableItem>(), d => d.ItemInfo != null && d.ItemInfo.ID == itemId)) != null, "the item in the picker's bag");
 			icon.GetComponent<UIButton>().DragDrop(JobHarness.Field<GUI_MailItemSlot>(compose, "m_ItemSlot").gameObject);
 			JobHarness.Click(JobHarness.Field<XUIButton>(compose, "m_AddItemOKButton"));
 		}
