@@ -92,7 +92,8 @@ public class BattleTests
 		using (RoomTests.RawPlayer bob = new RoomTests.RawPlayer(run, "bob"))
 		{
 			Character hero;
-			Battle battle = StartBattle(run, bob, out hero);
+			Battle battle = StartBattle(run, bob, out hero, 0, 203101);	// the crafted epic cannon as main weapon
+			Assert.Equal(203101, Mine.wm.GetCurrentWeapon().WeaponData.Id);
 			Fighter me = battle.Fighters[0];
 			float startX = Mine.transform.position.x;
 			int points = MainGame.Instance.terrains[0].GetPoly().getNumPoints();

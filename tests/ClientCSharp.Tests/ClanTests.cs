@@ -77,10 +77,18 @@ public class ClanTests
 			run.Steps(3);
 			JobHarness.Field<NGUIInput>(dlg, "m_ClanNameInput").text = "Wolves";
 			Click(dlg, "m_Step1NextBtn");
+			// The badge: the third symbol, then the fifth shape (the two kinds are one radio pair).
+			List<XUIButton> parts = JobHarness.Field<List<XUIButton>>(dlg, "m_IconItems");
+			Click(dlg, "m_ShowSignBtn");
+			JobHarness.Click(parts[2]);
+			Click(dlg, "m_ShowShapeBtn");
+			Assert.False(JobHarness.Field<NGUICheckbox>(dlg, "m_ShowSignBtn").isChecked);
+			JobHarness.Click(parts[4]);
 			Click(dlg, "m_Step2NextBtn");
 			JobHarness.Field<NGUIInput>(dlg, "m_ClanIntroInput").text = "We hunt at night";
 			Click(dlg, "m_Step3NextBtn");
 			int badge = JobHarness.Field<GUI_ClanIcon>(dlg, "m_Icon").Value;
+			Assert.Equal((5, 3), (badge >> 16, badge & 0xff));
 			Click(dlg, "m_OKButton");
 
 			run.StepUntil(() => JobHarness.CurrentPanelName == "Clan_Panel" && PlayerInfomation.Instance.GuildID > 0, "the clan page");
@@ -141,7 +149,8 @@ public class ClanTests
 			AccountTests.ClosePopup(true);
 			Assert.Equal("Clan1", me.AppliedGuild.Name);
 
-			JobHarness.Click(rows[1]);	// select Clan0, apply: the pending application asks first
+			JobHarness.Click(rows[1]);	// select Clan0 (one row at a time), apply: the pending application asks first
+			Assert.False(rows[0].GetComponent<NGUICheckbox>().isChecked);
 			Click(list, "m_JoinButton");
 			Assert.Equal(Localization.instance.Get("eGuildError_Apply_InApply"), AwaitPopup(run));
 			AccountTests.ClosePopup(true);
@@ -268,10 +277,14 @@ public class ClanTests
 			Play(run, "alice");
 			GUI_ClanHomePage page = OpenClan(run, "Clan_Panel");
 			run.StepUntil(() => PlayerInfomation.Instance.GuildDetailInfo != null && PlayerInfomation.Instance.Spirit == 100, "the guild details and spirit");
-			JobHarness.Click(JobHarness.Field<NGUICheckbox>(page, "m_TabShopBtn"));
+			NGUICheckbox news = JobHarness.Field<NGUICheckbox>(page, "m_TabNewsBtn"), shopTab = JobHarness.Field<NGUICheckbox>(page, "m_TabShopBtn");
+			Assert.True(news.isChecked);	// the page opens on its news
+			JobHarness.Click(shopTab);
+			JobHarness.Click(shopTab);	// a second click keeps the tab
 			GUI_ClanShop shop = null;
 			run.StepUntil(() => (shop = page.GetComponentInChildren<GUI_ClanShop>()) != null, "the shop tab");
 			run.Steps(3);
+			Assert.True(shopTab.isChecked && !news.isChecked && shop.gameObject.activeInHierarchy);
 			GUI_ClanShopItem clover = JobHarness.Field<List<GUI_ClanShopItem>>(shop, "m_Items").Find(i => i.ShopItem != null && i.ShopItem.Id == 830001);
 
 			Click(clover, "m_BuyButton");	// locked: the leader may unlock it
@@ -321,6 +334,29 @@ public class ClanTests
 			run.StepUntil(() => PlayerInfomation.Instance.GuildDetailInfo.unlockabilityinfos.ContainsKey(1001), "the unlocked talent");
 			Assert.Equal(50u, g.Spirit);
 			Assert.False(JobHarness.Field<XUIButton>(level1, "m_BuyButton").isEnabled);
+		}
+	}
+
+	[Fact]
+	public void TheLobbysRankButtonOpensTheLeaderboardOnThePlayers()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Character a = AddPlayer(run, "lead1", 20);
+			lock (run.Server.State) a.TournamentScore = 40;
+			AccountTests.EnterWorld(run);
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_GoRank"));
+			GUI_ClanBoard board = null;
+			run.StepUntil(() => JobHarness.CurrentPanelName == "LeaderBoard_Panel" && (board = PanelManagerCtrl.GetPanelComponent<GUI_ClanBoard>("LeaderBoard_Panel")) != null
+				&& JobHarness.Field<NGUILabel>(JobHarness.Field<List<GUI_ClanBoardItem>>(board, "m_Items")[0], "m_NameText").text == a.Name, "the players' board");
+			Assert.True(board.gameObject.activeInHierarchy);
+			NGUICheckbox person = JobHarness.Field<NGUICheckbox>(board, "m_ShowPersonBtn");
+			JobHarness.Click(person);	// a second click keeps the view
+			Assert.True(person.isChecked);
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(board, "m_ShowClanBtn"));
+			Assert.False(person.isChecked);
+			Click(board, "m_BackButton");
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Arena_Panel", "back in the lobby");
 		}
 	}
 

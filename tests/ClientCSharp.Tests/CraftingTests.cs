@@ -85,6 +85,10 @@ public class CraftingTests
 			List<string> chat = new List<string>();
 			MenuObject.Instance.onChatResponse += (type, sender, text) => chat.Add(sender + ":" + text);
 			uint before = Coins(run, c);
+			GUI_Inventory bag = JobHarness.Field<GUI_Inventory>(craft, "m_Inventory");
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(bag, "m_ShowGemBtn"));	// the bag's tabs: one at a time
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(bag, "m_ShowWeaponBtn"));
+			Assert.False(JobHarness.Field<NGUICheckbox>(bag, "m_ShowGemBtn").isChecked);
 			Drop(run, craft, 205106, JobHarness.Field<GUI_CraftItemSlot>(craft, "m_ItemSlot"));
 			Craft(run, craft, string.Format(Localization.instance.Get("Confirm_Craft"), 44));	// Crafting row 7 (level 6 to 7): base rate 44%
 			lock (run.Server.State)

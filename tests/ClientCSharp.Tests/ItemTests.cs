@@ -59,6 +59,14 @@ public class ItemTests
 		{
 			Character c = Enter(run, ch => ch.Coin = 1000);
 			GUI_Store store = OpenStore(run);
+			// The categories and each category's sub-tabs are radio groups: to the VIP boosters and back to the weapons.
+			Func<string, NGUICheckbox> tab = f => JobHarness.Field<NGUICheckbox>(store, f);
+			JobHarness.Click(tab("m_AccesoriesCatButton"));
+			JobHarness.Click(tab("m_BoosterVIPBtn"));
+			Assert.True(tab("m_BoosterVIPBtn").isChecked && !tab("m_BoosterBtn").isChecked && !tab("m_WeaponsCatButton").isChecked);
+			JobHarness.Click(tab("m_WeaponsCatButton"));
+			run.Steps(2);
+			Assert.True(tab("m_RentWeaponBtn").isChecked && !tab("m_AccesoriesCatButton").isChecked);
 			List<GUI_StoreItem> items = JobHarness.Field<List<GUI_StoreItem>>(store, "m_StoreItemList");
 			GUI_StoreItem bazooka = items.Find(i => i.ShopItem != null && i.ShopItem.Id == 201101 && i.ShopItem.ItemType == ShopItem.ShopItemType.Normal);
 			uint before = c.Coin;

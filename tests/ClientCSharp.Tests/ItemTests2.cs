@@ -177,6 +177,25 @@ public class ItemJobTests
 	}
 
 	[Fact]
+	public void AnEquipmentPartTakesADroppedItemOfItsOwnTypeOnly()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Enter(run, ch => ItemTests.Put(run, ch, 2, 0, 202101));
+			OpenBag(run, 1);
+			List<GUI_ItemEquipSlot> parts = JobHarness.Field<List<GUI_ItemEquipSlot>>(Inventory, "m_EquipmentSlotsList");
+			Icon(202101).GetComponent<UIButton>().DragDrop(parts[2].gameObject);	// a ring's part: refused
+			run.Steps(3);
+			Assert.Null(AccountTests.PopupText);
+			Icon(202101).GetComponent<UIButton>().DragDrop(parts[0].gameObject);	// the main weapon's part
+			Assert.Equal(Localization.instance.Get("Confirm_Bind"), AwaitPopup(run));
+			AccountTests.ClosePopup(true);
+			run.StepUntil(() => Equipped(0) != null && Equipped(0).ID == 202101 && Icon(202101, true) != null, "the crossbow worn");
+			run.Steps(20);	// the avatar holds it (a bow's clips)
+		}
+	}
+
+	[Fact]
 	public void DroppingAnItemOnTheSellSlotSellsItForItsPrice()
 	{
 		using (JobHarness run = new JobHarness())

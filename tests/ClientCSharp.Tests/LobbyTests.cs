@@ -367,6 +367,12 @@ public class LobbyTests
 			Menu(run, "Context_AddFriend");
 			run.StepUntil(() => Lists("Herobob", true, true), "bob a friend, online");
 			Assert.Equal(bobs.Id, me.Friends[0].Id);
+			GUI_PlayerList players = Arena.GetComponentInChildren<GUI_PlayerList>();
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(players, "m_FriendsButton"));	// the friends tab lists bob first
+			Assert.Equal("Herobob", PlayerRows[0].PlayerName);
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(players, "m_LobbyButton"));
+			Assert.Equal("Heroalice", PlayerRows[0].PlayerName);
+			Assert.False(JobHarness.Field<NGUICheckbox>(players, "m_FriendsButton").isChecked);
 
 			bob.Dispose();
 			run.StepUntil(() => Lists("Herobob", true, false), "bob offline");
@@ -421,7 +427,8 @@ public class LobbyTests
 			run.StepUntil(() => Lists("Herobob", false) && RelationsManager.Instance.FriendsList.Count == 0, "bob blacklisted");
 			Assert.Equal(bobs.Id, me.Blacks[0].Id);
 
-			JobHarness.Field<NGUICheckbox>(friends, "m_BlackListButton").isChecked = true;
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(friends, "m_BlackListButton"));
+			Assert.False(JobHarness.Field<NGUICheckbox>(friends, "m_FriendsButton").isChecked);
 			OpenFriendMenu(run, rows[0]);
 			Menu(run, "Context_RemoveBlack");
 			run.StepUntil(() => RelationsManager.Instance.BlackList.Count == 0, "bob off the blacklist");

@@ -339,6 +339,11 @@ public class MarketMailTests
 			GUI_MarketGold gold = OpenGoldMarket(run, market);
 			run.StepUntil(() => GoldRows(gold).Count == 8, "the first page");
 			Assert.Equal(2, GoldRows(gold)[0].ItemInfo.price);	// cheapest first
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(gold, "m_TabDesc"));	// the order tabs are one radio pair
+			run.StepUntil(() => GoldRows(gold)[0].ItemInfo.price == 10, "the dearest first");
+			JobHarness.Click(JobHarness.Field<NGUICheckbox>(gold, "m_TabAsc"));
+			run.StepUntil(() => GoldRows(gold)[0].ItemInfo.price == 2, "the cheapest first again");
+			Assert.False(JobHarness.Field<NGUICheckbox>(gold, "m_TabDesc").isChecked);
 			JobHarness.Click(JobHarness.Field<XUIButton>(gold, "m_NextPageBtn"));
 			run.StepUntil(() => GoldRows(gold).Count == 1, "the second page");
 			JobHarness.Click(JobHarness.Field<XUIButton>(gold, "m_PrevPageBtn"));
@@ -364,6 +369,10 @@ public class MarketMailTests
 			GUI_MarketGoldSell sell = null;
 			run.StepUntil(() => (sell = PanelManagerCtrl.GetDialogComponent<GUI_MarketGoldSell>("MarketSellGold_Dlg")) != null, "the sell dialog");
 			run.Steps(2);
+			NGUICheckbox sellGold = JobHarness.Field<NGUICheckbox>(sell, "m_SelectGold"), sellCoin = JobHarness.Field<NGUICheckbox>(sell, "m_SelectCoin");
+			JobHarness.Click(sellCoin);	// coins, then gold again: one side at a time
+			JobHarness.Click(sellGold);
+			Assert.True(sellGold.isChecked && !sellCoin.isChecked);
 			JobHarness.Field<NGUIInput>(sell, "m_ItemText").text = "100";
 			JobHarness.Field<NGUIInput>(sell, "m_PriceText").text = "200000";
 			JobHarness.Click(JobHarness.Field<XUIButton>(sell, "m_OKBtn"));

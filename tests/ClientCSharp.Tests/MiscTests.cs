@@ -176,20 +176,19 @@ public class MiscTests
 		{
 			SelectHero(run, 3, hero => hero.Tutorial = 2 | 1 << 18);
 			run.Steps(2);
-			GameObject holder = new GameObject("HintButton");
-			holder.AddComponent<XUIButton>();
-			Host.Scenes.Set(Host.Scenes.Make(holder, typeof(GUI_HintButton)), "m_Key", "Tutorial_22");
+			JobHarness.Click(JobHarness.Field<XUIButton>(Arena, "m_GoHome"));	// the home's decoration page has a hint of its own
+			run.StepUntil(() => JobHarness.CurrentPanelName == "PlayerHome_Panel", "home");
 			run.Steps(2);
 			GUI_HintButtonPanel hint = PanelManagerCtrl.GetDialogComponent<GUI_HintButtonPanel>("HintPanel_Dlg");
 			Assert.True(hint != null && hint.gameObject.activeInHierarchy);
-			Assert.Equal(Localization.instance.Get("Tutorial_22"), JobHarness.Field<NGUILabel>(hint, "m_HintText").text);
-			Assert.Equal(1, PlayerPrefs.GetInt("Tutorial_22"));
+			Assert.Equal(Localization.instance.Get("Hint_HomeDeco"), JobHarness.Field<NGUILabel>(hint, "m_HintText").text);
+			Assert.Equal(1, PlayerPrefs.GetInt("Hint_HomeDeco"));
 			run.Steps(2);
 			JobHarness.Click(JobHarness.Field<XUIButton>(hint, "m_BackBtn"));
 			Func<bool> closed = () => Array.TrueForAll(UnityEngine.Object.FindObjectsOfType(typeof(GUI_HintButtonPanel)), h => !((Component)h).gameObject.activeInHierarchy);
 			run.StepUntil(closed, "the hint closed");
 
-			holder.GetComponent<GUI_HintButton>().Setup();	// shown once per key
+			JobHarness.Field<GUI_HintButton>(GUI_HomeDecoration.Instance, "m_HintBtn").Setup();	// shown once per key
 			run.Steps(2);
 			Assert.True(closed());
 		}

@@ -6,29 +6,35 @@ using Xunit;
 /// <summary>Battles against the map's monsters (PvE) and training matches.</summary>
 public class PveBattleTests
 {
+	/// <summary>The hero (in the lobby) makes a PvE room (Goblin Cave) and starts; ends on the first turn. Turns run out after a second.</summary>
+	static Battle PlayCave(JobHarness run, Character hero)
+	{
+		lock (run.Server.State) run.Server.State.TurnSeconds = 1;
+		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
+		GUI_CreateRoom dlg = null;
+		run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
+		run.Steps(2);
+		JobHarness.Click(JobHarness.Field<NGUICheckbox>(dlg, "m_GameModePVE"));
+		run.Steps(1);
+		JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Cave";
+		JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
+		run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
+		run.Steps(2);
+		Assert.Equal(101, hero.Room.MapId);
+		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_GoButton"));
+		run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+		return hero.Battle;
+	}
+
 	[Fact]
 	public void TheCavesGoblinsSpeakOnTheirTurnAndShoot()
 	{
 		using (JobHarness run = new JobHarness())
 		{
-			lock (run.Server.State) run.Server.State.TurnSeconds = 1;	// the hero lets his turn run out
 			Character hero = RoomTests.Enter(run);
 			List<string> chat = new List<string>();
 			MenuObject.Instance.onChatResponse += (type, sender, text) => { if (type.Get() == 10) chat.Add(text); };
-			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
-			GUI_CreateRoom dlg = null;
-			run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
-			run.Steps(2);
-			JobHarness.Click(JobHarness.Field<NGUICheckbox>(dlg, "m_GameModePVE"));
-			run.Steps(1);
-			JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Cave";
-			JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
-			run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
-			run.Steps(2);
-			Assert.Equal(101, hero.Room.MapId);
-			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_GoButton"));
-			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
-			Battle battle = hero.Battle;
+			Battle battle = PlayCave(run, hero);
 			Assert.Equal(3, MainGame.Instance.targets.Count);
 			Fighter goblin = battle.Fighters[1];
 			Agent npc = MainGame.Instance.targets.Find(a => a.id == goblin.Id);
@@ -44,6 +50,23 @@ public class PveBattleTests
 			Assert.Contains(chat[0], lines);
 			Assert.Same(npc, MainGame.Instance.cur_player);
 			run.StepUntil(() => goblin.Shot && battle.Current != goblin, "the goblin's shot");
+		}
+	}
+
+	[Fact]
+	public void WinningAPvEMapOffersItsPostToTheHostPage()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Character hero = RoomTests.Enter(run);
+			Battle battle = PlayCave(run, hero);
+			lock (run.Server.State) foreach (Fighter f in battle.Fighters) if (f.Monster >= 0) f.Hp = 0;	// the goblins fall; the hero's turn runs out
+			GUI_MatchEnd end = null;
+			run.StepUntil(() => (end = (GUI_MatchEnd)Object.FindObjectOfType(typeof(GUI_MatchEnd))) != null && end.gameObject.activeInHierarchy, "the match-end dialog");
+			run.Steps(2);
+			Assert.Equal(Vector3.one, JobHarness.Field<Transform>(end, "m_PostButtonTransform").localScale);	// the post button shows on a PvE win
+			JobHarness.Click(JobHarness.Field<List<XUIButton>>(end, "m_PostPVEButton")[0]);
+			Assert.Contains("get_state(3, Heroalice, Goblin Cave, 1)", EngineHost.PageCalls);
 		}
 	}
 

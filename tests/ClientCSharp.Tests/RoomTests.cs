@@ -402,9 +402,11 @@ public class RoomTests
 		using (RawPlayer bob = new RawPlayer(run, "bob"))
 		{
 			Character hero = Enter(run);
-			CreateRoom(run, "Kick", string.Empty);
+			GUI_CreateRoom dlg = CreateRoom(run, string.Empty, string.Empty);	// no name: the room takes the map's
 			InRoomWith(run, 1);
 			Room room = hero.Room;
+			Assert.Equal(JobHarness.Field<GUI_VisualOneStateSwitch>(dlg, "m_RoomMapSwitch").CurrentString, room.Name);
+			Assert.NotEmpty(room.Name);
 			bob.Send(ProtocolGame_SendRequest.JoinRoom(room.Id, string.Empty));
 			InRoomWith(run, 2);
 			// Opening the bag marks the player busy for the room.
