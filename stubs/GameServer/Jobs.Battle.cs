@@ -11,7 +11,7 @@ using Vector2 = UnityEngine.Vector2;
 
 namespace GameServer
 {
-	/// <summary>One unit of a battle: a room member's character, or a robot (no connection) in a bot match.</summary>
+	/// <summary>One unit of a battle: a room member's character, or a robot (no connection) in a bot match or a training room.</summary>
 	public class Fighter
 	{
 		public ushort Id;
@@ -87,8 +87,8 @@ namespace GameServer
 		public readonly List<Battle> Battles = new List<Battle>();
 		/// <summary>Real-time pacing of a shot: before the first bullet position, and between positions (0.1 s of flight each).</summary>
 		public double ShotDelaySeconds = 0.3, ShotStepSeconds = 0.02;
-		/// <summary>A turn nobody acts on ends after this long; a robot thinks this long before its shot.</summary>
-		public double TurnSeconds = 20, RobotSeconds = 0.3;
+		/// <summary>A turn nobody acts on ends after this long (the client's MainGame.TimeForRound); a robot thinks this long before its shot.</summary>
+		public double TurnSeconds = 12, RobotSeconds = 0.3;
 	}
 
 	public partial class StandInServer
@@ -209,7 +209,7 @@ namespace GameServer
 			{
 				Fighter a = f;
 				int charId = a.Client == null ? 0 : a.Character.Id;
-				sbyte type = (sbyte)(a.Monster >= 0 ? 1 : 0), kind = (sbyte)(a.Monster >= 0 ? a.Monster : a.Avatar);
+				sbyte type = (sbyte)(a.Monster >= 0 ? 1 : a.Client == null ? 2 : 0), kind = (sbyte)(a.Monster >= 0 ? a.Monster : a.Avatar);
 				int gun = a.Monster >= 0 ? a.Weapons[0] : -1;
 				ToAll(b, B.uMethodID_AgentEnterWorld, p => { p.WriteUshort(a.Id); p.WriteFloat(a.Pos.x); p.WriteFloat(a.Pos.y); p.WriteInt8(type); p.WriteInt8(kind); p.WriteString(a.Name); p.WriteByte((byte)a.Level); p.WriteInt(charId); });
 				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(-1); p.WriteFloat(a.Delay); });
@@ -556,8 +556,9 @@ namespace GameServer
 
 		// ---------------- end ----------------
 		/// <summary>Ends the match when at most one team has a living fighter (a training match: none): each player gets experience (40 for a win,
-		/// 15 for a loss, 10 a kill), PvP experience in PvP rooms (20 / 5) and coins (100 / 30), then GameFinish (flag 1
-		/// for the winners); the room is idle again.</summary>
+		/// 15 for a loss, 10 a kill), PvP experience in PvP rooms (20 / 5) and coins (100 / 30), a step of each open daily quest
+		/// (PvE: when the map is cleared), then GameFinish (flag 1 for the winners, with the reward item drawn for each
+		/// winner); the room is idle again.</summary>
 		private bool Finished(Battle b)
 		{
 			foreach (Fighter f in b.Fighters)
@@ -585,10 +586,23 @@ namespace GameServer
 					f.Client.Send(M.uMethodID_UpdatePvPExp, p => p.WriteUint64(c.PvpExp));
 				}
 				PushMoney(f.Client);
-				f.Client.Send(B.uMethodID_GameFinish, p => { p.WriteByte((byte)Math.Max(winner, 0)); p.WriteInt8((sbyte)(won ? 1 : 0)); p.WriteInt(0); });
+				if (won || b.Room.GameMode != EGameMode.eGameMode_PvE)
+					foreach (SMissionTrackInfo m in c.Missions) AdvanceMission(c, m.id);
+				int reward = won ? MatchReward(b, f.Client) : 0;
+				f.Client.Send(B.uMethodID_GameFinish, p => { p.WriteByte((byte)Math.Max(winner, 0)); p.WriteInt8((sbyte)(won ? 1 : 0)); p.WriteInt(reward); });
 			}
 			Close(b);
 			return true;
+		}
+
+		/// <summary>A winner's reward: one item drawn from the treasure chests' loot (ChestLoot) into the bag; 0 when the bag is full.</summary>
+		private int MatchReward(Battle b, Connection client)
+		{
+			List<int> ids = new List<int>();
+			foreach (int[] loot in ChestLoot.Values)
+				for (int i = 1; i < loot.Length; i += 2) ids.Add(loot[i]);
+			SItemInfo item = GiveItem(client, client.Character, ids[b.Rng.Next(ids.Count)], 1);
+			return item == null ? 0 : item.ID;
 		}
 
 		private void Close(Battle b)

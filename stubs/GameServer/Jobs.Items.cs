@@ -67,20 +67,23 @@ namespace GameServer
 			return -1;
 		}
 
-		/// <summary>Whether count of the item fit in its bag (stacking onto what is there).</summary>
+		/// <summary>Whether count of the item fit in its bag (stacking onto what is there; an item that doesn't stack takes a slot each).</summary>
 		internal static bool HasRoom(Character c, int itemId, int count)
 		{
 			byte bagId = BagFor(itemId);
 			if (Stacks(itemId))
+			{
 				foreach (SItemInfo i in c.Bag(bagId).Values)
 					if (i.ID == itemId && i.flag == 0) return true;
-			return FreeSlot(c, bagId) >= 0;
+				count = 1;
+			}
+			return Capacity(c, bagId) - c.Bag(bagId).Count >= count;
 		}
 
 		/// <summary>
 		/// Puts count of an item in the character's bag (bag 3 for decorations, else bag 2), stacking where the
-		/// item stacks, and pushes NotifyItemUpdate when client is given. Returns the bag's item, or null when the
-		/// bag is full or the id is unknown.
+		/// item stacks (else one a slot), and pushes NotifyItemUpdate when client is given. Returns the bag's item
+		/// (the last one), or null when the bag is full or the id is unknown.
 		/// </summary>
 		internal SItemInfo GiveItem(Connection client, Character c, int itemId, int count, ushort flag = 0, long validTime = 0)
 		{
@@ -91,18 +94,23 @@ namespace GameServer
 				foreach (SItemInfo i in c.Bag(bagId).Values)
 					if (i.ID == itemId && i.flag == 0) { item = i; break; }
 			if (item != null)
+			{
 				item.count += count;
-			else
+				if (client != null) PushItemUpdate(client, bagId, item);
+				return item;
+			}
+			int slots = Stacks(itemId) ? 1 : count;
+			if (Capacity(c, bagId) - c.Bag(bagId).Count < slots) return null;
+			for (int n = 0; n < slots; n++)
 			{
 				int slot = FreeSlot(c, bagId);
-				if (slot < 0) return null;
-				item = State.NewItem(itemId, count, slot);
+				item = State.NewItem(itemId, count / slots, slot);
 				item.flag = flag;
 				item.validTime = validTime;
 				item.durability = Durability(itemId);
 				c.Bag(bagId)[slot] = item;
+				if (client != null) PushItemUpdate(client, bagId, item);
 			}
-			if (client != null) PushItemUpdate(client, bagId, item);
 			return item;
 		}
 

@@ -281,22 +281,16 @@ namespace GameServer
 			client.Send(ProtocolGame_METHOD.uMethodID_UpdateDayMissionTrackInfo, p => SMissionTrackInfo.Write(p, m));
 		}
 
-		/// <summary>A quest's event happened to the character (the quest table has no counts: one event does
-		/// it). Areas whose events are quests (a battle won, a map cleared ...) call this; the player, if online,
-		/// is told of the progress.</summary>
-		public void AdvanceDayMission(Character c, int questId)
-		{
-			lock (State)
-				AdvanceMission(c, questId);
-		}
-
+		/// <summary>A finished match counts a step of the character's quest (the battle area calls this); the
+		/// quest is finished when its steps reach the quest table's Count. The player, if online, is told of
+		/// the progress.</summary>
 		private void AdvanceMission(Character c, int questId)
 		{
 			SMissionTrackInfo m = Mission(c, questId);
 			if (m == null || m.finish)
 				return;
 			m.nowcount++;
-			m.finish = true;
+			m.finish = m.nowcount >= int.Parse(DataManager.LoadTable("Quests").Find(row => int.Parse(row[0]) == questId)[2]);
 			Connection client = OnlineAs(c);
 			if (client != null)
 				PushMission(client, m);

@@ -19,7 +19,7 @@ namespace GameServer
 	}
 
 	/// <summary>A room kept in memory: the settings as the creator sent them (map, mode, password ...), its master
-	/// and its members. State is an ERoomState value; Robots counts AI opponents of a quick bot match.</summary>
+	/// and its members. State is an ERoomState value; Robots counts AI opponents of a quick bot match or a training room.</summary>
 	public class Room
 	{
 		public int Id;
@@ -54,7 +54,7 @@ namespace GameServer
 			info.moneyType = Settings.moneyType;
 			info.moneyVal = Settings.moneyVal;
 			info.maxNum = (sbyte)Settings.maxNum;
-			info.password = Settings.password;
+			info.password = Settings.password.Length > 0 ? "*" : string.Empty;	// a mark; the join checks the real one
 			info.minLevel = Settings.level;
 			info.gameMode = Settings.gameMode;
 			info.setting = Settings.setting;
@@ -164,6 +164,7 @@ namespace GameServer
 				s.level = Level(mapId).Level;
 				return 0;
 			case EGameMode.eGameMode_Train:
+				s.maxNum = 2;	// the player and the robot
 				return Level(mapId) == null ? E.eMapError_MapNoExist : 0;
 			default:
 				if (mapId != -1 && (Level(mapId) == null || Level(mapId).Mode != 0)) return E.eGS_MapError;
@@ -219,6 +220,7 @@ namespace GameServer
 			info.ID = c.Id;
 			info.avatar = c.Avatar;
 			info.level = c.Level;
+			info.pvpRank = c.PvpRank;
 			info.mainweapon = -1;
 			info.simpleEquipmentlist = new vectorPlayerSimpleEquipment();
 			foreach (SItemInfo item in c.Bag(1).Values)
@@ -280,7 +282,8 @@ namespace GameServer
 			return m;
 		}
 
-		/// <summary>SRoomSettingInfo: checked, kept as the room's settings; a training room starts its match at once.</summary>
+		/// <summary>SRoomSettingInfo: checked, kept as the room's settings; a training room (the client's tutorial-mode room)
+		/// starts its match at once against a robot to practice on.</summary>
 		private void CreateRoom(Connection client, Packet request)
 		{
 			SRoomSettingInfo s;
@@ -292,7 +295,10 @@ namespace GameServer
 			Room room = NewRoom(client, s);
 			client.Send(M.uMethodID_CreateRoomOK, p => { p.WriteInt(room.Id); SRoomSettingInfo.Write(p, s); });
 			if (s.gameMode.Get() == EGameMode.eGameMode_Train)
+			{
+				room.Robots = 1;
 				StartMatch(room);
+			}
 		}
 
 		/// <summary>roomID, password.</summary>

@@ -1,5 +1,5 @@
 // Stand-in game server program: `GameServer [--game-port N] [--web-port N] [--account name:password]...
-// [--tournament title]...` (a tournament that opens for entry in 10 minutes and runs an hour).
+// [--tournament title]...` (a quick-match tournament, open for entry until it starts in 10 minutes; it runs an hour).
 // Ports also come from STANDIN_GAME_PORT / STANDIN_WEB_PORT (defaults 7001 and 7080).
 using System;
 using System.Threading;
@@ -18,7 +18,7 @@ namespace GameServer
 				if (args[i] == "--game-port") gamePort = int.Parse(args[i + 1]);
 				else if (args[i] == "--web-port") webPort = int.Parse(args[i + 1]);
 				else if (args[i] == "--tournament")
-					server.State.AddTournament(args[i + 1], ETournamentMode.eTournamentMode_Normal, TimeSpan.FromMinutes(10), TimeSpan.FromHours(1), 2, 800009);
+					server.State.AddTournament(args[i + 1], ETournamentMode.eTournamentMode_DemonRush, TimeSpan.FromMinutes(10), TimeSpan.FromHours(1), 2, 800009);
 				else if (args[i] == "--account")
 				{
 					string[] pair = args[i + 1].Split(':', 2);

@@ -65,14 +65,15 @@ public class ItemTests
 			JobHarness.Click(JobHarness.Field<XUIButton>(bazooka, "m_BuyButton"));
 			run.Steps(2);
 			GUI_Buy buy = PanelManagerCtrl.GetDialogComponent<GUI_Buy>("Buy_Dlg");
+			AccountTests.Tap(JobHarness.Field<UIButton>(JobHarness.Field<GUI_NumberField>(buy, "m_NumberText"), "m_AddButton"));	// two of them
 			AccountTests.Tap(JobHarness.Field<UIButton>(buy, "m_BuyButton"));
 			run.StepUntil(() => InBag(201101) && buy == null, "the bought item, the buy dialog closed");
 			Assert.True(Shown("BuySuccess_Dlg"));
 			JobHarness.Click(JobHarness.Field<List<XUIButton>>(PanelManagerCtrl.GetDialogComponent<GUI_BuySuccess>("BuySuccess_Dlg"), "m_PostButton")[0]);
 			Assert.Contains("get_state(2, " + PlayerInfomation.Instance.NickName + ", Bazooka, 0)", EngineHost.PageCalls);	// posted to the host page
-			Assert.Equal(before - 500, c.Coin);
+			Assert.Equal(before - 1000, c.Coin);
 			Assert.Equal(c.Coin, PlayerInfomation.Instance.MoneyInfo.coin);
-			Assert.Contains(PlayerInfomation.Instance.PlayerBagItemDict.Values, i => i.ID == 201101);
+			run.StepUntil(() => new List<SItemInfo>(PlayerInfomation.Instance.PlayerBagItemDict.Values).FindAll(i => i.ID == 201101 && i.count == 1).Count == 2, "a bag slot each");	// a weapon doesn't stack
 		}
 	}
 

@@ -306,26 +306,34 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void AFinishedQuestIsAnnouncedAndClaimedFromTheLobby()
+	public void AWonMatchStepsTheQuestsAndAFinishedOneIsClaimedFromTheLobby()
 	{
 		using (JobHarness run = new JobHarness())
+		using (RoomTests.RawPlayer bob = new RoomTests.RawPlayer(run, "bob"))
 		{
-			Character me = Enter(run);
-			List<GUI_DailyQuestItem> rows = QuestRows(run);
-			run.StepUntil(() => PlayerInfomation.Instance.QuestList.Count == 3, "the three quests");
-			int id = me.Missions[1].id;
-			uint coin = me.Coin;
-
-			run.Server.AdvanceDayMission(me, id);	// e.g. a battle won
+			Character me;
+			BattleTests.StartBattle(run, bob, out me);
+			bob.Send(ProtocolGame_SendRequest.LeaveRoom());	// bob runs away: the hero wins
 			GUI_FloatingInfo notice = PanelManagerCtrl.GetDialogComponent<GUI_FloatingInfo>("FloatingInfo_Dlg");
 			run.StepUntil(() => JobHarness.Field<NGUILabel>(notice, "m_Title").text == "Quest Complete", "the quest-complete notice");
+			Assert.True(me.Missions.TrueForAll(m => m.nowcount == 1));
+			int id = me.Missions.Find(m => m.finish).id;	// a quest of Count 1
+			run.StepUntil(() => PlayerInfomation.Instance.MatchEndRewardID != 0, "the winner's reward item");
+			Assert.Contains(me.Bag(2).Values, i => i.ID == PlayerInfomation.Instance.MatchEndRewardID);
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && MainGame.Instance == null, "back in the room");
+			run.Steps(5);
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_ExitButton"));
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Arena_Panel", "the lobby");
+			List<GUI_DailyQuestItem> rows = QuestRows(run);
 			run.StepUntil(() => rows[0].ItemInfo.id == id, "the finished quest on top");	// finished quests come first
+			uint coin = me.Coin;
 
 			JobHarness.Click(rows[0].GetComponent<XUIButton>());
-			GUI_DailyQuestFinish reward = PanelManagerCtrl.GetDialogComponent<GUI_DailyQuestFinish>("QuestSuccess_Dlg");
-			run.StepUntil(() => reward.m_GetRewardID == id && PlayerInfomation.Instance.QuestList.Count == 2, "the reward");
+			GUI_DailyQuestFinish done = PanelManagerCtrl.GetDialogComponent<GUI_DailyQuestFinish>("QuestSuccess_Dlg");
+			run.StepUntil(() => done.m_GetRewardID == id && !PlayerInfomation.Instance.QuestList.Exists(q => q.id == id), "the reward");
 			Assert.Equal(coin + (uint)StandInServer.MissionRewardCoin, me.Coin);
 			Assert.True(me.Missions.Find(m => m.id == id).reward);
+			Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -101,6 +102,46 @@ public class TutorialTests
 			Assert.Equal("yes", PlayerPrefs.GetString("TutorialFinished"));
 			run.StepUntil(() => PanelTutorial.Instance.GetTutorialCompleteFlag(17), "the PC tutorial's bit echoed back");
 			lock (run.Server.State) Assert.Equal(2 | 1 << 17, hero.Tutorial);	// declined first offer, PC controls learnt
+		}
+	}
+
+	/// <summary>A new player (level 1) in a training room, the client's tutorial-mode match: his hit on the robot (an agent of
+	/// type 2) moves the match's hint chain on (with no card: to the teleport, state 2) and tells the server.</summary>
+	[Fact]
+	public void ANewPlayersHitOnTheTrainingRobotStartsTheMatchHints()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Character hero = RoomTests.Enter(run, 1);
+			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_QuickGame"));
+			GUI_QuickGame quick = null;
+			run.StepUntil(() => (quick = (GUI_QuickGame)UnityEngine.Object.FindObjectOfType(typeof(GUI_QuickGame))) != null && quick.gameObject.activeInHierarchy, "the quick game");
+			run.Steps(2);
+			JobHarness.Click(JobHarness.Field<XUIButton>(quick, "m_TrainingBtn"));
+			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null && MainGame.Instance.cur_player.isMine(), "the hero's turn");
+			Fighter me = hero.Battle.Fighters[0], robot = hero.Battle.Fighters[1];
+			Agent target = MainGame.Instance.targets.Find(a => a.id == robot.Id);
+			Assert.True(MainGame.Instance.inTutorial);
+			Assert.Equal(2, target.agentType);
+
+			// The fire the charge button lets go of, with the charge that lands nearest the robot on the server's own flight.
+			Vector3 from = MainGame.Instance.minePlayer.GetGunpoint();
+			Vector2 dir = new Vector2(1f, 1f).normalized;
+			float best = 1f, miss = float.MaxValue;
+			lock (run.Server.State)
+				for (float power = 0.3f; power <= 1f; power += 0.002f)
+				{
+					List<Vector2> path = new List<Vector2>();
+					StandInServer.Fly(hero.Battle, me, from, dir * (me.Gun.Speed * power), me.Gun.BulletTime, path);
+					float d = (path[path.Count - 1] - robot.Pos - new Vector2(0f, 1f)).magnitude;
+					if (d < miss) { miss = d; best = power; }
+				}
+			WeaponBase gun = MainGame.Instance.minePlayer.wm.GetCurrentWeapon();
+			gun.ShootClient(from + (Vector3)dir, best * gun.MaxPower);
+			run.StepUntil(() => MainGame.Instance.TutoralState == 2, "the hint state");
+			run.StepUntil(() => (int)target.health == robot.Hp, "the hit on the robot");
+			Assert.True(robot.Hp < robot.MaxHp - 10);
+			Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
 		}
 	}
 }
