@@ -91,7 +91,6 @@ public class PveBattleTests
 			run.StepUntil(() => mine.wm.GetCurrentWeapon().WeaponData.Id == 201001, "the tenth practice weapon");
 			Assert.Equal(9, me.Weapon);
 			Assert.Equal(201001, me.Gun.Id);
-			EngineHost.Exceptions.RemoveAll(e => e.StackTrace.Contains("GUI_HealthBar.Setup"));	// a known fault: the stand-in's room player info has no rank
 		}
 	}
 }
