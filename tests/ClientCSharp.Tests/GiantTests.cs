@@ -11,21 +11,7 @@ public class GiantTests
 		using (JobHarness run = new JobHarness())
 		{
 			Character hero = RoomTests.Enter(run);	// level 10, as the castle needs
-			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
-			GUI_CreateRoom dlg = null;
-			run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
-			run.Steps(2);
-			JobHarness.Click(JobHarness.Field<NGUICheckbox>(dlg, "m_GameModePVE"));
-			run.Steps(1);
-			GUI_VisualOneStateSwitch maps = JobHarness.Field<GUI_VisualOneStateSwitch>(dlg, "m_RoomMapSwitch");
-			for (int i = 0; i < maps.m_CircularList.Count; i++)
-				if (maps.m_CircularList[i] == "Dark Castle") maps.SwitchTo(i);
-			JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
-			run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
-			run.Steps(2);
-			Assert.Equal(102, hero.Room.MapId);
-			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_GoButton"));
-			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+			PveBattleTests.PlayCave(run, hero, "Dark Castle", 102, 0);
 
 			// The giant idles (its looping idle runs on) until a fall.
 			Animation giant = GameObject.Find("/CH_LP_Giant").animation;

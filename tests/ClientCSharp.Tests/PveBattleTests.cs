@@ -6,21 +6,25 @@ using Xunit;
 /// <summary>Battles against the map's monsters (PvE) and training matches.</summary>
 public class PveBattleTests
 {
-	/// <summary>The hero (in the lobby) makes a PvE room (Goblin Cave) and starts; ends on the first turn. Turns run out after a second.</summary>
-	static Battle PlayCave(JobHarness run, Character hero)
+	/// <summary>The hero (in the lobby) makes a PvE room (the map, Goblin Cave by default) and starts; ends on the first
+	/// turn. Turns run out after a second where turnSeconds says so.</summary>
+	internal static Battle PlayCave(JobHarness run, Character hero, string map = null, int mapId = 101, int turnSeconds = 1)
 	{
-		lock (run.Server.State) run.Server.State.TurnSeconds = 1;
+		if (turnSeconds > 0) lock (run.Server.State) run.Server.State.TurnSeconds = turnSeconds;
 		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
 		GUI_CreateRoom dlg = null;
 		run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
 		run.Steps(2);
 		JobHarness.Click(JobHarness.Field<NGUICheckbox>(dlg, "m_GameModePVE"));
 		run.Steps(1);
+		GUI_VisualOneStateSwitch maps = JobHarness.Field<GUI_VisualOneStateSwitch>(dlg, "m_RoomMapSwitch");
+		for (int i = 0; map != null && i < maps.m_CircularList.Count; i++)
+			if (maps.m_CircularList[i] == map) maps.SwitchTo(i);
 		JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Cave";
 		JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
 		run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
 		run.Steps(2);
-		Assert.Equal(101, hero.Room.MapId);
+		Assert.Equal(mapId, hero.Room.MapId);
 		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_InRoomPanel>("Room_Panel"), "m_GoButton"));
 		run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
 		return hero.Battle;
