@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drop target of a furnace page that works on one piece of equipment from the bag (enchant,
-/// extract): shows it and hands it to its page.
+/// Drop target that takes one item from the bag, shows it and hands it to its page: a furnace
+/// page's piece of equipment (enchant, extract), or a mail's attachment (GUI_MailItemSlot).
 /// </summary>
 public abstract class GUI_CraftPageItemSlot : MonoBehaviour
 {
@@ -51,8 +51,14 @@ public abstract class GUI_CraftPageItemSlot : MonoBehaviour
 			m_Icon.Hide(false);
 			MenuObject.Instance.LoadIcon(item, data, m_Icon.gameObject);
 		}
-		SoundManager.Instance.UISounds.Play("Furnace-ItemUpdate", gameObject);
+		if (ItemSound != null)
+		{
+			SoundManager.Instance.UISounds.Play(ItemSound, gameObject);
+		}
 	}
+
+	/// <summary>The sound SetItem plays (none: null).</summary>
+	protected virtual string ItemSound { get { return "Furnace-ItemUpdate"; } }
 
 	/// <summary>
 	/// The slot's own draggable (if any) carries the item too, for its tooltip and clicks.

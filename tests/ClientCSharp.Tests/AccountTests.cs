@@ -101,13 +101,7 @@ public class AccountTests
 		GUI_Login login = GUI_Login.instance;
 		JobHarness.Field<NGUIInputSaved>(login, "m_myNameEditText").text = name;
 		JobHarness.Field<NGUIInput>(login, "m_myPassWordEditText").text = password;
-		JobHarness.Click(JobHarness.Field<XUIButton>(login, "m_LoginBtn"));
-		GUI_LoginServer servers = null;
-		run.StepUntil(() => (servers = PanelManagerCtrl.GetDialogComponent<GUI_LoginServer>("LoginServer_Dlg")) != null
-			&& servers.gameObject.activeInHierarchy && servers.serverListTable.transform.childCount > 0, "the server list");
-		run.Steps(2);
-		JobHarness.Click(servers.serverListTable.transform.GetChild(0).GetComponent<XUIButton>());
-		run.StepUntil(() => JobHarness.CurrentPanelName == "ChooseCharacter_Panel", "the character list");
+		LoginTests.SubmitLogin(run, login);
 		run.Steps(2);
 	}
 

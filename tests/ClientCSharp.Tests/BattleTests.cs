@@ -8,39 +8,39 @@ using M = ProtocolGame_METHOD;
 /// <summary>Battles: a room's match from loading to the end, on the stand-in server's battle replies.</summary>
 public class BattleTests
 {
-	/// <summary>The hero (this program, a bazooka and the given slot/item pairs in his equipment bag) makes a team room
-	/// through the GUI, bob (a raw player) joins and is ready, the hero starts; both load the map and the match begins.
-	/// Ends on the hero's first turn.</summary>
-	internal static Battle StartBattle(JobHarness run, RoomTests.RawPlayer bob, out Character hero, params int[] items)
+	/// <summary>The hero (this program, of the level, a bazooka and the given slot/item pairs in his equipment bag, the PC
+	/// controls) makes a team room of the name through the GUI; ends in the room.</summary>
+	internal static Character HeroInRoom(JobHarness run, int level, string room, int[] items)
 	{
+		Character hero;
 		lock (run.Server.State)
 		{
 			run.Server.State.AddAccount("alice", "secret");
-			hero = run.Server.State.AddCharacter(run.Server.State.Accounts["alice"], "Heroalice", 0, 10);
+			hero = run.Server.State.AddCharacter(run.Server.State.Accounts["alice"], "Heroalice", 0, level);
 			hero.Bag(1)[0] = run.Server.State.NewItem(201101, 1, 0);
 			for (int i = 0; i < items.Length; i += 2) hero.Bag(1)[items[i]] = run.Server.State.NewItem(items[i + 1], 1, items[i]);
 		}
 		LoginTests.LogIn(run, "alice", "secret");
 		AccountTests.ChooseAndPlay(run, 0);
 		run.StepUntil(() => PlayerInfomation.Instance.HasWeaponsEquipped(), "the equipped weapon");
-		// The keyboard controls: PC in the options (a character's first entry sets the touch controls).
-		AccountTests.Tap(JobHarness.Field<UIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_OptionSettings"));
-		GUI_OptionMenu options = null;
-		run.StepUntil(() => (options = PanelManagerCtrl.GetDialogComponent<GUI_OptionMenu>("OptionMenu_Dlg")) != null && options.gameObject.activeInHierarchy, "the options");
-		run.Steps(2);
-		JobHarness.Click(JobHarness.Field<NGUICheckbox[]>(options, "m_ControlTypeBtn")[0]);
-		JobHarness.Click(JobHarness.Field<XUIButton>(options, "m_OptionOKBtn"));
-		run.Steps(2);
+		MiscTests.ChoosePcControls(run);	// a character's first entry sets the touch controls
 		if (AccountTests.PopupText != null) AccountTests.ClosePopup(false);	// the control tutorial's offer
 		Assert.Equal(InputController.ControllerType.PC, InputController.controlType);
 		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
 		GUI_CreateRoom dlg = null;
 		run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
 		run.Steps(2);
-		JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Duel";
+		JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = room;
 		JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
-		Character h = hero;
-		run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && h.Room != null, "the room");
+		run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && hero.Room != null, "the room");
+		return hero;
+	}
+
+	/// <summary>The hero (level 10, HeroInRoom) makes a team room, bob (a raw player) joins and is ready, the hero starts;
+	/// both load the map and the match begins. Ends on the hero's first turn.</summary>
+	internal static Battle StartBattle(JobHarness run, RoomTests.RawPlayer bob, out Character hero, params int[] items)
+	{
+		hero = HeroInRoom(run, 10, "Duel", items);
 		bob.Send(ProtocolGame_SendRequest.JoinRoom(hero.Room.Id, string.Empty));
 		bob.Send(ProtocolGame_SendRequest.RoomReady());
 		run.StepUntil(() => PlayerInfomation.Instance.RoomPlayerCount == 2 && PlayerInfomation.Instance.RoomStatus.AllPlayersAreReady, "bob ready");
@@ -128,21 +128,28 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>The shot power whose flight (the server's own) lands nearest the target.</summary>
+	internal static float BestPower(JobHarness run, Battle battle, Fighter shooter, Fighter target, Vector2 from, Vector2 dir)
+	{
+		float best = 1f, miss = float.MaxValue;
+		lock (run.Server.State)
+			for (float power = 0.3f; power <= 1f; power += 0.002f)
+			{
+				List<Vector2> path = new List<Vector2>();
+				StandInServer.Fly(battle, shooter, from, dir * (shooter.Gun.Speed * power), shooter.Gun.BulletTime, path);
+				float d = (path[path.Count - 1] - target.Pos - new Vector2(0f, 1f)).magnitude;
+				if (d < miss) { miss = d; best = power; }
+			}
+		return best;
+	}
+
 	/// <summary>Bob, on his turn, throws at the hero: the power that lands nearest the hero on the server's own flight.</summary>
 	static void BobThrowsAtTheHero(JobHarness run, RoomTests.RawPlayer bob, Battle battle)
 	{
 		Fighter me = battle.Fighters[0], him = battle.Fighters[1];
 		run.StepUntil(() => battle.Current == him, "bob's turn");
 		Vector2 from = him.Pos + new Vector2(-0.5f, 1f), dir = new Vector2(-1f, 1f).normalized;
-		float best = 1f, miss = float.MaxValue;
-		lock (run.Server.State)
-			for (float power = 0.3f; power <= 1f; power += 0.002f)
-			{
-				List<Vector2> path = new List<Vector2>();
-				StandInServer.Fly(battle, him, from, dir * (him.Gun.Speed * power), him.Gun.BulletTime, path);
-				float d = (path[path.Count - 1] - me.Pos - new Vector2(0f, 1f)).magnitude;
-				if (d < miss) { miss = d; best = power; }
-			}
+		float best = BestPower(run, battle, him, me, from, dir);
 		int turn = battle.Turn;
 		bob.Send(ProtocolBattle_SendRequest.AgentTryShoot(from, dir, best));
 		run.StepUntil(() => battle.Turn != turn || battle.Over, "bob's shot");

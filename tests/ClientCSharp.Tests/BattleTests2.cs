@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -11,38 +10,16 @@ public class BattleJobTests
 {
 	static Agent Mine { get { return MainGame.Instance.minePlayer; } }
 
-	/// <summary>As BattleTests.StartBattle with four: the hero (level 2, the given slot/item pairs) makes a team room,
+	/// <summary>As BattleTests.StartBattle with four: the hero (level 2, the given slot/item pairs) makes a team room (HeroInRoom),
 	/// bob joins the other team, carol the hero's, dave bob's (all level 1); the match begins on the hero's turn.</summary>
 	static Battle StartParty(JobHarness run, RoomTests.RawPlayer[] raws, out Character hero, params int[] items)
 	{
 		lock (run.Server.State)
 		{
-			run.Server.State.AddAccount("alice", "secret");
-			hero = run.Server.State.AddCharacter(run.Server.State.Accounts["alice"], "Heroalice", 0, 2);
-			hero.Bag(1)[0] = run.Server.State.NewItem(201101, 1, 0);
-			for (int i = 0; i < items.Length; i += 2) hero.Bag(1)[items[i]] = run.Server.State.NewItem(items[i + 1], 1, items[i]);
 			run.Server.State.ShotDelaySeconds = 0.05;
 			run.Server.State.ShotStepSeconds = 0.005;
 		}
-		LoginTests.LogIn(run, "alice", "secret");
-		AccountTests.ChooseAndPlay(run, 0);
-		run.StepUntil(() => PlayerInfomation.Instance.HasWeaponsEquipped(), "the equipped weapon");
-		AccountTests.Tap(JobHarness.Field<UIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_OptionSettings"));
-		GUI_OptionMenu options = null;
-		run.StepUntil(() => (options = PanelManagerCtrl.GetDialogComponent<GUI_OptionMenu>("OptionMenu_Dlg")) != null && options.gameObject.activeInHierarchy, "the options");
-		run.Steps(2);
-		JobHarness.Click(JobHarness.Field<NGUICheckbox[]>(options, "m_ControlTypeBtn")[0]);
-		JobHarness.Click(JobHarness.Field<XUIButton>(options, "m_OptionOKBtn"));
-		run.Steps(2);
-		if (AccountTests.PopupText != null) AccountTests.ClosePopup(false);
-		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_CreateGame"));
-		GUI_CreateRoom dlg = null;
-		run.StepUntil(() => (dlg = (GUI_CreateRoom)Object.FindObjectOfType(typeof(GUI_CreateRoom))) != null && dlg.gameObject.activeInHierarchy, "the create-room dialog");
-		run.Steps(2);
-		JobHarness.Field<NGUIInput>(dlg, "m_RoomName").text = "Trio";
-		JobHarness.Click(JobHarness.Field<XUIButton>(dlg, "m_startButton"));
-		Character h = hero;
-		run.StepUntil(() => JobHarness.CurrentPanelName == "Room_Panel" && h.Room != null, "the room");
+		hero = BattleTests.HeroInRoom(run, 2, "Trio", items);
 		foreach (RoomTests.RawPlayer p in raws)
 		{
 			p.Send(ProtocolGame_SendRequest.JoinRoom(hero.Room.Id, string.Empty));
@@ -75,16 +52,7 @@ public class BattleJobTests
 			{
 				Vector2 from = shooter.Pos + new Vector2(0.5f * System.Math.Sign(target.Pos.x - shooter.Pos.x), 1f);
 				Vector2 dir = new Vector2(System.Math.Sign(target.Pos.x - shooter.Pos.x), 1f).normalized;
-				float best = 1f, miss = float.MaxValue;
-				lock (run.Server.State)
-					for (float power = 0.3f; power <= 1f; power += 0.002f)
-					{
-						List<Vector2> path = new List<Vector2>();
-						StandInServer.Fly(battle, shooter, from, dir * (shooter.Gun.Speed * power), shooter.Gun.BulletTime, path);
-						float d = (path[path.Count - 1] - target.Pos - new Vector2(0f, 1f)).magnitude;
-						if (d < miss) { miss = d; best = power; }
-					}
-				raw.Send(ProtocolBattle_SendRequest.AgentTryShoot(from, dir, best));
+				raw.Send(ProtocolBattle_SendRequest.AgentTryShoot(from, dir, BattleTests.BestPower(run, battle, shooter, target, from, dir)));
 			}
 			else if (now.Client.Character == battle.Fighters[0].Character)
 			{

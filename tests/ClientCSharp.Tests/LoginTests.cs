@@ -22,7 +22,12 @@ public class LoginTests
 	/// <summary>Logs in with the account and chooses the first server; ends on ChooseCharacter_Panel.</summary>
 	internal static void LogIn(JobHarness run, string name, string password)
 	{
-		GUI_Login login = OpenLogin(run, name, password);
+		SubmitLogin(run, OpenLogin(run, name, password));
+	}
+
+	/// <summary>Sends the login typed in and chooses the first server; ends on ChooseCharacter_Panel.</summary>
+	internal static void SubmitLogin(JobHarness run, GUI_Login login)
+	{
 		JobHarness.Click(JobHarness.Field<XUIButton>(login, "m_LoginBtn"));
 		GUI_LoginServer servers = null;
 		run.StepUntil(() => (servers = PanelManagerCtrl.GetDialogComponent<GUI_LoginServer>("LoginServer_Dlg")) != null

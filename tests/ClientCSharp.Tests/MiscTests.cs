@@ -65,6 +65,15 @@ public class MiscTests
 		return options;
 	}
 
+	/// <summary>The options' PC controls, confirmed.</summary>
+	internal static void ChoosePcControls(JobHarness run)
+	{
+		GUI_OptionMenu options = OpenOptions(run);
+		JobHarness.Click(JobHarness.Field<NGUICheckbox[]>(options, "m_ControlTypeBtn")[0]);
+		JobHarness.Click(JobHarness.Field<XUIButton>(options, "m_OptionOKBtn"));
+		run.Steps(2);
+	}
+
 	[Fact]
 	public void OptionsAreSavedToPrefsAndAppliedByInit()
 	{

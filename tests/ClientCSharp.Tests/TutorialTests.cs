@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -64,13 +63,7 @@ public class TutorialTests
 		{
 			// A keyboard player: declines the first offer, picks the PC controls, accepts the control tutorial.
 			AccountTests.EnterWorld(run);
-			AccountTests.Tap(JobHarness.Field<UIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_OptionSettings"));
-			GUI_OptionMenu options = null;
-			run.StepUntil(() => (options = PanelManagerCtrl.GetDialogComponent<GUI_OptionMenu>("OptionMenu_Dlg")) != null && options.gameObject.activeInHierarchy, "the options");
-			run.Steps(2);
-			JobHarness.Click(JobHarness.Field<NGUICheckbox[]>(options, "m_ControlTypeBtn")[0]);
-			JobHarness.Click(JobHarness.Field<XUIButton>(options, "m_OptionOKBtn"));
-			run.Steps(2);
+			MiscTests.ChoosePcControls(run);
 			Assert.Equal(Localization.instance.Get("Confirm_ControlChange"), AccountTests.PopupText);
 			AccountTests.ClosePopup(true);
 			run.StepUntil(() => Application.loadedLevelName == "tutorialm" && MainGame.Instance is MainTutorial, "the tutorial map");
@@ -132,15 +125,7 @@ public class TutorialTests
 			// The fire the charge button lets go of, with the charge that lands nearest the robot on the server's own flight.
 			Vector3 from = MainGame.Instance.minePlayer.GetGunpoint();
 			Vector2 dir = new Vector2(1f, 1f).normalized;
-			float best = 1f, miss = float.MaxValue;
-			lock (run.Server.State)
-				for (float power = 0.3f; power <= 1f; power += 0.002f)
-				{
-					List<Vector2> path = new List<Vector2>();
-					StandInServer.Fly(hero.Battle, me, from, dir * (me.Gun.Speed * power), me.Gun.BulletTime, path);
-					float d = (path[path.Count - 1] - robot.Pos - new Vector2(0f, 1f)).magnitude;
-					if (d < miss) { miss = d; best = power; }
-				}
+			float best = BattleTests.BestPower(run, hero.Battle, me, robot, from, dir);
 			WeaponBase gun = MainGame.Instance.minePlayer.wm.GetCurrentWeapon();
 			gun.ShootClient(from + (Vector3)dir, best * gun.MaxPower);
 			run.StepUntil(() => MainGame.Instance.TutoralState == 2, "the hint state");
