@@ -321,6 +321,9 @@ public class AccountTests
 			run.StepUntil(() => PlayerInfomation.Instance.CharacterCount == 1, "the deletion");
 			Assert.Equal(kept, Assert.Single(alice.Characters).Id);
 			Assert.Equal("Hero1", ChoosePanel.m_m_myRightChoose1Name.Text);
+			run.Steps(2);	// the emptied slot's choose panel has left the screen
+			Assert.False(ChoosePanel.m_myRightChoose3Panel.gameObject.activeInHierarchy);
+			Assert.True(ChoosePanel.m_myRightCreate3Panel.gameObject.activeInHierarchy);
 		}
 	}
 

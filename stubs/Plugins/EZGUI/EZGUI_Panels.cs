@@ -1,8 +1,8 @@
 // Stand-in for the EZGUI UI kit (Above and Beyond Software): panels and their transitions -
 // EZTransition, UIPanelBase, UIPanel, UIInteractivePanel, UIPanelManager (its enums) and the
 // kit's animation driver EZAnimator. Nothing animates: a transition lasts one frame. BringIn
-// makes the panel's GameObject active at once; a dismiss makes it inactive when it ends, where the
-// panel's deactivateAllOnDismiss is set (as a scene sets it; default false). Each
+// makes the panel's GameObject active at once; a dismiss makes it inactive when it ends, unless the
+// panel's deactivateAllOnDismiss is cleared (as a scene clears it for a panel it shows by other means). Each
 // panel has the kit's four transitions (index = UIPanelManager.SHOW_MODE); their end delegates
 // fire in the EZAnimator's LateUpdate of the frame after the transition started (so a panel
 // instantiated and brought in during a frame has run Start first). Starting a transition ends
@@ -42,7 +42,7 @@ public class UIPanelBase : MonoBehaviour
 {
 	[System.NonSerialized] EZTransition[] m_Transitions;
 	[System.NonSerialized] EZTransition m_Running;
-	public bool deactivateAllOnDismiss;
+	public bool deactivateAllOnDismiss = true;
 
 	EZTransition[] Transitions
 	{
