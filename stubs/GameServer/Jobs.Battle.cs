@@ -210,9 +210,9 @@ namespace GameServer
 				Fighter a = f;
 				int charId = a.Client == null ? 0 : a.Character.Id;
 				sbyte type = (sbyte)(a.Monster >= 0 ? 1 : a.Client == null ? 2 : 0), kind = (sbyte)(a.Monster >= 0 ? a.Monster : a.Avatar);
-				int gun = a.Monster >= 0 ? a.Weapons[0] : -1;
+				int gun = a.Client == null ? a.Weapons[0] : -1, gun2 = a.Client == null && a.Weapons.Count > 1 ? a.Weapons[1] : -1;	// robots and monsters are armed from here
 				ToAll(b, B.uMethodID_AgentEnterWorld, p => { p.WriteUshort(a.Id); p.WriteFloat(a.Pos.x); p.WriteFloat(a.Pos.y); p.WriteInt8(type); p.WriteInt8(kind); p.WriteString(a.Name); p.WriteByte((byte)a.Level); p.WriteInt(charId); });
-				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(-1); p.WriteFloat(a.Delay); });
+				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(gun2); p.WriteFloat(a.Delay); });
 				ToAll(b, B.uMethodID_AgentSelectWeapon, p => { p.WriteUshort(a.Id); p.WriteInt8(0); });
 			}
 			ChangeWind(b);

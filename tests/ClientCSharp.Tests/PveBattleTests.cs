@@ -74,19 +74,25 @@ public class PveBattleTests
 		}
 	}
 
+	/// <summary>The hero (in the lobby) starts a training match from the quick game; ends on the first turn.</summary>
+	static void StartTraining(JobHarness run)
+	{
+		JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_QuickGame"));
+		GUI_QuickGame quick = null;
+		run.StepUntil(() => (quick = (GUI_QuickGame)Object.FindObjectOfType(typeof(GUI_QuickGame))) != null && quick.gameObject.activeInHierarchy, "the quick game");
+		run.Steps(2);
+		JobHarness.Click(JobHarness.Field<XUIButton>(quick, "m_TrainingBtn"));
+		run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+		run.Steps(2);
+	}
+
 	[Fact]
 	public void ATrainingMatchStartsAtOnceWithTheTenPracticeWeapons()
 	{
 		using (JobHarness run = new JobHarness())
 		{
 			Character hero = RoomTests.Enter(run);
-			JobHarness.Click(JobHarness.Field<XUIButton>(PanelManagerCtrl.GetPanelComponent<GUI_Arena>("Arena_Panel"), "m_QuickGame"));
-			GUI_QuickGame quick = null;
-			run.StepUntil(() => (quick = (GUI_QuickGame)Object.FindObjectOfType(typeof(GUI_QuickGame))) != null && quick.gameObject.activeInHierarchy, "the quick game");
-			run.Steps(2);
-			JobHarness.Click(JobHarness.Field<XUIButton>(quick, "m_TrainingBtn"));
-			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
-			run.Steps(2);
+			StartTraining(run);
 			Agent mine = MainGame.Instance.minePlayer;
 			Fighter me = hero.Battle.Fighters[0];
 			Assert.Equal(10, mine.wm.EquipWeapons.Count);
@@ -95,6 +101,21 @@ public class PveBattleTests
 			run.StepUntil(() => mine.wm.GetCurrentWeapon().WeaponData.Id == 201001, "the tenth practice weapon");
 			Assert.Equal(9, me.Weapon);
 			Assert.Equal(201001, me.Gun.Id);
+		}
+	}
+
+	[Fact]
+	public void TheTrainingRobotShootsOnItsTurn()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Character hero = RoomTests.Enter(run, 1);
+			lock (run.Server.State) run.Server.State.TurnSeconds = 1;
+			StartTraining(run);
+			Fighter robot = hero.Battle.Fighters[1];
+			Agent its = MainGame.Instance.targets.Find(a => a.id == robot.Id);
+			run.StepUntil(() => MainGame.Instance.cur_player == its && MainGame.Instance.bullets.Count > 0, "the robot's bullet");	// the hero's turn runs out
+			Assert.Equal(200101, its.wm.GetCurrentWeapon().WeaponData.Id);
 		}
 	}
 }
