@@ -558,7 +558,7 @@ namespace GameServer
 		/// <summary>Ends the match when at most one team has a living fighter (a training match: none): each player gets experience (40 for a win,
 		/// 15 for a loss, 10 a kill), PvP experience in PvP rooms (20 / 5) and coins (100 / 30), a step of each open daily quest
 		/// (PvE: when the map is cleared), then GameFinish (flag 1 for the winners, with the reward item drawn for each
-		/// winner); the room is idle again.</summary>
+		/// winner); the room is idle again, a quick or training room closes with its players out of it.</summary>
 		private bool Finished(Battle b)
 		{
 			foreach (Fighter f in b.Fighters)
@@ -613,6 +613,9 @@ namespace GameServer
 			b.Room.State = ERoomState.eRoomState_Idle;
 			foreach (RoomMember m in b.Room.Players) m.Ready = false;
 			State.Battles.Remove(b);
+			if (!b.Room.Quick && b.Room.GameMode != EGameMode.eGameMode_Train) return;
+			foreach (RoomMember m in b.Room.Players) m.Client.Character.Room = null;	// the client goes back to the lobby by itself
+			State.Rooms.Remove(b.Room.Id);
 		}
 
 		/// <summary>A player leaves a running match: GameFinish flag 4 sends the client out at once (a run-away for the

@@ -309,6 +309,30 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void AFinishedQuickMatchLeavesThePlayerFreeToCreateARoom()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			run.Server.State.QuickWaitSeconds = 0.2;
+			run.Server.State.TurnSeconds = 1;
+			Character hero = Enter(run);
+			Press(QuickGame(run), "m_SearchSingleBtn");
+			run.StepUntil(() => Popup != null, "the AI offer");
+			AccountTests.ClosePopup(true);
+			run.StepUntil(() => MainGame.Instance != null && MainGame.Instance.GameStart && MainGame.Instance.cur_player != null, "the first turn");
+			lock (run.Server.State) hero.Battle.Fighters[1].Hp = 0;	// the robot falls; the hero's turn runs out
+			GUI_MatchEnd end = null;
+			run.StepUntil(() => (end = (GUI_MatchEnd)UnityEngine.Object.FindObjectOfType(typeof(GUI_MatchEnd))) != null && end.gameObject.activeInHierarchy, "the match-end dialog");
+			JobHarness.Click(JobHarness.Field<XUIButton>(end, "m_ContinueButton"));
+			run.StepUntil(() => JobHarness.CurrentPanelName == "Arena_Panel" && MainGame.Instance == null, "back in the lobby");
+			run.Steps(5);
+			CreateRoom(run, "Next", string.Empty);
+			InRoomWith(run, 1);
+			Assert.Equal("Next", hero.Room.Name);
+		}
+	}
+
+	[Fact]
 	public void CancelledSearchLeavesTheQueueAndTeamSearchFallsBackToANewRoom()
 	{
 		using (JobHarness run = new JobHarness())
