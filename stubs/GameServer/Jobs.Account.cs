@@ -178,6 +178,7 @@ namespace GameServer
 			info.vipdata = new SCharacterVIPData();
 			info.vipdata.viplevel = c.VipLevel;
 			info.vipdata.vaildtime = c.VipUntil;
+			c.Attributes(out info.fightpower);
 			SelectCharacterInfo(client, info);
 			client.Send(ProtocolGame_METHOD.uMethodID_UserSelectCharacterOK, p => SCharacterInfoBasic.Write(p, info));
 			EnterWorld(client);
@@ -207,7 +208,7 @@ namespace GameServer
 			info.win = c.Win;
 			info.lose = c.Lose;
 			info.runaway = c.Runaway;
-			info.characterAttribute = new vectorSCharacterAttributeInfos();
+			info.characterAttribute = c.Attributes(out info.fightpower);
 			info.leaderboardinfo = new SCharacterLeaderboardInfo();
 			CharacterDetails(c, info);
 			client.Send(ProtocolGame_METHOD.uMethodID_GetCharDetailsInfoResult, p => SPlayerDetailsInfo.Write(p, info));

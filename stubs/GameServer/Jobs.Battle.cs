@@ -80,6 +80,19 @@ namespace GameServer
 	{
 		/// <summary>The battle this character fights in, or null.</summary>
 		public Battle Battle;
+
+		/// <summary>The weapons of equipment slots 0 and 1 (the bazooka when none): what its fighter holds.</summary>
+		public List<int> Weapons()
+		{
+			List<int> ids = new List<int>();
+			foreach (int slot in new[] { 0, 1 })
+			{
+				SItemInfo item;
+				if (Bag(1).TryGetValue(slot, out item) && ItemManager.Instance.WeaponItems.ContainsKey(item.ID)) ids.Add(item.ID);
+			}
+			if (ids.Count == 0) ids.Add(201101);
+			return ids;
+		}
 	}
 
 	public partial class ServerState
@@ -158,24 +171,19 @@ namespace GameServer
 			return room.IsTeam || room.Quick || room.GameMode != EGameMode.eGameMode_PvP ? (seat < room.Settings.maxNum / 2 ? 0 : 1) : seat;
 		}
 
-		/// <summary>HP 100 + 10 a level + the weapons' HP; weapons from equipment slots 0 and 1; team 0 stands on the left.</summary>
+		/// <summary>HP 100 + 10 a level + the weapons' HP (as Character.Attributes); the character's weapons; team 0 stands on the left.</summary>
 		private static Fighter NewFighter(Battle b, Character c, int team, int seat, int[] perTeam)
 		{
 			Fighter f = new Fighter { Id = (ushort)(b.Fighters.Count + 1), Character = c, Name = c.Name, Team = team, Avatar = c.Avatar, Level = c.Level };
 			int k = perTeam[team % 16]++;
 			f.Pos = new Vector2(team % 2 == 0 ? -30f + 6f * k + team : 30f - 6f * k - team, Battle.Top);
 			f.Right = f.Pos.x < 0f;
-			foreach (int slot in new[] { 0, 1 })
-			{
-				SItemInfo item;
-				if (c.Bag(1).TryGetValue(slot, out item) && ItemManager.Instance.WeaponItems.ContainsKey(item.ID)) f.Weapons.Add(item.ID);
-			}
+			f.Weapons.AddRange(c.Weapons());
 			if (b.Room.GameMode == EGameMode.eGameMode_Train)	// the ten practice weapons every training fighter holds
 			{
 				f.Weapons.Clear();
 				for (int j = 0; j < 10; j++) f.Weapons.Add(200101 + j * 100);
 			}
-			if (f.Weapons.Count == 0) f.Weapons.Add(201101);
 			f.MaxHp = 100 + 10 * c.Level;
 			foreach (int w in f.Weapons) f.MaxHp += ItemManager.Instance.WeaponItems[w].TotalHp;
 			f.Hp = f.MaxHp;

@@ -31,7 +31,7 @@ namespace GameServer
 			info.win = c.Win;
 			info.lose = c.Lose;
 			info.runaway = c.Runaway;
-			info.characterAttribute = new vectorSCharacterAttributeInfos();
+			info.characterAttribute = c.Attributes(out info.fightpower);
 			info.leaderboardinfo = new SCharacterLeaderboardInfo();
 			info.equipbag = BagInfo(c, 1);
 			info.homebag = BagInfo(c, 4);

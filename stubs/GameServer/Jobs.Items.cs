@@ -16,6 +16,26 @@ namespace GameServer
 		/// <summary>The open treasure box: its coins (0 once taken) and items (null once taken; the array is null when no box is open).</summary>
 		public int BoxCoins;
 		public SItemInfo[] BoxItems;
+
+		/// <summary>
+		/// The attributes (AttribTypeEnum ids) and fight power, by one rule: HP 100 + 10 a level + the weapons' TotalHp (as
+		/// its fighter's), attack and defence the weapons' TotalAttack and TotalDefence (the weapons of Weapons()), fight
+		/// power HP + attack + defence. Base values: the level's HP, no attack or defence.
+		/// </summary>
+		public vectorSCharacterAttributeInfos Attributes(out int power)
+		{
+			int hp = 100 + 10 * Level, attack = 0, defence = 0;
+			foreach (int w in Weapons())
+			{
+				WeaponItemData d = ItemManager.Instance.WeaponItems[w];
+				hp += d.TotalHp; attack += d.TotalAttack; defence += d.TotalDefence;
+			}
+			power = hp + attack + defence;
+			vectorSCharacterAttributeInfos list = new vectorSCharacterAttributeInfos();
+			foreach (int[] a in new[] { new[] { AttribTypeEnum.ATTR_MAXHP, 100 + 10 * Level, hp }, new[] { AttribTypeEnum.ATTR_PHYATK, 0, attack }, new[] { AttribTypeEnum.ATTR_PHYDEF, 0, defence } })
+				list.Add(new SCharacterAttributeInfo { attrID = (byte)a[0], baseattrVal = (uint)a[1], finalattrVal = (uint)a[2] });
+			return list;
+		}
 	}
 
 	public partial class StandInServer
@@ -160,6 +180,14 @@ namespace GameServer
 		internal static void PushItemSwap(Connection client, byte srcBag, int srcSlot, byte dstBag, int dstSlot)
 		{
 			client.Send(ProtocolGame_METHOD.uMethodID_NotifyItemSwap, p => { p.WriteByte(srcBag); p.WriteUint((uint)srcSlot); p.WriteByte(dstBag); p.WriteUint((uint)dstSlot); });
+		}
+
+		/// <summary>Pushes the character's fight power and attributes (UpdateCharacterAttribute).</summary>
+		internal static void PushAttributes(Connection client)
+		{
+			int power;
+			vectorSCharacterAttributeInfos list = client.Character.Attributes(out power);
+			client.Send(ProtocolGame_METHOD.uMethodID_UpdateCharacterAttribute, p => { p.WriteInt(power); vectorSCharacterAttributeInfos.Write(p, list); });
 		}
 
 		/// <summary>Pushes the character's coins and the account's gold (UpdateMoneyInfo).</summary>
@@ -419,6 +447,7 @@ namespace GameServer
 				item.flag |= ItemBound;
 				PushItemUpdate(client, 1, item);
 			}
+			PushAttributes(client);
 		}
 
 		/// <summary>Part, bag, slot (65535: the first free one).</summary>
@@ -439,6 +468,7 @@ namespace GameServer
 			item.slot = free;
 			c.Bag(2)[free] = item;
 			PushItemSwap(client, 1, part, 2, free);
+			PushAttributes(client);
 		}
 
 		/// <summary>Bag, two slots of it: swaps the main and secondary weapon (equipment) or two bag slots.</summary>
@@ -827,7 +857,7 @@ namespace GameServer
 			return info;
 		}
 
-		/// <summary>On entering the world: the bags, money, energy and VIP.</summary>
+		/// <summary>On entering the world: the bags, money, energy, VIP and attributes.</summary>
 		partial void EnterWorldItems(Connection client)
 		{
 			Character c = client.Character;
@@ -840,6 +870,7 @@ namespace GameServer
 			PushMoney(client);
 			PushEnergy(client);
 			PushVip(client);
+			PushAttributes(client);
 		}
 	}
 }

@@ -68,7 +68,10 @@ namespace GameServer
 			info.roomState = new ERoomState(State);
 			info.curNum = (sbyte)Players.Count;
 			if (Master != null && Master.Character != null)
+			{
 				info.masterLevel = Master.Character.Level;
+				Master.Character.Attributes(out info.masterPower);
+			}
 			return info;
 		}
 	}

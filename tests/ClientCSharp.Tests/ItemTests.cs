@@ -128,6 +128,21 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void TheBagPanelShowsTheServersHpAfterEquippingAWeapon()
+	{
+		using (JobHarness run = new JobHarness())
+		{
+			Enter(run, ch => Put(run, ch, 2, 0, 201102).flag = 1);	// a bound Bazooka +1: 20 HP
+			OpenBag(run);
+			SpriteText hp = JobHarness.Field<SpriteText>(PanelManagerCtrl.GetDialogComponent<GUI_Inventory>("PlayerInv_Dlg"), "m_HpValText");
+			Assert.Equal("200", hp.Text);	// 100 + 10 a level
+			Icon(201102).OnDoubleClick();
+			run.StepUntil(() => hp.Text == "220", "the server's HP");
+			Assert.Equal(Color.green, hp.Color);
+		}
+	}
+
+	[Fact]
 	public void BuyingWithoutEnoughMoneyShowsTheFailureDialog()
 	{
 		using (JobHarness run = new JobHarness())
