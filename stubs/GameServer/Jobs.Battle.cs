@@ -80,6 +80,19 @@ namespace GameServer
 	{
 		/// <summary>The battle this character fights in, or null.</summary>
 		public Battle Battle;
+
+		/// <summary>The weapons of equipment slots 0 and 1 (the bazooka when none): what its fighter holds.</summary>
+		public List<int> Weapons()
+		{
+			List<int> ids = new List<int>();
+			foreach (int slot in new[] { 0, 1 })
+			{
+				SItemInfo item;
+				if (Bag(1).TryGetValue(slot, out item) && ItemManager.Instance.WeaponItems.ContainsKey(item.ID)) ids.Add(item.ID);
+			}
+			if (ids.Count == 0) ids.Add(201101);
+			return ids;
+		}
 	}
 
 	public partial class ServerState
@@ -158,24 +171,19 @@ namespace GameServer
 			return room.IsTeam || room.Quick || room.GameMode != EGameMode.eGameMode_PvP ? (seat < room.Settings.maxNum / 2 ? 0 : 1) : seat;
 		}
 
-		/// <summary>HP 100 + 10 a level + the weapons' HP; weapons from equipment slots 0 and 1; team 0 stands on the left.</summary>
+		/// <summary>HP 100 + 10 a level + the weapons' HP (as Character.Attributes); the character's weapons; team 0 stands on the left.</summary>
 		private static Fighter NewFighter(Battle b, Character c, int team, int seat, int[] perTeam)
 		{
 			Fighter f = new Fighter { Id = (ushort)(b.Fighters.Count + 1), Character = c, Name = c.Name, Team = team, Avatar = c.Avatar, Level = c.Level };
 			int k = perTeam[team % 16]++;
 			f.Pos = new Vector2(team % 2 == 0 ? -30f + 6f * k + team : 30f - 6f * k - team, Battle.Top);
 			f.Right = f.Pos.x < 0f;
-			foreach (int slot in new[] { 0, 1 })
-			{
-				SItemInfo item;
-				if (c.Bag(1).TryGetValue(slot, out item) && ItemManager.Instance.WeaponItems.ContainsKey(item.ID)) f.Weapons.Add(item.ID);
-			}
+			f.Weapons.AddRange(c.Weapons());
 			if (b.Room.GameMode == EGameMode.eGameMode_Train)	// the ten practice weapons every training fighter holds
 			{
 				f.Weapons.Clear();
 				for (int j = 0; j < 10; j++) f.Weapons.Add(200101 + j * 100);
 			}
-			if (f.Weapons.Count == 0) f.Weapons.Add(201101);
 			f.MaxHp = 100 + 10 * c.Level;
 			foreach (int w in f.Weapons) f.MaxHp += ItemManager.Instance.WeaponItems[w].TotalHp;
 			f.Hp = f.MaxHp;
@@ -210,9 +218,9 @@ namespace GameServer
 				Fighter a = f;
 				int charId = a.Client == null ? 0 : a.Character.Id;
 				sbyte type = (sbyte)(a.Monster >= 0 ? 1 : a.Client == null ? 2 : 0), kind = (sbyte)(a.Monster >= 0 ? a.Monster : a.Avatar);
-				int gun = a.Monster >= 0 ? a.Weapons[0] : -1;
+				int gun = a.Client == null ? a.Weapons[0] : -1, gun2 = a.Client == null && a.Weapons.Count > 1 ? a.Weapons[1] : -1;	// robots and monsters are armed from here
 				ToAll(b, B.uMethodID_AgentEnterWorld, p => { p.WriteUshort(a.Id); p.WriteFloat(a.Pos.x); p.WriteFloat(a.Pos.y); p.WriteInt8(type); p.WriteInt8(kind); p.WriteString(a.Name); p.WriteByte((byte)a.Level); p.WriteInt(charId); });
-				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(-1); p.WriteFloat(a.Delay); });
+				ToAll(b, B.uMethodID_AgentInfo, p => { p.WriteUshort(a.Id); p.WriteByte((byte)a.Team); p.WriteUshort((ushort)a.MaxHp); p.WriteUshort((ushort)a.MaxAp); p.WriteInt(gun); p.WriteInt(gun2); p.WriteFloat(a.Delay); });
 				ToAll(b, B.uMethodID_AgentSelectWeapon, p => { p.WriteUshort(a.Id); p.WriteInt8(0); });
 			}
 			ChangeWind(b);
@@ -558,7 +566,7 @@ namespace GameServer
 		/// <summary>Ends the match when at most one team has a living fighter (a training match: none): each player gets experience (40 for a win,
 		/// 15 for a loss, 10 a kill), PvP experience in PvP rooms (20 / 5) and coins (100 / 30), a step of each open daily quest
 		/// (PvE: when the map is cleared), then GameFinish (flag 1 for the winners, with the reward item drawn for each
-		/// winner); the room is idle again.</summary>
+		/// winner); the room is idle again, a quick or training room closes with its players out of it.</summary>
 		private bool Finished(Battle b)
 		{
 			foreach (Fighter f in b.Fighters)
@@ -613,6 +621,9 @@ namespace GameServer
 			b.Room.State = ERoomState.eRoomState_Idle;
 			foreach (RoomMember m in b.Room.Players) m.Ready = false;
 			State.Battles.Remove(b);
+			if (!b.Room.Quick && b.Room.GameMode != EGameMode.eGameMode_Train) return;
+			foreach (RoomMember m in b.Room.Players) m.Client.Character.Room = null;	// the client goes back to the lobby by itself
+			State.Rooms.Remove(b.Room.Id);
 		}
 
 		/// <summary>A player leaves a running match: GameFinish flag 4 sends the client out at once (a run-away for the
