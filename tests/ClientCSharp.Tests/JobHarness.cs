@@ -52,10 +52,14 @@ public sealed class JobHarness : IDisposable
 		}
 	}
 
+	/// <summary>Steps frames, in real time as StepUntil does, so the network's replies keep up as they would in a frame.</summary>
 	public void Steps(int frames)
 	{
 		for (int i = 0; i < frames; i++)
+		{
 			EngineHost.Step(0.05f);
+			Thread.Sleep(2);
+		}
 	}
 
 	/// <summary>Clicks a control the way the UI kit delivers a click.</summary>
