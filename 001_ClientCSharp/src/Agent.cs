@@ -579,12 +579,11 @@ public class Agent : MonoBehaviour {
 			fn.Text = "Blind shot!";
 			break;
 		case BF_TYPE.BF_TYPE_ADDELAY:
-			// The shown amount is Param*10 truncated, while delay grows by Param truncated to an
-			// integer, so any fraction of Param is dropped from the delay.
+			// The shown amount is Param*10 truncated, while delay grows by the full Param.
 			int delayAdd = (int)(Param*10);
 			fn.Text = "+" + delayAdd + " delay!";
 			fn.Type = 3;
-			delay += (int)Param;
+			delay += Param;
 			
 			GameUI.Instance.CheckUpdateDelay(id);
 			break;
