@@ -13,7 +13,7 @@ public class CameraClearConfig : MonoBehaviour
 			{
 				if (camera.depth == -2)
 				{
-					targetCamera = Camera.mainCamera;
+					targetCamera = camera;
 				}
 			}
 		}
