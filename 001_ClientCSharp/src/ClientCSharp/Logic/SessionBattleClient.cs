@@ -35,6 +35,7 @@ namespace ClientCSharp.Logic
                 if (_bs.id == AgentID)
                     bs = _bs;
             }
+            bool createdAgent = bs == null;
             if (bs == null)
             {
                 bs = PlayerCreator.Instance.CreatePlayer(
@@ -92,7 +93,7 @@ namespace ClientCSharp.Logic
                                 Player player = (bs as Player);
                                 player.WingType = tempEquip.itemID % 100;
                                 //如果是组队模式，不加速
-                                if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() != 5)
+                                if (createdAgent && PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() != 5)
                                     bs.pc.movement.walkSpeed *= 1.5f;
                             }
                         }
