@@ -279,7 +279,10 @@ public class DestructableTerrain : MonoBehaviour
             // material instances are kept as they are.
             if(trrRenderer.materials.Length != TerrainPolygon.getNumInnerPoly() + 1)
             {
-                trrRenderer.materials = new Material[TerrainPolygon.getNumInnerPoly() + 1];
+                Material[] newMaterials = new Material[TerrainPolygon.getNumInnerPoly() + 1];
+                for(int m = 0; m < newMaterials.Length; ++m)
+                    newMaterials[m] = new Material(Shader.Find("Diffuse"));
+                trrRenderer.materials = newMaterials;
                 if(MaterialTerrain[0])
                 {
                     trrRenderer.materials[0].CopyPropertiesFromMaterial(MaterialTerrain[0]);

@@ -37,6 +37,8 @@ namespace UnityEngine
 
 		public Material() { }
 
+		public Material(Shader shader) { this.shader = shader; }
+
 		public Material(Material source)
 		{
 			name = source.name;
