@@ -323,7 +323,7 @@ public class GUI_AimBoard : MonoBehaviour
 			guideAnimation.transform.parent.position = tmp;
 		}
 		
-		if (InputController.controlType == InputController.ControllerType.Mobile)
+		if (InputController.controlType == InputController.ControllerType.Mobile && pl.health > 0)
 		{
 			ControllerTrans.localPosition = Vector3.zero;
 		}
