@@ -97,7 +97,7 @@ public class GUI_ArenaTournamentButton : MonoBehaviour {
                 {
                     NGUITools.SetActive(m_WaitTextGroup.gameObject, true);
                     m_StatusText.text = string.Empty;
-				    m_LeftMin.text = (dt - SyncTime.Now).Minutes.ToString();
+				    m_LeftMin.text = ((int)(dt - SyncTime.Now).TotalMinutes).ToString();
                     m_LeftSec.text = (dt - SyncTime.Now).Seconds.ToString();
                 }
 			}
