@@ -22,8 +22,7 @@ public class GUI_AvatarAccesories : MonoBehaviour {
 		case AccessoryType.WEAPON1:
 			if ( m_Weapon1 != null )
 			{
-				// Destroy on a Transform targets the component, not its GameObject.
-				Destroy(m_Weapon1);
+				Destroy(m_Weapon1.gameObject);
 			}
 			// The bone path must match the rig exactly; if Find returns null, the lines that
 			// follow throw.
@@ -40,7 +39,7 @@ public class GUI_AvatarAccesories : MonoBehaviour {
 		case AccessoryType.WING:
 			if ( m_Wing != null )
 			{
-				Destroy(m_Wing);
+				Destroy(m_Wing.gameObject);
 			}
 			Transform temp2 = transform.Find( "Root/Bip001/Bip001 Pelvis/Bip001 Spine" );
 			m_Wing = accessory;
@@ -61,7 +60,7 @@ public class GUI_AvatarAccesories : MonoBehaviour {
 		case AccessoryType.WEAPON1:
 			if ( m_Weapon1 != null )
 			{
-				Destroy(m_Weapon1);
+				Destroy(m_Weapon1.gameObject);
 			}
 			m_Weapon1 = null;
 			m_Weapon1Transform = null;
@@ -69,7 +68,7 @@ public class GUI_AvatarAccesories : MonoBehaviour {
 		case AccessoryType.WING:
 			if ( m_Wing != null )
 			{
-				Destroy(m_Wing);
+				Destroy(m_Wing.gameObject);
 			}
 			m_Wing = null;
 			m_WingTransform = null;
