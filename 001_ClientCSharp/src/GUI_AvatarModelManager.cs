@@ -542,6 +542,10 @@ public class GUI_AvatarModelManager : MonoBehaviour {
       yield return null;
     }
     
+    if (holder == null) {
+      yield break;
+    }
+    
     LoadAccessoryEffect(desaturated, holder, equiplist);
     
     if (avatarLoadedFunc != null) {
@@ -574,7 +578,7 @@ public class GUI_AvatarModelManager : MonoBehaviour {
         
         // The avatar may have been destroyed during the download. Drop the result instead of
         // attaching it.
-        if (avatar == null) {
+        if (avatar == null || www.error != null) {
           yield break;
         }
         
