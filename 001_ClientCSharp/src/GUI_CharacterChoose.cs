@@ -72,12 +72,13 @@ public class GUI_CharacterChoose : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs at the end of either panel transition, so each transition adds the back handler again.
+	/// Runs at the end of either panel transition; the back handler is kept registered only once.
 	/// </summary>
 	void updateBkBtn(EZTransition transition)
 	{
 		if (m_ChooseBackBtn != null) 
 		{
+			m_ChooseBackBtn.RemoveValueChangedDelegate(ChooseBackDelegate);
 			m_ChooseBackBtn.AddValueChangedDelegate(ChooseBackDelegate);
 		}
 	}
