@@ -700,7 +700,7 @@ using UnityEngine;
 
         // In a room, team chat is allowed only for the team, chaser, exchange and paintball game
         // types in free-for-all mode.
-        return (CanRoomChat() && ((PlayerInfomation.Instance.RoomSetting.gameType.Get() == CSConstants.GameType_Team
+        return (CanRoomChat() && PlayerInfomation.Instance.RoomSetting != null && ((PlayerInfomation.Instance.RoomSetting.gameType.Get() == CSConstants.GameType_Team
              || PlayerInfomation.Instance.RoomSetting.gameType.Get() == CSConstants.GameType_Chaser
              || PlayerInfomation.Instance.RoomSetting.gameType.Get() == CSConstants.GameType_Exchange
              || PlayerInfomation.Instance.RoomSetting.gameType.Get() == CSConstants.GameType_Paintball)
