@@ -166,6 +166,7 @@ public class GUI_ClanBoard : MonoBehaviour {
             m_Wing2Tex.enabled = true;
             m_Wing3Tex.enabled = true;
             m_CurrentPage = 1;
+            m_AllPage = (m_GuildScoreTable.Count - 1) / m_Items.Count + 1;
             FillPage();
         }
     }
@@ -180,6 +181,7 @@ public class GUI_ClanBoard : MonoBehaviour {
             m_Wing2Tex.enabled = false;
             m_Wing3Tex.enabled = false;
             m_CurrentPage = 1;
+            m_AllPage = (m_ScoreTable.Count - 1) / m_Items.Count + 1;
             FillPage();
         }
     }

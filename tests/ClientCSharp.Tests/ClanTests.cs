@@ -383,6 +383,8 @@ public class ClanTests
 			JobHarness.Click(JobHarness.Field<NGUICheckbox>(board, "m_ShowClanBtn"));
 			List<GUI_ClanBoardItem> rows = JobHarness.Field<List<GUI_ClanBoardItem>>(board, "m_Items");
 			Assert.Equal(new[] { "High", "Low", "" }, rows.GetRange(0, 3).ConvertAll(r => JobHarness.Field<NGUILabel>(r, "m_NameText").text).ToArray());
+			JobHarness.Click(JobHarness.Field<XUIButton>(board, "m_NextPageBtn"));	// the clan view has one page: next wraps to it
+			Assert.Equal("High", JobHarness.Field<NGUILabel>(rows[0], "m_NameText").text);
 			vectorLeaderboardInfos players = JobHarness.Field<vectorLeaderboardInfos>(board, "m_ScoreTable");
 			SLeaderboardInfo top = (SLeaderboardInfo)players[0];
 			Assert.Equal((b.Name, 1, 90), (top.nickname, top.no, top.value));
