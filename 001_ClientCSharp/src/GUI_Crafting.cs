@@ -614,6 +614,12 @@ public class GUI_Crafting : MonoBehaviour
 					nextLevel = ItemManager.Instance.WeaponItems[m_ItemInfo.ID].NextLevel;
 				}
 
+				// NextLevel 0 means there is no further upgrade; unbind uses its own table.
+				if (nextLevel == 0 && !m_ShowUnbindButton.isChecked)
+				{
+					return;
+				}
+
 				int levelReq = 0;
 				ItemData data = null;
 				// The level requirement comes from the next-level item's data. If that item is not
