@@ -42,7 +42,7 @@ public class GUI_FloatingInfo : MonoBehaviour
 	
 	/// <summary>
 	/// Static, so it is shared by every instance; it stays true from the first push until the
-	/// coroutine finishes its final wait.
+	/// coroutine finishes its final wait or the dialog is disabled.
 	/// </summary>
 	static bool m_IsShowing = false;
 	
@@ -62,6 +62,11 @@ public class GUI_FloatingInfo : MonoBehaviour
 	{
 		Instance = this;
 		m_Panel = gameObject.GetComponent<UIPanel>();	
+	}
+	
+	void OnDisable()
+	{
+		m_IsShowing = false;
 	}
 	
 	public void Push(string title,string desc)

@@ -333,6 +333,10 @@ public class LobbyTests
 			run.StepUntil(() => done.m_GetRewardID == id && !PlayerInfomation.Instance.QuestList.Exists(q => q.id == id), "the reward");
 			Assert.Equal(coin + (uint)StandInServer.MissionRewardCoin, me.Coin);
 			Assert.True(me.Missions.Find(m => m.id == id).reward);
+			// The notice has left the screen; a later one shows again.
+			Assert.False(notice.gameObject.activeInHierarchy);
+			GUI_FloatingInfo.Add("Quest Complete", "again");
+			run.StepUntil(() => notice.gameObject.activeInHierarchy && JobHarness.Field<NGUILabel>(notice, "m_Desc").text == "again", "the next notice");
 			Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
 		}
 	}
