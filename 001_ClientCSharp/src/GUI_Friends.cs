@@ -87,6 +87,7 @@ public class GUI_Friends : MonoBehaviour
 		// Ceiling division with a minimum of one page: 0 entries gives (−1)/5+1 = 1 page, 5 gives
 		// 1, 6 gives 2 for five rows.
 		m_AllPage = (GetCurrentDataList().Count - 1) / m_Items.Count + 1;
+		if (m_CurrentPage > m_AllPage) m_CurrentPage = m_AllPage;
 		FillPage();	
 	}
 	
