@@ -46,7 +46,10 @@ public class GUI_HelpBox : MonoBehaviour
 	public void Check()
 	{
 		// Parks the box 1500 units below its parent, off screen, rather than deactivating it.
-		transform.localPosition = Vector3.down * 1500f;
+		if (PlayerPrefs.GetInt(PlayerInfomation.Instance.AccountName + m_PrefName, 0) == 1)
+		{
+			transform.localPosition = Vector3.down * 1500f;
+		}
 	}
 
 	public void Dismiss()

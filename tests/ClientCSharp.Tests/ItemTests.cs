@@ -136,6 +136,7 @@ public class ItemTests
 			OpenBag(run);
 			SpriteText hp = JobHarness.Field<SpriteText>(PanelManagerCtrl.GetDialogComponent<GUI_Inventory>("PlayerInv_Dlg"), "m_HpValText");
 			Assert.Equal("200", hp.Text);	// 100 + 10 a level
+			Assert.NotEqual(Vector3.down * 1500f, JobHarness.Field<GUI_HelpBox>(PanelManagerCtrl.GetDialogComponent<GUI_Inventory>("PlayerInv_Dlg"), "m_HelpBox").transform.localPosition);	// the bag's hint, not yet dismissed
 			Icon(201102).OnDoubleClick();
 			run.StepUntil(() => hp.Text == "220", "the server's HP");
 			Assert.Equal(Color.green, hp.Color);
