@@ -199,16 +199,38 @@ public class GUI_HomeDecoration : MonoBehaviour
         {
             SItemInfo temp = PlayerInfomation.Instance.DecoHomeItemDict[(int)srcslot];
             temp.slot = (int)dstslot;
-            // Dictionary.Add throws if the destination bag slot is already a key.
-            PlayerInfomation.Instance.DecoBagItemDict.Add(temp.slot, temp);
-            PlayerInfomation.Instance.DecoHomeItemDict.Remove( (int)srcslot );
+            // An occupied bag slot is a swap: the bag item takes the vacated home slot.
+            SItemInfo displaced;
+            if( PlayerInfomation.Instance.DecoBagItemDict.TryGetValue( temp.slot, out displaced ) )
+            {
+                displaced.slot = (int)srcslot;
+                PlayerInfomation.Instance.DecoHomeItemDict[(int)srcslot] = displaced;
+                PlayerInfomation.Instance.DecoBagItemDict[temp.slot] = temp;
+                switch( (int)srcslot )
+                {
+                    case 0:
+                        m_HomeDecoDisplay.SetWallPaper( displaced );
+                        break;
+                    case 1:
+                        m_HomeDecoDisplay.SetFloor( displaced );
+                        break;
+                    default:
+                        m_HomeDecoDisplay.SetItem( displaced );
+                        break;
+                }
+            }
+            else
+            {
+                PlayerInfomation.Instance.DecoBagItemDict.Add(temp.slot, temp);
+                PlayerInfomation.Instance.DecoHomeItemDict.Remove( (int)srcslot );
+            }
 
             if( ItemManager.Instance.Items[temp.ID].Type == (int)m_ActiveType )
             {
                 UpdateContent( true );
             }
         }
-        else if (dstbagID == (byte)MenuObject.EItemType.DecoBag || srcbagID == (byte)MenuObject.EItemType.DecoBag)
+        else if (srcbagID == (byte)MenuObject.EItemType.DecoBag && dstbagID == (byte)MenuObject.EItemType.HomeDeco)
         {
             // Stays null if the source slot is not in the bag dictionary, and the next use of it
             // then throws.
