@@ -394,7 +394,10 @@ public class GUI_Inventory : MonoBehaviour
                 }
             }
             CreateEquippedItem(iteminfo);
-            m_EquipmentSlotsDict[iteminfo.slot].ItemChild.gameObject.GetComponent<GUI_DraggableItem>().ItemInfo = iteminfo;
+            if (m_EquipmentSlotsDict.ContainsKey(iteminfo.slot))
+            {
+                m_EquipmentSlotsDict[iteminfo.slot].ItemChild.gameObject.GetComponent<GUI_DraggableItem>().ItemInfo = iteminfo;
+            }
         }
         else if (bagID == MainItemBag)
         {
@@ -488,6 +491,10 @@ public class GUI_Inventory : MonoBehaviour
 
         // The old values are read from the labels before SetupAttribute overwrites them. These
         // labels must hold plain integers, or int.Parse throws.
+        if (m_HpValText == null || m_AttValText == null || m_DefValText == null)
+        {
+            return;
+        }
         int currentHp = int.Parse(m_HpValText.text);
         int currentAtt = int.Parse(m_AttValText.text);
         int currentDef = int.Parse(m_DefValText.text);
@@ -1117,7 +1124,10 @@ public class GUI_Inventory : MonoBehaviour
         }
         foreach (GUI_ItemEquipSlot slot in m_EquipmentSlotsList)
         {
-            slot.HighLight(slot.ItemType == type);
+            if (slot != null)
+            {
+                slot.HighLight(slot.ItemType == type);
+            }
         }
     }
 }
