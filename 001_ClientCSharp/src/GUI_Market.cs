@@ -550,12 +550,16 @@ public class GUI_Market : MonoBehaviour
 
 		if (item != null)
 		{
-			// A blank bid field makes Int32.Parse throw here, because the validator does not fill
-			// in a value.
+			// A blank bid field sends nothing, because the validator does not fill in a value.
+			int bid;
+			if (!Int32.TryParse(m_AuctionValue.Text, out bid))
+			{
+				return;
+			}
 			CS_Main.Instance.g_commModule.SendMessage(
 				ProtocolGame_SendRequest.BuyMarketItem(item.sellerID,
 					item.slotID,
-					Int32.Parse(m_AuctionValue.Text)));
+					bid));
 
 			m_SelectItem = null;
 
@@ -798,6 +802,11 @@ public class GUI_Market : MonoBehaviour
 				LogManager.Log_Error("sell err " );
 			}
 
+			if (m_StartPrice.Text == string.Empty || m_BuyOutPrice.Text == string.Empty)
+			{
+				return;
+			}
+
 			if (m_SellGoldOption.Value)
 			{
 				CS_Main.Instance.g_commModule.SendMessage(
@@ -904,7 +913,7 @@ public class GUI_Market : MonoBehaviour
 			return;
 		}
 
-		if (res == PopupEndResult.PER_YES)
+		if (res == PopupEndResult.PER_YES && m_StartPrice.Text != string.Empty && m_BuyOutPrice.Text != string.Empty)
 		{
 			EMarketTime dayLong = new EMarketTime();
 			if (m_SellDayOption[0].Value)

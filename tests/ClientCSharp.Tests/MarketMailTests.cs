@@ -222,6 +222,8 @@ public class MarketMailTests
 			uint coins = Coins(run, c);
 			Pick(run, market, "the ring");
 			Assert.Equal("100", JobHarness.Field<UITextField>(market, "m_AuctionValue").Text);	// the minimum price is suggested
+			Type(JobHarness.Field<UITextField>(market, "m_AuctionValue"), string.Empty);	// a blank bid sends nothing
+			AccountTests.Tap(JobHarness.Field<UIButton>(market, "m_AuctionButton"));
 			Type(JobHarness.Field<UITextField>(market, "m_AuctionValue"), "150");
 			AccountTests.Tap(JobHarness.Field<UIButton>(market, "m_AuctionButton"));
 			run.StepUntil(() => PlayerInfomation.Instance.MoneyInfo.coin == coins - 150, "the bid held");
