@@ -9,6 +9,7 @@ public class GUI_MatchEndPlayerItem : MonoBehaviour
 	private GUI_HomeDecoDisplay m_RoomDeco;
 	private UIButton m_Button;
 	private bool m_Lose;
+	private bool m_PrevLose;
 	private int m_PeviousAvatarId = -1;
 	private int m_PrevWeaponID = -1;
 	private int m_PrevSetID = -1;
@@ -56,15 +57,16 @@ public class GUI_MatchEndPlayerItem : MonoBehaviour
 		this.m_Lose = lose;
 		int num = GUI_AvatarModelManager.Instance.CalculateSetID(equiplist);
 		int wingID = GUI_AvatarModelManager.Instance.GetWingID(equiplist);
-		// Reloads only when avatar, weapon, set, wing or a missing model changed; otherwise the
+		// Reloads only when avatar, weapon, set, wing, lose flag or a missing model changed; otherwise the
 		// existing child is reused and the callback is called directly.
-		if (this.m_PeviousAvatarId != avatarId || weaponId != this.m_PrevWeaponID || num != this.m_PrevSetID || wingID != this.m_PrevWingID || this.m_ModelHolder.childCount == 0)
+		if (this.m_PeviousAvatarId != avatarId || weaponId != this.m_PrevWeaponID || num != this.m_PrevSetID || wingID != this.m_PrevWingID || lose != this.m_PrevLose || this.m_ModelHolder.childCount == 0)
 		{
 			GUI_AvatarModelManager.Instance.LoadAvatarModel(GUI_AvatarModelManager.Instance.AvatarNames[avatarId], this.m_ModelHolder, lose, new On_AvatarLoadedDelegate(this.On_AvatarLoadedDelegate), equiplist);
 			this.m_PeviousAvatarId = avatarId;
 			this.m_PrevWeaponID = weaponId;
 			this.m_PrevSetID = num;
 			this.m_PrevWingID = wingID;
+			this.m_PrevLose = lose;
 		}
 		else
 		{
