@@ -81,6 +81,8 @@ public class GUI_PopUp : MonoBehaviour {
 		// Resets OK and Cancel to their normal spots first, so the ERROR and ICON cases, which
 		// never move the OK button to a normal spot themselves, start from a known layout.
 		activeAll();
+		if (type != PopupType.POP_ICON)
+			SetIcon(null);
 		
 		switch (type) {
 		case PopupType.POP_WAIT:
