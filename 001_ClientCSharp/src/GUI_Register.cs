@@ -33,7 +33,7 @@ public class GUI_Register : MonoBehaviour {
     private static string API1
     {
         get {    
-                 return "http://accounts.example/account/register_mobile.html";
+                 return "https://accounts.example/account/register_mobile.html";
             }
         }
 
@@ -193,6 +193,11 @@ public class GUI_Register : MonoBehaviour {
                 GUI_PopUpManager.Instance.HideWaitPopup();
                 ShowChargeSuccess();
 
+            }
+            else
+            {
+                GUI_PopUpManager.Instance.HideWaitPopup();
+                GUI_PopUpManager.Instance.ShowErrorPopup("Error", "Registration failed!\nPlease try again!", null);
             }
         }
         wwwPostQuest.Dispose();
