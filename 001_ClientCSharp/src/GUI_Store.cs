@@ -615,6 +615,7 @@ public class GUI_Store : MonoBehaviour
 
 	private void SearchDelegate(IUIObject obj)
 	{
+		Reset();
 		for (int i = 0; i < m_CurrentList.Count; i++)
 		{
 			ShopItem item = m_CurrentList[i];

@@ -66,6 +66,15 @@ public class ItemTests
 			JobHarness.Click(tab("m_WeaponsCatButton"));
 			run.Steps(2);
 			Assert.True(tab("m_RentWeaponBtn").isChecked && !tab("m_AccesoriesCatButton").isChecked);
+			// Each search starts from the whole tab: a narrow one, then an empty one that matches all again.
+			Func<int> found = () => ((List<ShopItem>)typeof(GUI_Store).GetField("m_CurrentList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Count;
+			int all = found();
+			JobHarness.Field<UITextField>(store, "m_SearchField").Text = "bazooka";
+			AccountTests.Tap(JobHarness.Field<UIButton>(store, "m_SearchButton"));
+			Assert.InRange(found(), 1, all - 1);
+			JobHarness.Field<UITextField>(store, "m_SearchField").Text = string.Empty;
+			AccountTests.Tap(JobHarness.Field<UIButton>(store, "m_SearchButton"));
+			Assert.Equal(all, found());
 			List<GUI_StoreItem> items = JobHarness.Field<List<GUI_StoreItem>>(store, "m_StoreItemList");
 			GUI_StoreItem bazooka = items.Find(i => i.ShopItem != null && i.ShopItem.Id == 201101 && i.ShopItem.ItemType == ShopItem.ShopItemType.Normal);
 			uint before = c.Coin;
