@@ -132,6 +132,7 @@ public class GUI_Tournament : MonoBehaviour{
 				m_DetailReward[1].Disable();
 			}
 		} else {
+			NGUITools.SetActive(m_JoinButton.gameObject, true);
 			m_DetailReward[0].Set(info.reward1.gold);
 			m_DetailReward[1].Set(info.reward2.gold);
 			m_DetailReward[2].Set(info.reward3.gold);

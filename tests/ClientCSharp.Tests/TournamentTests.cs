@@ -108,8 +108,9 @@ public class TournamentTests
 		using (JobHarness run = new JobHarness())
 		{
 			Tournament open = Add(run, "Rush", 10), later = Add(run, "Later", 60);
+			Locked(run, () => run.Server.State.AddTournament("Season", ETournamentMode.eTournamentMode_Normal, TimeSpan.FromHours(2), TimeSpan.FromDays(7), 2, Reward));
 			AccountTests.EnterWorld(run);
-			GUI_Tournament dlg = Browse(run, 2);
+			GUI_Tournament dlg = Browse(run, 3);
 			XUIButton join = JobHarness.Field<XUIButton>(dlg, "m_JoinButton");
 			NGUILabel closed = JobHarness.Field<NGUILabel>(dlg, "m_JoinText");
 
@@ -119,6 +120,9 @@ public class TournamentTests
 			JobHarness.Click(JobHarness.Field<System.Collections.Generic.List<GUI_TournamentItem>>(dlg, "m_Items")[1]);
 			Assert.False(join.gameObject.activeSelf);
 			Assert.True(closed.gameObject.activeSelf);
+			// A normal tournament takes entries at any time.
+			JobHarness.Click(JobHarness.Field<System.Collections.Generic.List<GUI_TournamentItem>>(dlg, "m_Items")[2]);
+			Assert.True(join.gameObject.activeSelf);
 			JobHarness.Click(JobHarness.Field<System.Collections.Generic.List<GUI_TournamentItem>>(dlg, "m_Items")[0]);
 			JobHarness.Click(join);
 			run.StepUntil(() => JobHarness.CurrentPanelName == "TornamentLobby_Panel" && TeamPages() == 1, "the lobby's team list");
