@@ -116,6 +116,7 @@ public class GameLoading : MonoBehaviour
                     {
                         LogManager.Log_Error(www.error + " Try Reload the map");
                         BundleManager.instance.ReloadBundle(bundleName);
+                        StartCoroutine(loadLevel());
                     }
                     else
                     {
