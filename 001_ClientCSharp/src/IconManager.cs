@@ -43,8 +43,7 @@ public class IconManager : MonoBehaviour
 			idx = 1;
 			break;
 		case EUserType.EUT_HG_WAP:
-			// A null client type is handled here only; GetUserTypeName reads cType without a
-			// check.
+			// A null client type is handled here and in GetUserTypeName alike.
 			if (cType == null) {
 				idx = 2;
 			} else if(cType.Get() == EClientType.ECT_WP_Android) {
@@ -83,7 +82,9 @@ public class IconManager : MonoBehaviour
 			name = "Icon_FB";
 			break;
 		case EUserType.EUT_HG_WAP:
-			if(cType.Get() == EClientType.ECT_WP_Android) {
+			if (cType == null) {
+				name = "Icon_SW";
+			} else if(cType.Get() == EClientType.ECT_WP_Android) {
 				name = "Icon_Ar";
 			} else if(cType.Get() == EClientType.ECT_WP_iPhone) {
 				name = "Icon_iPhone";
