@@ -81,8 +81,8 @@ public class InputControllerMobile : InputController
                 result = ScreenPad.Instance.isButtonDown_Fire1();
                 break;
             case ControllerButtons.Esc:
-                // Esc always reports down on mobile.
-                result = true;
+                // Esc reports down on the frame the device back key, read as Escape, is pressed.
+                result = Input.GetKeyDown(KeyCode.Escape);
                 break;
             case ControllerButtons.Pause:
                 break;
