@@ -122,8 +122,8 @@ public class InputControllerMobile_New : InputController {
             bOn = ScreenPad.Instance.isButtonDown_Fire1() || Input.GetKeyDown(KeyCode.Alpha8);
 			break;
 		case ControllerButtons.Esc:
-			// Esc always reports down on every call.
-			bOn = true;
+			// Esc reports down when the keyboard Escape key is pressed this frame.
+			bOn = Input.GetKeyDown(KeyCode.Escape);
 			break;
 		case ControllerButtons.Pause:
 			break;
@@ -345,9 +345,8 @@ public class InputControllerMobile_New : InputController {
             {
                 if ((getCursorPosition() - (Vector3)ScreenPad.Instance.availableTouches[0].position).magnitude <= 5)
                 {
-                    // Excluding the Began phase stops the first frame of a touch from counting as
-                    // a release.
-                    if (ScreenPad.Instance.availableTouches[0].phase != TouchPhase.Began)
+                    // Only the Ended phase counts, so a held or moving finger is not a release.
+                    if (ScreenPad.Instance.availableTouches[0].phase == TouchPhase.Ended)
                     bOn = true;
                 }
             }
