@@ -97,7 +97,7 @@ public class InputControllerMobile_NewController : InputController {
             bOn = GUI_AimBoard.Instance.isButtonDown_Fire1() || Input.GetKeyDown(KeyCode.Alpha8);
 			break;
 		case ControllerButtons.Esc:
-			bOn = true;
+			bOn = Input.GetKeyDown(KeyCode.Escape);
 			break;
 		case ControllerButtons.Pause:
             if (Input.GetKeyDown(KeyCode.F2))
