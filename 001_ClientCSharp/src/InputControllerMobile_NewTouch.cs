@@ -157,8 +157,8 @@ public class InputControllerMobile_NewTouch : InputController
                 }
                 break;
             case ControllerButtons.Esc:
-                // Esc reports pressed on every frame it is queried.
-                buttonPressed = true;
+                // Esc reports pressed on the frame the Escape key goes down.
+                buttonPressed = Input.GetKeyDown(KeyCode.Escape);
                 break;
             case ControllerButtons.Pause:
                 break;
