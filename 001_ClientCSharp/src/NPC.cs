@@ -19,12 +19,17 @@ public class NPC : Agent {
 			WWW www = BundleManager.GetInstance().GetWWW(meshName+".assetBundles");
 			yield return www;
 			
-			go = www.assetBundle.Load(meshName, typeof(GameObject)) as GameObject;
+			go = (string.IsNullOrEmpty(www.error) && www.assetBundle != null) ? www.assetBundle.Load(meshName, typeof(GameObject)) as GameObject : null;
 			
 			if (appearVFX)
 			{
 				Destroy(appearVFX.gameObject);
 			}
+		}
+		
+		if (go == null)
+		{
+			yield break;
 		}
 		
 		GameObject mesh = (GameObject) Instantiate(go,mTrans.position, mTrans.rotation);
