@@ -241,9 +241,9 @@ public class PanelManagerCtrl : MonoBehaviour {
     	NGUICamera.selectedObject = null;
 		// The panel change is delayed briefly while ShowLoading is already blocking input.
 		yield return new WaitForSeconds(0.1f);
-		// Peek throws on an empty stack, so callers must not move back from the last panel.
+		// Peek throws on an empty stack; the last panel is never popped, so it stays shown.
 		LogManager.Log_Info("MoveBack. Current: "+Instance.panelStack.Peek());
-		if(Instance.panelStack.Count > 0){
+		if(Instance.panelStack.Count > 1){
 			UIPanel current = GetPanel(Instance.panelStack.Pop());
 			Instance.panelToRemove.Push (current.gameObject.name);
 			current.GetTransition((int)UIPanelManager.SHOW_MODE.DismissBack).AddTransitionEndDelegate(Instance.removeAfterDismiss);
@@ -253,7 +253,7 @@ public class PanelManagerCtrl : MonoBehaviour {
 				next.StartTransition(UIPanelManager.SHOW_MODE.BringInBack);
 			}
 		}
-		// Peek throws here too if the popped panel was the only entry.
+		// The last panel always stays on the stack, so Peek here has an entry to read.
 		LogManager.Log_Info("Current "+Instance.panelStack.Peek());
 		yield break;
     }
@@ -271,7 +271,7 @@ public class PanelManagerCtrl : MonoBehaviour {
 			if(Instance.panelStack.Peek() == panelName){
 				LogManager.Log_Info("Current "+Instance.panelStack.Peek());
 				return;
-			}else{
+			}else if(Instance.panelStack.Contains(panelName)){
 				UIPanel current = GetPanel(Instance.panelStack.Pop());
 				Instance.panelToRemove.Push (current.gameObject.name);
 				current.GetTransition((int)UIPanelManager.SHOW_MODE.DismissBack).AddTransitionEndDelegate(Instance.removeAfterDismiss);
@@ -580,8 +580,7 @@ public class PanelManagerCtrl : MonoBehaviour {
 		 */
 		public ObjType GetObj(string panelName){
 			PanelData<ObjType> temp = new PanelData<ObjType>();
-			// On a miss, TryGetValue sets temp to null, so the return below would dereference
-			// null.
+			// On a miss, TryGetValue sets temp to null, so the return below yields null.
 			if(pool.TryGetValue(panelName, out temp)){
 				if(temp.obj == null ){
 					// Draining happens before the new instance is added, so a newly created panel
@@ -620,7 +619,7 @@ public class PanelManagerCtrl : MonoBehaviour {
 			}else{
 				LogManager.Log_Error("Pool object not found: "+panelName );
 			}
-			return temp.obj;
+			return temp != null ? temp.obj : null;
 		}
 
 		public void ReleaseObj(string panelName){
