@@ -116,7 +116,7 @@ public class PerLoader : MonoBehaviour
 
     void Update ()
     {
-        if (IsDone())
+        if (loaded || IsDone())
         {
             // The first frame after the load completes only flips loaded; later frames count
             // curtainTimer down from 2 seconds and then destroy this object.
