@@ -28,12 +28,19 @@ public class PlatformerController : MonoBehaviour
 	private List<Vector3> moveRecordPoint = new List<Vector3>();
 	
 	/// <summary>
-	/// Sets rather than accumulates, so falls run at a constant speed of gravity, capped by
-	/// maxFallSpeed. Called after ApplyJumping, it replaces the jump speed.
+	/// Accumulates gravity over time, so falls accelerate up to maxFallSpeed. Called after
+	/// ApplyJumping, it reduces the jump speed frame by frame.
 	/// </summary>
 	public void ApplyGravity()
 	{
-		movement.verticalSpeed = -movement.gravity;
+		if (controller.isGrounded && movement.verticalSpeed <= 0)
+		{
+			movement.verticalSpeed = -movement.gravity * Time.deltaTime;
+		}
+		else
+		{
+			movement.verticalSpeed -= movement.gravity * Time.deltaTime;
+		}
 		movement.verticalSpeed = Mathf.Max(movement.verticalSpeed, -movement.maxFallSpeed);
 	}
 
