@@ -70,9 +70,9 @@ public class PlatformerPlayerAnimation : MonoBehaviour
 			if(LandAnim!=null && model.animation[LandAnim]!=null){
 				aniState = model.animation[LandAnim];
 				aniState.layer = 1;
-				// Multiplies rather than sets, so each call to ResetAnims speeds the land clip up
-				// again: 3x after one call, 9x after two.
-				aniState.speed *= jumpLandAnimationSpeedModifier;
+				// Sets rather than multiplies, so repeated calls to ResetAnims keep the same land
+				// clip speed.
+				aniState.speed = jumpLandAnimationSpeedModifier;
 				aniState.wrapMode = WrapMode.Once;
 			}
 			if(AttackAnim!=null && model.animation[AttackAnim]!=null){
@@ -421,8 +421,10 @@ public class PlatformerPlayerAnimation : MonoBehaviour
 							// weapon name plays just that clip.
 							if(IdleAnim2=="Avatar_Idle_2"){
 								int idleIndex = UnityEngine.Random.Range(2,8);
-								model.animation.CrossFade("Avatar_Idle_"+idleIndex);
-								specAnimTime = model.animation["Avatar_Idle_"+idleIndex].length;
+								if(model.animation["Avatar_Idle_"+idleIndex]){
+									model.animation.CrossFade("Avatar_Idle_"+idleIndex);
+									specAnimTime = model.animation["Avatar_Idle_"+idleIndex].length;
+								}
 							}else{
 								model.animation.CrossFade(IdleAnim2);
 								specAnimTime = model.animation[IdleAnim2].length;
