@@ -33,6 +33,11 @@ public class PlayAnimationList : MonoBehaviour
 		// The first clip is started with Play rather than a cross-fade.
 		animation.Play ( animNames[0] );
 
+		if(animNames[0] == LoopAnimation)
+		{
+			randomTime = Random.Range(6.0f , 12.0f );
+		}
+
 		curIndex = 0;
 	}
 	
