@@ -98,12 +98,12 @@ public class ScaleParticle : MonoBehaviour
                 // deltaTime of startEnergy, so each particle is moved once, at birth.
                 if (particles[i].energy > particles[i].startEnergy - Time.deltaTime)
                 {
-                    // World-space positions are scaled about the emitter's position. With scale 2,
-                    // the factor scale / 2 is 1, so offsets stay unchanged.
+                    // World-space positions are scaled about the emitter's position. Offsets are
+                    // multiplied by scale, as in the particle-system branch.
                     if (p.useWorldSpace)
-                        particles[i].position = (particles[i].position - p.transform.position) * scale / 2f + p.transform.position;
+                        particles[i].position = (particles[i].position - p.transform.position) * scale + p.transform.position;
                     else
-                        particles[i].position *= scale / 2f;
+                        particles[i].position *= scale;
                 }
             }
             p.particles = particles;
