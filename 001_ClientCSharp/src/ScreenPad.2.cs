@@ -165,7 +165,7 @@ public class ScreenPad : MonoBehaviour
 
 						// Cuts the renderer to one material slot, keeping the first material's
 						// properties and shader.
-						mr.materials = new Material[1];//这一步会将 所有渲染材质球 重置 ，如果有多个材质球就会丢失 没有的
+						mr.materials = new Material[] { originalMat };//这一步会将 所有渲染材质球 重置 ，如果有多个材质球就会丢失 没有的
 						mr.materials[0].CopyPropertiesFromMaterial(originalMat);//加入原始贴图
 						mr.materials[0].shader = originalMat.shader;
 					}
@@ -191,7 +191,7 @@ public class ScreenPad : MonoBehaviour
 						originalMat.CopyPropertiesFromMaterial(mr.materials[0]);//把当前要设置的原始贴图属性保存
 						originalMat.shader = mr.materials[0].shader;
 
-						mr.materials = new Material[1];//这一步会将 所有渲染材质球 重置 ，如果有多个材质球就会丢失 没有的
+						mr.materials = new Material[] { originalMat };//这一步会将 所有渲染材质球 重置 ，如果有多个材质球就会丢失 没有的
 						mr.materials[0].CopyPropertiesFromMaterial(originalMat);//加入原始贴图
 						mr.materials[0].shader = originalMat.shader;
 					}
@@ -208,7 +208,7 @@ public class ScreenPad : MonoBehaviour
 	/// </summary>
 	private void AutoLayout()
 	{
-		foreach (LayoutGroup group in smallScreenLayout)
+		foreach (LayoutGroup group in (isLargeScreen ? largeScreenLayout : smallScreenLayout))
 		{
 			group.cam = hudCamera;
 			group.DoLayout();
@@ -515,14 +515,17 @@ public class ScreenPad : MonoBehaviour
 					keys[i].isKeyPressing = true;
 					if (keys[i].keySubZone != null)
 					{
-						keys[i].keySubZone.position = keys[i].finger.Value.position;
+						Vector2 fingerPos = keys[i].finger.Value.position;
+						Vector3 knobWorld = hudCamera.ScreenToWorldPoint(new Vector3(fingerPos.x, fingerPos.y, 1));
+						keys[i].keySubZone.position = new Vector3(knobWorld.x, knobWorld.y, keys[i].keySubZone.position.z);
 					}
 				}
 				else
 				{
 					if (keys[i].keySubZone != null)
 					{
-						keys[i].keySubZone.position = keys[i].shape.c.center;
+						Vector3 centerWorld = hudCamera.ScreenToWorldPoint(new Vector3(keys[i].shape.c.center.x, keys[i].shape.c.center.y, 1));
+						keys[i].keySubZone.position = new Vector3(centerWorld.x, centerWorld.y, keys[i].keySubZone.position.z);
 					}
 				}
 			}
