@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class VelocityTimerWeapon : WeaponBase {
 	public Transform chargeEffect;
-	private ParticleEmitter[] pes;
+	private ParticleEmitter[] pes = new ParticleEmitter[0];
 
 	protected override void Start() {
 		base.Start();
@@ -30,7 +30,7 @@ public class VelocityTimerWeapon : WeaponBase {
 			Ready = true;
 		}
 		else if (state == 1 && Ready) {
-			// pes is set only when chargeEffect exists.
+			// pes is filled only when chargeEffect exists; otherwise it is empty.
 			foreach (ParticleEmitter pe in pes) {
 				pe.emit = true;
 			}
