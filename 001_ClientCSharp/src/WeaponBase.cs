@@ -182,9 +182,10 @@ public class WeaponBase : MonoBehaviour
         MainGame.Instance.TimerGo = false;
         nextTime = Time.time + Rate;
         Vector3 _position = owner.GetGunpoint();
-        // Play happens in the z = 0 plane, so the gunpoint and the velocity both drop depth before
+        // Play happens in the z = 0 plane, so the gunpoint and the target both drop depth before
         // the direction is worked out.
         _position.z = 0;
+        target.z = 0;
         Vector3 dir = (target - _position).normalized;
         Vector3 _vel = dir;
         // Launch speed is BulletSpeed times the charge, so lastPower below gets back the charge in
