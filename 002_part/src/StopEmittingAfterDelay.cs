@@ -6,6 +6,11 @@ public class StopEmittingAfterDelay : MonoBehaviour
 {
     public float delay = 0.1f;
 
+    private void Start()
+    {
+        StartCoroutine(Main());
+    }
+
     public IEnumerator Main()
     {
         // Scaled time, so Time.timeScale stretches the delay.
