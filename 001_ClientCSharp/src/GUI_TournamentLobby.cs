@@ -105,7 +105,7 @@ public class GUI_TournamentLobby : MonoBehaviour {
 		if(TournamentInfo != null){
 			TimeSpan timeLeft = m_StartTime - SyncTime.UtcNow;
 			if(timeLeft.TotalSeconds > 0){
-				m_CountdownText.text = timeLeft.Minutes.ToString("D2") + ":" + timeLeft.Seconds.ToString("D2");
+				m_CountdownText.text = ((int)timeLeft.TotalMinutes).ToString("D2") + ":" + timeLeft.Seconds.ToString("D2");
 				m_WaitText.enabled = false;
 			} else {
 				m_CountdownText.text = string.Empty;
