@@ -66,6 +66,15 @@ public class ItemTests
 			JobHarness.Click(tab("m_WeaponsCatButton"));
 			run.Steps(2);
 			Assert.True(tab("m_RentWeaponBtn").isChecked && !tab("m_AccesoriesCatButton").isChecked);
+			// Each search starts from the whole tab: a narrow one, then an empty one that matches all again.
+			Func<int> found = () => ((List<ShopItem>)typeof(GUI_Store).GetField("m_CurrentList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Count;
+			int all = found();
+			JobHarness.Field<UITextField>(store, "m_SearchField").Text = "bazooka";
+			AccountTests.Tap(JobHarness.Field<UIButton>(store, "m_SearchButton"));
+			Assert.InRange(found(), 1, all - 1);
+			JobHarness.Field<UITextField>(store, "m_SearchField").Text = string.Empty;
+			AccountTests.Tap(JobHarness.Field<UIButton>(store, "m_SearchButton"));
+			Assert.Equal(all, found());
 			List<GUI_StoreItem> items = JobHarness.Field<List<GUI_StoreItem>>(store, "m_StoreItemList");
 			GUI_StoreItem bazooka = items.Find(i => i.ShopItem != null && i.ShopItem.Id == 201101 && i.ShopItem.ItemType == ShopItem.ShopItemType.Normal);
 			uint before = c.Coin;
@@ -136,6 +145,7 @@ public class ItemTests
 			OpenBag(run);
 			SpriteText hp = JobHarness.Field<SpriteText>(PanelManagerCtrl.GetDialogComponent<GUI_Inventory>("PlayerInv_Dlg"), "m_HpValText");
 			Assert.Equal("200", hp.Text);	// 100 + 10 a level
+			Assert.NotEqual(Vector3.down * 1500f, JobHarness.Field<GUI_HelpBox>(PanelManagerCtrl.GetDialogComponent<GUI_Inventory>("PlayerInv_Dlg"), "m_HelpBox").transform.localPosition);	// the bag's hint, not yet dismissed
 			Icon(201102).OnDoubleClick();
 			run.StepUntil(() => hp.Text == "220", "the server's HP");
 			Assert.Equal(Color.green, hp.Color);
