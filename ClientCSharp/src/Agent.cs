@@ -154,7 +154,7 @@ public class Agent : MonoBehaviour {
 		
 		// The WeaponManager is added at run time and bound to this agent, so the prefab must not
 		// already carry one.
-		wm					= gameObject.AddComponent<WeaponManager>() as WeaponManager;
+		wm					= gameObject.AddComponent<WeaponManager>();
 		wm.owner			= this;
 		pc					= GetComponent<PlatformerController>();
 		mHealthBar			= ((GameObject)Instantiate(GameUI.Instance.HeadhealthBar)).GetComponent<GUI_HealthBar>();

@@ -435,7 +435,7 @@ public class DestructableTerrain : MonoBehaviour
             return;
         }
 		
-        TerrainPolygon = (PolyDefault)PolyClip.clip(PolyClip.OperationType.GPC_DIFF, TerrainPolygon, shape,1);
+        TerrainPolygon = PolyClip.clip(PolyClip.OperationType.GPC_DIFF, TerrainPolygon, shape,1);
         UpdateTheMesh();
     }
 

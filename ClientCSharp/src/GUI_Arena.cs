@@ -467,9 +467,9 @@ public class GUI_Arena : MonoBehaviour
 	{
 		SRoomSearchCondition condition = new SRoomSearchCondition();
 		EGameType gametype = new EGameType();
-		gametype.Set( (byte)EGameType.TYPE_SHOWDOWN );
+		gametype.Set( EGameType.TYPE_SHOWDOWN );
 		EGameMode gamemode = new EGameMode();
-		gamemode.Set( (byte)EGameMode.MODE_NONE );
+		gamemode.Set( EGameMode.MODE_NONE );
 		condition.gameType = gametype;
 		condition.gameMode = gamemode;
 		condition.mapName = "abc";
@@ -485,7 +485,7 @@ public class GUI_Arena : MonoBehaviour
 	{
 		EGameType gameType = new EGameType();
 		EGameMode gameMode = new EGameMode();
-		gameMode.Set( (byte)EGameMode.MODE_TUTORIAL );
+		gameMode.Set( EGameMode.MODE_TUTORIAL );
 		vectorInt mapIDs = new vectorInt();
 		mapIDs.Add(0);
 		SGameRules gameRule = new SGameRules();

@@ -42,7 +42,7 @@ public class GUI_ArenaMailButton : MonoBehaviour {
         // One new mail is enough to enable the button. An empty inbox leaves it disabled.
         foreach( SMailInfo info in PlayerInfomation.Instance.InboxMailList )
         {
-            if( info.state.Get() == (int)EMailState.MAIL_NEW )
+            if( info.state.Get() == EMailState.MAIL_NEW )
             {
                 SetActive( true );
                 return;

@@ -148,7 +148,7 @@ public class GUI_ArenaQuest : MonoBehaviour {
         }
         // On success the wait popup is closed before the reward dialog receives its ID. On failure
         // the error popup shows the localized server error.
-        if (result.Get() == (int)EServerErrorType.eServerResult_Success)
+        if (result.Get() == EServerErrorType.eServerResult_Success)
         {
             GUI_PopUpManager.Instance.HideWaitPopup();
             PanelManagerCtrl.GetDialogComponent<GUI_DailyQuestFinish>("QuestSuccess_Dlg").m_GetRewardID = ID;

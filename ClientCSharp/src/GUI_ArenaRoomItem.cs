@@ -122,7 +122,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 				m_SettingIcon[i].Hide(false);
 			}
 
-			if ((info.setting & (int)SettingType.NO_ENTER) > 0)
+			if ((info.setting & SettingType.NO_ENTER) > 0)
 			{
 				m_SettingIcon[0].controlIsEnabled = true;
 			}
@@ -130,7 +130,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 			{
 				m_SettingIcon[0].controlIsEnabled = false;
 			}
-			if ((info.setting & (int)SettingType.NO_CHAT) > 0)
+			if ((info.setting & SettingType.NO_CHAT) > 0)
 			{
 				m_SettingIcon[1].controlIsEnabled = true;
 			}
@@ -138,7 +138,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 			{
 				m_SettingIcon[1].controlIsEnabled = false;
 			}
-			if ((info.setting & (int)SettingType.NO_SKILL) > 0)
+			if ((info.setting & SettingType.NO_SKILL) > 0)
 			{
 				m_SettingIcon[2].controlIsEnabled = true;
 			}
@@ -147,7 +147,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 				m_SettingIcon[2].controlIsEnabled = false;
 			}
 
-			if ((info.setting & (int)SettingType.SNIPE) > 0)
+			if ((info.setting & SettingType.SNIPE) > 0)
 			{
 				NGUITools.SetActive(m_DeadEyeIcon.gameObject, true);
 			}
@@ -176,7 +176,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 				m_CoinIcon.enabled = true;
 			}
 			
-			if (info.moneyType.Get() == (int)(EMoneyType.eMoney_Gold))
+			if (info.moneyType.Get() == EMoneyType.eMoney_Gold)
 			{
 				if (m_CoinIcon != null)
 				{
@@ -287,7 +287,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 						return;
 					}
 
-					if ((RoomInfo.setting & (int)SettingType.SNIPE) > 0)
+					if ((RoomInfo.setting & SettingType.SNIPE) > 0)
 					{
 						ProcessJoin();
 						return;

@@ -190,18 +190,18 @@ public class GUI_AvatarModelManager : MonoBehaviour {
     WingID = 0;
     foreach (SPlayerSimpleEquipment equip in equiplist) {
       switch (equip.part) {
-        case (int)SPlayerEquipmentPart.Character:
+        case SPlayerEquipmentPart.Character:
           // Only the last digit of the character item id is kept, e.g. 1234 gives 4.
           // GetCharacterSkinType keeps the last three digits instead.
           AvatarID = equip.itemID % 10;
           break;
-        case (int)SPlayerEquipmentPart.Wing:
+        case SPlayerEquipmentPart.Wing:
           WingID = equip.itemID;
           break;
-        case (int)SPlayerEquipmentPart.Head: // check normal outfit sets
-        case (int)SPlayerEquipmentPart.Upper:
-        case (int)SPlayerEquipmentPart.Lower:
-        case (int)SPlayerEquipmentPart.Shoe:
+        case SPlayerEquipmentPart.Head: // check normal outfit sets
+        case SPlayerEquipmentPart.Upper:
+        case SPlayerEquipmentPart.Lower:
+        case SPlayerEquipmentPart.Shoe:
           setCounter++;
           if (setID2 == -1) { // no set found yet
             // The set number is the hundreds and thousands digits of the item id, e.g. 41205 / 100
@@ -233,7 +233,7 @@ public class GUI_AvatarModelManager : MonoBehaviour {
       }
       
       foreach (SPlayerSimpleEquipment equip in equiplist) {
-          if (equip.part == (int)SPlayerEquipmentPart.Character) {
+          if (equip.part == SPlayerEquipmentPart.Character) {
               return equip.itemID % 1000;
           }
       }
@@ -246,7 +246,7 @@ public class GUI_AvatarModelManager : MonoBehaviour {
           return 0;
       }          
       foreach (SPlayerSimpleEquipment equip in equiplist) {
-          if (equip.part == (int)SPlayerEquipmentPart.Wing) {
+          if (equip.part == SPlayerEquipmentPart.Wing) {
               return equip.itemID;
           }
       }
@@ -266,8 +266,8 @@ public class GUI_AvatarModelManager : MonoBehaviour {
     foreach (SPlayerSimpleEquipment equip in equiplist) {
       // This range test assumes Head through Shoe are consecutive enum values, like the four
       // explicit cases in GetEquipInfo.
-      if (equip.part >= (int)SPlayerEquipmentPart.Head &&
-        equip.part <= (int)SPlayerEquipmentPart.Shoe) {
+      if (equip.part >= SPlayerEquipmentPart.Head &&
+        equip.part <= SPlayerEquipmentPart.Shoe) {
         setCounter++;
         if (setID == -1) { // no set found yet
           setID = equip.itemID / 100 % 100;
@@ -303,8 +303,8 @@ public class GUI_AvatarModelManager : MonoBehaviour {
 
       foreach (SItemInfo equip in equiplist)
       {
-          if (equip.slot >= (int)SPlayerEquipmentPart.Head &&
-            equip.slot <= (int)SPlayerEquipmentPart.Shoe)
+          if (equip.slot >= SPlayerEquipmentPart.Head &&
+            equip.slot <= SPlayerEquipmentPart.Shoe)
           {
               setCounter++;
               if (setID == -1)
@@ -426,10 +426,10 @@ public class GUI_AvatarModelManager : MonoBehaviour {
     int skinID = 0;
     if (equiplist != null) {
       foreach (SPlayerSimpleEquipment item in equiplist) {
-        if (item.part == (int)SPlayerEquipmentPart.Weapon) {
+        if (item.part == SPlayerEquipmentPart.Weapon) {
           itemId = item.itemID;
           skinID = item.itemSkin;
-        } else if (item.part == (int)SPlayerEquipmentPart.Wing) {
+        } else if (item.part == SPlayerEquipmentPart.Wing) {
           // Only the last two digits of the wing id select the wing prefab, and 0 means no wing.
           wingType = item.itemID % 100;
         }
@@ -659,8 +659,8 @@ public class GUI_AvatarModelManager : MonoBehaviour {
     int setID2 = -1;
 
     foreach (SPlayerSimpleEquipment equip in equiplist) {
-      if (equip.part >= (int)SPlayerEquipmentPart.Head &&
-          equip.part <= (int)SPlayerEquipmentPart.Shoe) {
+      if (equip.part >= SPlayerEquipmentPart.Head &&
+          equip.part <= SPlayerEquipmentPart.Shoe) {
 
         // Clothing without the display flag is ignored for set effects.
         if ( (equip.itemflag & (int)ItemFlag.FLAG_DISPLAY) == 0) {

@@ -79,10 +79,10 @@ using UnityEngine;
     {
         m_InputButton.AddValueChangedDelegate(CommitChatButtonDelegate);
 
-        ((UIPanel)GetComponent<UIPanel>()).GetTransition(0).AddTransitionEndDelegate(ClearOnEnterDelegate);
-        ((UIPanel)GetComponent<UIPanel>()).GetTransition(1).AddTransitionEndDelegate(ClearOnEnterDelegate);
-        ((UIPanel)GetComponent<UIPanel>()).GetTransition(2).AddTransitionEndDelegate(ClearOnExitDelegate);
-        ((UIPanel)GetComponent<UIPanel>()).GetTransition(3).AddTransitionEndDelegate(ClearOnExitDelegate);
+        GetComponent<UIPanel>().GetTransition(0).AddTransitionEndDelegate(ClearOnEnterDelegate);
+        GetComponent<UIPanel>().GetTransition(1).AddTransitionEndDelegate(ClearOnEnterDelegate);
+        GetComponent<UIPanel>().GetTransition(2).AddTransitionEndDelegate(ClearOnExitDelegate);
+        GetComponent<UIPanel>().GetTransition(3).AddTransitionEndDelegate(ClearOnExitDelegate);
         ResetChannelList();
 
         MenuObject.Instance.onChatResponse += On_ChatResponse;

@@ -50,7 +50,7 @@ public class GUI_ClanBoard : MonoBehaviour {
         m_ShowClanBtn.onStateChange += ShowClanDelegate;
         m_ShowPersonBtn.onStateChange += ShowPersonDelegate;
 
-        ((UIPanel)gameObject.GetComponent<UIPanel>()).GetTransition(0).AddTransitionEndDelegate(OnStart);
+        gameObject.GetComponent<UIPanel>().GetTransition(0).AddTransitionEndDelegate(OnStart);
 
         gameObject.SetActiveRecursively(true);
 

@@ -50,12 +50,12 @@ public class GUI_ComposeMail : MonoBehaviour {
 		m_GoldTextField.validator += CheckOnlyNumbersHandler;
 		m_CoinTextField.validator += CheckOnlyNumbersHandler;
 		
-		UIPanel panel = (UIPanel) base.GetComponent<UIPanel>();
+		UIPanel panel = base.GetComponent<UIPanel>();
 		
-		((UIPanelBase)panel).GetTransition(0).AddTransitionEndDelegate(StartDelegate);
-		((UIPanelBase)panel).GetTransition(1).AddTransitionEndDelegate(StartDelegate);
-		((UIPanelBase)panel).GetTransition(2).AddTransitionEndDelegate(EndDelegate);
-		((UIPanelBase)panel).GetTransition(3).AddTransitionEndDelegate(EndDelegate);
+		panel.GetTransition(0).AddTransitionEndDelegate(StartDelegate);
+		panel.GetTransition(1).AddTransitionEndDelegate(StartDelegate);
+		panel.GetTransition(2).AddTransitionEndDelegate(EndDelegate);
+		panel.GetTransition(3).AddTransitionEndDelegate(EndDelegate);
 		
 		
 		m_FriendPanel.AddClickDelegate( ChooseFriendDelegate );

@@ -403,7 +403,7 @@ public class GUI_Crafting : MonoBehaviour
 			return;
 		}
 
-		if (result.Get() == (int)EServerErrorType.ESET_NOERR)
+		if (result.Get() == EServerErrorType.ESET_NOERR)
 		{
 			m_GemCraftPanel.GetComponent<GUI_GemCraft>().Reset();
 		}

@@ -271,7 +271,7 @@ public class GUI_DraggableItem : MonoBehaviour
 		}
 		if (result == PopupEndResult.OK)
 		{
-			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UseItem(2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UseItem(2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 		}
 	}
 	/// <summary>
@@ -381,14 +381,14 @@ public class GUI_DraggableItem : MonoBehaviour
 				else
 				{
 					GUI_PopUpManager.Instance.ShowWaitPopup();
-					CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.OpenTreasureBox(2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+					CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.OpenTreasureBox(2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 				}
 			}
 			else if (this.m_ItemType == ItemType.BOOSTER)
 			{
 				if (!this.CheckBoosterReplace())
 				{
-					CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UseItem(2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+					CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UseItem(2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 				}
 			}
 			else if (this.m_ItemType == ItemType.ENERGY)
@@ -459,7 +459,7 @@ public class GUI_DraggableItem : MonoBehaviour
 				return;
 			}
 		}
-		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)this.FindEmptySlot(this.m_ItemType), 2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)this.FindEmptySlot(this.m_ItemType), 2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 	}
 	private void BoundCheckPopupDelegate(PopupEndResult res)
 	{
@@ -469,7 +469,7 @@ public class GUI_DraggableItem : MonoBehaviour
 		}
 		if (res == PopupEndResult.OK)
 		{
-			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)this.FindEmptySlot(this.m_ItemType), 2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)this.FindEmptySlot(this.m_ItemType), 2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 		}
 	}
 	private void TreasureBoxOpenPopupDelegate(PopupEndResult res)
@@ -481,7 +481,7 @@ public class GUI_DraggableItem : MonoBehaviour
 		if (res == PopupEndResult.OK)
 		{
 			GUI_PopUpManager.Instance.ShowWaitPopup();
-			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.OpenTreasureBox(2, (uint)this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
+			CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.OpenTreasureBox(2, this.m_Slot.GetComponent<GUI_ItemEquipSlot>().GridSlotId));
 		}
 	}
 	private void RentRenewPopupDelegate(PopupEndResult res)

@@ -36,7 +36,7 @@ public class GUI_HealthBar : MonoBehaviour
 		if (info != null)
 		{
 			// pvpRank is 1-based; a zero rank would give index -1.
-			this.RankIcon.spriteName = IconManager.Instance.RankIconName[(int)(info.pvpRank - 1)];
+			this.RankIcon.spriteName = IconManager.Instance.RankIconName[info.pvpRank - 1];
 			this.RankIcon.enabled = true;
 			if (info.guildName != string.Empty)
 			{

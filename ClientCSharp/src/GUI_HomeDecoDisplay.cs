@@ -27,8 +27,8 @@ public class GUI_HomeDecoDisplay : MonoBehaviour {
 		if (draggableItem == null) return;
 		ItemType type = draggableItem.ItemType;
 		
-		GUI_ItemEquipSlot slot = draggableItem.Slot.GetComponent<GUI_ItemEquipSlot>() as GUI_ItemEquipSlot;
-		uint gridSlot = (uint)slot.GridSlotId;
+		GUI_ItemEquipSlot slot = draggableItem.Slot.GetComponent<GUI_ItemEquipSlot>();
+		uint gridSlot = slot.GridSlotId;
 		int homeSlot = slot.SlotId;
 		
 		switch (type)

@@ -105,7 +105,7 @@ public class GUI_InRoomPanel : MonoBehaviour {
         // RoomStatus is filled before UpdateTeamObjects and UpdatePlayersInRoom, because those
         // read GameType and MaxPlayers (through TeamDivisor) from it.
         PlayerInfomation.Instance.RoomStatus.GameType = PlayerInfomation.Instance.RoomSetting.gameType;
-        PlayerInfomation.Instance.RoomStatus.MaxPlayers = (int)PlayerInfomation.Instance.RoomSetting.maxNum;
+        PlayerInfomation.Instance.RoomStatus.MaxPlayers = PlayerInfomation.Instance.RoomSetting.maxNum;
         UpdateTeamObjects(PlayerInfomation.Instance.RoomSetting);
         LogManager.Log_Debug("GameType: " + PlayerInfomation.Instance.RoomSetting.gameType.Get());
         LogManager.Log_Debug("GameMode: " + PlayerInfomation.Instance.RoomSetting.gameMode.Get());

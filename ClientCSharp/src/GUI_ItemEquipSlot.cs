@@ -162,7 +162,7 @@ public class GUI_ItemEquipSlot : MonoBehaviour
 			}
 			if (from.IsEquipSlot)
 			{
-				CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.SwapItem((byte)GUI_Inventory.EquipmentBag, (uint)from.SlotId, (uint)m_SlotId));
+				CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.SwapItem(GUI_Inventory.EquipmentBag, (uint)from.SlotId, (uint)m_SlotId));
 			}
 			else
 			{
@@ -180,7 +180,7 @@ public class GUI_ItemEquipSlot : MonoBehaviour
 			}
 			else
 			{
-				CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UnequipItem((byte)from.SlotId, (byte)GUI_Inventory.MainItemBag, 65535u));
+				CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.UnequipItem((byte)from.SlotId, GUI_Inventory.MainItemBag, 65535u));
 			}
 		}
 	}
@@ -219,6 +219,6 @@ public class GUI_ItemEquipSlot : MonoBehaviour
 
 	private void SendEquip()
 	{
-		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)m_PendingPart, (byte)GUI_Inventory.MainItemBag, m_PendingBagSlot));
+		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.EquipItem((byte)m_PendingPart, GUI_Inventory.MainItemBag, m_PendingBagSlot));
 	}
 }

@@ -424,19 +424,19 @@ public class GUI_Market : MonoBehaviour
 		switch (m_RareOption.selection)
 		{
 			case "MarketSearch_Normal":
-				m_SearchOption.itemRarity = (short)ERARITY.ERARITY_0;
+				m_SearchOption.itemRarity = ERARITY.ERARITY_0;
 				break;
 			case "MarketSearch_Enhance":
-				m_SearchOption.itemRarity = (short)ERARITY.ERARITY_4;
+				m_SearchOption.itemRarity = ERARITY.ERARITY_4;
 				break;
 			case "MarketSearch_Precious":
-				m_SearchOption.itemRarity = (short)ERARITY.ERARITY_1;
+				m_SearchOption.itemRarity = ERARITY.ERARITY_1;
 				break;
 			case "MarketSearch_Set":
-				m_SearchOption.itemRarity = (short)ERARITY.ERARITY_2;
+				m_SearchOption.itemRarity = ERARITY.ERARITY_2;
 				break;
 			case "MarketSearch_Epic":
-				m_SearchOption.itemRarity = (short)ERARITY.ERARITY_3;
+				m_SearchOption.itemRarity = ERARITY.ERARITY_3;
 				break;
 			default:
 				m_SearchOption.itemRarity = -1;

@@ -146,7 +146,7 @@ public class GUI_MarketGoldSell : MonoBehaviour
     /// </summary>
     char NumValidator(string current, char ch)
     {
-        if (ch >= (char)'0' && ch <= (char)'9' && current.Length < 6)
+        if (ch >= '0' && ch <= '9' && current.Length < 6)
         {
             return ch;
         }

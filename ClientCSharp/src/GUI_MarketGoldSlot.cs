@@ -62,7 +62,7 @@ public class GUI_MarketGoldSlot : MonoBehaviour
         m_PriceText.text = info.price.ToString();
 
         // Expired listings show a fixed text in place of a countdown.
-        if (info.state.Get() == (int)EMarketState._eMS_TIMEOUT)
+        if (info.state.Get() == EMarketState._eMS_TIMEOUT)
         {
             m_LeftTimeText.text = Localization.instance.Get("Market_TimeOut");
         }

@@ -124,16 +124,16 @@ public class GUI_MarketItem : MonoBehaviour
     void CreateItem(SItemInfo itemInfo)
     {
         ItemData item;
-        if (ItemManager.Instance.Items.TryGetValue((int)itemInfo.ID, out item))
+        if (ItemManager.Instance.Items.TryGetValue(itemInfo.ID, out item))
         {
             GameObject prefab;
-            if (IconManager.Instance.ItemPrefabs.TryGetValue((int)item.Type, out prefab))
+            if (IconManager.Instance.ItemPrefabs.TryGetValue(item.Type, out prefab))
             {
                 GameObject go = (GameObject)Object.Instantiate(prefab);
                 GUI_DraggableItem di = go.GetComponent<GUI_DraggableItem>();
 				di.Set(itemInfo, item, false);
 
-				((AutoSpriteControlBase)go.GetComponent<UIButton>()). IsDraggable=false;	
+				go.GetComponent<UIButton>(). IsDraggable=false;	
                 // Only one item visual is kept per row; the previous one is destroyed before the
                 // new one takes its place.
                 if (m_ItemTransform != null)

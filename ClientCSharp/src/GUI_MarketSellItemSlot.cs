@@ -79,7 +79,7 @@ public class GUI_MarketSellItemSlot : MonoBehaviour
         m_Icon.Hide(false);
         ItemData itemInfo;
 
-        if (ItemManager.Instance.Items.TryGetValue((int)item.ID, out itemInfo))
+        if (ItemManager.Instance.Items.TryGetValue(item.ID, out itemInfo))
         {
             MenuObject.Instance.LoadIcon(item, itemInfo, m_Icon.gameObject);
         }
@@ -112,10 +112,10 @@ public class GUI_MarketSellItemSlot : MonoBehaviour
             }
         }
 
-		if(item.state.Get()== (int)EMarketState._eMS_TIMEOUT)
+		if(item.state.Get()== EMarketState._eMS_TIMEOUT)
 		{
 			m_RemainTime.Text = Localization.instance.Get("Market_TimeOut");	
-		}else if(item.state.Get()== (int)EMarketState._eMS_CANCEL){
+		}else if(item.state.Get()== EMarketState._eMS_CANCEL){
 			m_RemainTime.Text = Localization.instance.Get("Market_Canceled");
 		}else{
 	        System.TimeSpan span = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)
@@ -176,7 +176,7 @@ public class GUI_MarketSellItemSlot : MonoBehaviour
 			// not call CancelDrag.
 			foreach (SItemAttributeInfo attr in item.ItemInfo.property)
             {
-                if (attr.attrID == (int)SItemAttribTypeEnum.SITEMATTR_TIME)
+                if (attr.attrID == SItemAttribTypeEnum.SITEMATTR_TIME)
                 {
                     GUI_PopUpManager.Instance.ShowErrorPopup(string.Empty, Localization.instance.Get("Warn_SellRentItem"), null);
 	                return;

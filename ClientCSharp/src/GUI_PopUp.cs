@@ -62,17 +62,17 @@ public class GUI_PopUp : MonoBehaviour {
 		
 		if (m_OkButton != null)
 		{
-			((XUIButton)m_OkButton).AddClickDelegate(OkButtonChangedDelegate);
+			m_OkButton.AddClickDelegate(OkButtonChangedDelegate);
 		}
 
 		if (m_CancelButton != null)
 		{
-			((XUIButton)m_CancelButton).AddClickDelegate(CancelButtonChangedDelegate);
+			m_CancelButton.AddClickDelegate(CancelButtonChangedDelegate);
 		}
 		
 		if (m_AltButton != null)
 		{
-			((XUIButton)m_AltButton).AddClickDelegate(AltButtonChangedDelegate);
+			m_AltButton.AddClickDelegate(AltButtonChangedDelegate);
 		}
 	}
 

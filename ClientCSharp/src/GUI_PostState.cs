@@ -30,19 +30,19 @@ public class GUI_PostState : MonoBehaviour {
     {
         // Buttons for every other site are destroyed, leaving only the current login site's
         // buttons.
-        if (PlayerInfomation.Instance.LoginType != (int)EUserType.USER_FACEBOOK)
+        if (PlayerInfomation.Instance.LoginType != EUserType.USER_FACEBOOK)
         {
             foreach (GameObject go in m_FaceBookButtons)
                 Object.Destroy(go);
         }
 
-        if (PlayerInfomation.Instance.LoginType != (int)EUserType.USER_KONGREGATE)
+        if (PlayerInfomation.Instance.LoginType != EUserType.USER_KONGREGATE)
         {
             foreach (GameObject go in m_KongregateButtons)
                 Object.Destroy(go);
         }
 
-        if (PlayerInfomation.Instance.LoginType != (int)EUserType.USER_SPICYWORLD)
+        if (PlayerInfomation.Instance.LoginType != EUserType.USER_SPICYWORLD)
         {
             foreach (GameObject go in m_SpicyWorldButtons)
                 Object.Destroy(go);
@@ -53,17 +53,17 @@ public class GUI_PostState : MonoBehaviour {
     {
         switch (PlayerInfomation.Instance.LoginType)
         {
-            case (int)EUserType.USER_FACEBOOK:
+            case EUserType.USER_FACEBOOK:
                 GUI_PopUpManager.Instance.ShowSimplePopup("Crafting Success!!", "Do you want to post this on facebook?", PostCraftDelegate);
                 // Stored for PostCraftDelegate, which runs later when the player answers the
                 // pop-up.
                 m_CraftItem = item;
                 break;
-            case (int)EUserType.USER_KONGREGATE:
+            case EUserType.USER_KONGREGATE:
                 GUI_PopUpManager.Instance.ShowSimplePopup("Crafting Success!!", "Do you want to post this on Kongregate?", PostCraftDelegate);
                 m_CraftItem = item;
                 break;
-            case (int)EUserType.USER_SPICYWORLD:
+            case EUserType.USER_SPICYWORLD:
                 GUI_PopUpManager.Instance.ShowSimplePopup("Crafting Success!!", "Do you want to post this on SpicyWorld?", PostCraftDelegate);
                 m_CraftItem = item;
                 break;

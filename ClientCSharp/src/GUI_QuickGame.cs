@@ -100,18 +100,18 @@ public class GUI_QuickGame : MonoBehaviour {
 
         // Team PVP falls back to an open 8-player gold room on no fixed map (map id -1); quest PVE
         // builds a room for its map from level data; plain PVE only shows an error.
-        if (m_Type.Get() == (int)EQuickType.QUICK_TEAMPVP)
+        if (m_Type.Get() == EQuickType.QUICK_TEAMPVP)
         {
             SRoomSettingInfo newRoomSetting = new SRoomSettingInfo();
             vectorInt newMapIDs = new vectorInt();
             newMapIDs.Add(-1);
-            newRoomSetting.gameType = new EGameType((int)EGameType.PVP);
-            newRoomSetting.gameMode = new EGameMode((int)EGameMode.FREE);
+            newRoomSetting.gameType = new EGameType(EGameType.PVP);
+            newRoomSetting.gameMode = new EGameMode(EGameMode.FREE);
             newRoomSetting.maxNum = 8;
-            newRoomSetting.moneyType = new EMoneyType((int)EMoneyType.GOLD);
+            newRoomSetting.moneyType = new EMoneyType(EMoneyType.GOLD);
             if (m_IsQuest)
             {
-                newRoomSetting.setting |= (int)EGameSetting.ENABLE_VOICE;
+                newRoomSetting.setting |= EGameSetting.ENABLE_VOICE;
             }
             newRoomSetting.mapIDs = newMapIDs;
             newRoomSetting.roomName = "JOIN NOW!";
@@ -121,18 +121,18 @@ public class GUI_QuickGame : MonoBehaviour {
             CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.CreateRoom(newRoomSetting));
             PanelManagerCtrl.DestroyDialog("QuickGameSearch_Dlg");
         }
-        else if (m_Type.Get() == (int)EQuickType.QUICK_QUEST_PVE)
+        else if (m_Type.Get() == EQuickType.QUICK_QUEST_PVE)
         {
             SRoomSettingInfo newRoomSetting = new SRoomSettingInfo();
             vectorInt newMapIDs = new vectorInt();
             newMapIDs.Add(m_MapID);
             // The indexer assumes m_MapID exists in LevelData; a missing id throws here.
             LevelData data = DataManager.Instance.LevelData[m_MapID];
-            newRoomSetting.gameType = new EGameType((int)EGameType.PVP);
-            newRoomSetting.gameMode = new EGameMode((int)EGameMode.EP);
+            newRoomSetting.gameType = new EGameType(EGameType.PVP);
+            newRoomSetting.gameMode = new EGameMode(EGameMode.EP);
             newRoomSetting.maxNum = data.PlayerCount;
             newRoomSetting.level = data.Level;
-            newRoomSetting.moneyType = new EMoneyType((int)EMoneyType.GOLD);
+            newRoomSetting.moneyType = new EMoneyType(EMoneyType.GOLD);
             newRoomSetting.mapIDs = newMapIDs;
             newRoomSetting.roomName = data.ShowName;
             newRoomSetting.password = string.Empty;
@@ -141,7 +141,7 @@ public class GUI_QuickGame : MonoBehaviour {
             CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.CreateRoom(newRoomSetting));
             PanelManagerCtrl.DestroyDialog("QuickGameSearch_Dlg");
         }
-        else if (m_Type.Get() == (int)EQuickType.QUICK_PVE)
+        else if (m_Type.Get() == EQuickType.QUICK_PVE)
         {
             GUI_PopUpManager.Instance.ShowErrorPopup(string.Empty, "Cannot find a room", null);
         }
@@ -153,7 +153,7 @@ public class GUI_QuickGame : MonoBehaviour {
 	{
 		EGameType eGameType = new EGameType();
 		EGameMode eGameMode = new EGameMode();
-		eGameMode.Set((int)EGameMode.TRAINING);
+		eGameMode.Set(EGameMode.TRAINING);
 		vectorInt mapIDs = new vectorInt();
 		// Training always uses map 0 with default game type and rules.
 		mapIDs.Add(0);
@@ -161,7 +161,7 @@ public class GUI_QuickGame : MonoBehaviour {
 		SRoomSettingInfo roomSettingInfo = new SRoomSettingInfo();
 		roomSettingInfo.gameType = eGameType;
 		roomSettingInfo.gameMode = eGameMode;
-		roomSettingInfo.moneyType = new EMoneyType((int)EMoneyType.GOLD); ;
+		roomSettingInfo.moneyType = new EMoneyType(EMoneyType.GOLD); ;
 		roomSettingInfo.mapIDs = mapIDs;
 		roomSettingInfo.gameRules = gameRules;
 		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.CreateRoom(roomSettingInfo));
@@ -171,19 +171,19 @@ public class GUI_QuickGame : MonoBehaviour {
 
     void SearchSingleDelegate(GameObject obj)
     {
-        m_Type.Set((int)EQuickType.QUICK_SINGLE);
+        m_Type.Set(EQuickType.QUICK_SINGLE);
         DoSearch();
     }
 
     void SearchTeamDelegate(GameObject obj)
     {
-        m_Type.Set((int)EQuickType.QUICK_TEAMPVP);
+        m_Type.Set(EQuickType.QUICK_TEAMPVP);
         DoSearch();
     }
 
     void SearchPVEDelegate(GameObject obj)
     {
-        m_Type.Set((int)EQuickType.QUICK_PVE);
+        m_Type.Set(EQuickType.QUICK_PVE);
         DoSearch();
     }
 

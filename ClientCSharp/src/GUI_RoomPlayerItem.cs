@@ -398,7 +398,7 @@ public class GUI_RoomPlayerItem : MonoBehaviour
         int? weaponId = null;
         foreach (SPlayerSimpleEquipment simpleEquipment in list)
         {
-            if (simpleEquipment.part == (int)EEquipmentSlot.EEquipSlot_Weapon1)
+            if (simpleEquipment.part == EEquipmentSlot.EEquipSlot_Weapon1)
             {
                 if (simpleEquipment.itemID > 0)
                 {

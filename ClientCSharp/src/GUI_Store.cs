@@ -286,7 +286,7 @@ public class GUI_Store : MonoBehaviour
 				else if (item.Id == AmazonPackageID)
 				{
 					if ((PlayerInfomation.Instance.FirstBuy & 2) == 0 &&
-						PlayerInfomation.Instance.LoginType == (int)SHARE_ACCOUNT_TYPE.AMAZON)
+						PlayerInfomation.Instance.LoginType == SHARE_ACCOUNT_TYPE.AMAZON)
 						m_ChestDataList.Add(item);
 				}
 				else
@@ -794,13 +794,13 @@ public class GUI_Store : MonoBehaviour
 		if (first != null)
 		{
 			if ((PlayerInfomation.Instance.FirstBuy & 2) > 0 ||
-				PlayerInfomation.Instance.LoginType != (int)SHARE_ACCOUNT_TYPE.AMAZON)
+				PlayerInfomation.Instance.LoginType != SHARE_ACCOUNT_TYPE.AMAZON)
 				m_ChestDataList.Remove(first);
 		}
 		else
 		{
 			if ((PlayerInfomation.Instance.FirstBuy & 2) == 0 &&
-				PlayerInfomation.Instance.LoginType == (int)SHARE_ACCOUNT_TYPE.AMAZON)
+				PlayerInfomation.Instance.LoginType == SHARE_ACCOUNT_TYPE.AMAZON)
 				m_ChestDataList.Insert(0, new ShopItem(ItemManager.Instance.ShopItems[AmazonPackageID]));
 		}
 	}

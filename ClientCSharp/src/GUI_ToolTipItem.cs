@@ -171,7 +171,7 @@ public class GUI_ToolTipItem : GUI_ToolTipItemBase
 		int maxDurability = -1;
 		foreach (SItemAttributeInfo iter in itemInfo.property)
 		{
-			SItemAttribTypeEnum ss = new SItemAttribTypeEnum((int)iter.attrID);
+			SItemAttribTypeEnum ss = new SItemAttribTypeEnum(iter.attrID);
 			switch(ss.Get())
 			{
 			case 1:
@@ -302,7 +302,7 @@ public class GUI_ToolTipItem : GUI_ToolTipItemBase
 
 		foreach(SItemAttributeInfo iter in itemInfo.specialproperty)
 		{
-			SItemAttribTypeEnum ss = new SItemAttribTypeEnum((int)iter.attrID);
+			SItemAttribTypeEnum ss = new SItemAttribTypeEnum(iter.attrID);
 		 	m_WeaponNameText.color = Color.green;
 			switch(counter)
 			{

@@ -36,7 +36,7 @@ public class GUI_ToolTipItemChar : GUI_ToolTipItemBase
 
 		foreach(SCharacterAttributeInfo iter in charaInfo.characterAttribute)
 		{
-			AttribTypeEnum ss = new AttribTypeEnum((int)iter.attrID);
+			AttribTypeEnum ss = new AttribTypeEnum(iter.attrID);
 			switch(ss.Get())
 			{
 			case 1:	//attack

@@ -74,7 +74,7 @@ public class GUI_ToolTipWeapon : GUI_ToolTipBehaviour
 
 		foreach(SItemAttributeInfo attributeInfo in itemInfo.property)
 		{
-			SItemAttribTypeEnum attributeType = new SItemAttribTypeEnum((int)attributeInfo.attrID);
+			SItemAttribTypeEnum attributeType = new SItemAttribTypeEnum(attributeInfo.attrID);
 			int enumValue = attributeType.Get();
 			switch(enumValue)
 			{

@@ -69,7 +69,7 @@ public class GUI_ToolTipWeaponFull : GUI_ToolTipWeapon
 		m_Special2Text.Text = string.Empty;
 		foreach(SItemAttributeInfo attributeInfo in itemInfo.specialproperty)
 		{
-			SItemAttribTypeEnum attributeType = new SItemAttribTypeEnum((int)attributeInfo.attrID);
+			SItemAttribTypeEnum attributeType = new SItemAttribTypeEnum(attributeInfo.attrID);
 			// Only the first two special attributes are shown; any beyond that are counted but not
 			// displayed.
 			switch(index)

@@ -103,7 +103,7 @@ public class GUI_TreasureChest : MonoBehaviour
 
         // The server numbers item slots from 0 while slot 5 stands for the coins. With coins in
         // the first button, item slot 0 sits in button 2, so every slot except 5 moves up by one.
-        if (m_MoneyInFirst && slot != (uint)5)
+        if (m_MoneyInFirst && slot != 5)
         {
             slot++;
         }

@@ -392,7 +392,7 @@ public class MainGame : MonoBehaviour {
 			GameUI.Instance.LockItem (true);
 		}
 		
-		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == (int)GameMode.pve)
+		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == GameMode.pve)
 		{
 			int mapID = (int)(PlayerInfomation.Instance.RoomSetting.mapIDs[0]);
 			PvEDifficulty = DataManager.Instance.LevelData[mapID].PVEDifficulty;
@@ -668,7 +668,7 @@ public class MainGame : MonoBehaviour {
 				if ( TutoralState < 3 && cur_player is Player && !cur_player.shooted )
 					return;
         // Story mode has no turn timer.
-        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != (int)GameMode.storyMode)
+        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != GameMode.storyMode)
         {
 		if (Timer > 0.0f && TimerGo) {
 			Timer -= Time.deltaTime;
@@ -702,7 +702,7 @@ public class MainGame : MonoBehaviour {
 				player.teleportControl = false;
 				if(player == Instance.minePlayer
 					&& player.TranslateRound >= 3 
-					&& PlayerInfomation.Instance.RoomSetting.gameMode.Get() != (int)GameMode.storyMode
+					&& PlayerInfomation.Instance.RoomSetting.gameMode.Get() != GameMode.storyMode
 					)
 				{
 					if(inTutorial == false || TutoralState >= 2)
@@ -900,7 +900,7 @@ public class MainGame : MonoBehaviour {
 		if(typeID==0) {
 			pos.z = -0.7f;
 		}
-		GameObject go = GameObject.Instantiate(GamePerfabTable.Instance.GroundObjectPrefabs[typeID], GetNewVec(pos.x, pos.y, pos.z), Quaternion.identity) as GameObject as GameObject;
+		GameObject go = GameObject.Instantiate(GamePerfabTable.Instance.GroundObjectPrefabs[typeID], GetNewVec(pos.x, pos.y, pos.z), Quaternion.identity) as GameObject;
 		GroundObject g = go.GetComponent<GroundObject>();
 		g.id = id;
 		g.goType = typeID;

@@ -642,7 +642,7 @@ public class Player : Agent {
 		bool popupshow = false;
 		if(isMine() && !MainGame.Instance.GameEnd) {
 			SRoomSettingInfo roomSetting = PlayerInfomation.Instance.RoomSetting;
-			if (roomSetting == null || ((roomSetting.setting & (int)EGameSetting.eGameSetting_Item) != 0 &&
+			if (roomSetting == null || ((roomSetting.setting & EGameSetting.eGameSetting_Item) != 0 &&
 				PlayerInfomation.Instance.RoomIsDeadEye == false && roomSetting.gameMode.Get() != 2))
 			{
 				foreach(SItemInfo info in MenuObject.Instance.GetCurrentEquipmentList())

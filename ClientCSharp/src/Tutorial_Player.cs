@@ -94,7 +94,7 @@ public class Tutorial_Player : Player
 		// The switcher tooltip appears only when the player can act, no popup is open, the camera
 		// follows this player, the step is not yet complete and it is this player's turn;
 		// otherwise it is moved off screen.
-		if (IsControllable() && !((MainTutorial)MainGame.Instance).inPopup && MainGame.Instance.GetCameraScrolling().target == mTrans && !((MainTutorial)MainGame.Instance).stepComplete  && MainGame.Instance.cur_player == (Agent)this)
+		if (IsControllable() && !((MainTutorial)MainGame.Instance).inPopup && MainGame.Instance.GetCameraScrolling().target == mTrans && !((MainTutorial)MainGame.Instance).stepComplete  && MainGame.Instance.cur_player == this)
 		
 		{
 			if( curFlag == MainTutorial.States.eStateMoveLeft || curFlag == MainTutorial.States.eStateWeaponFireFree)

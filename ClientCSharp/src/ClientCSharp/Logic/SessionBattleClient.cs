@@ -51,7 +51,7 @@ namespace ClientCSharp.Logic
             {
                 // In zombie mode the room loadout is ignored and every player gets the same ten
                 // weapons.
-                if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == (int)EGameMode.eGameMode_Train)
+                if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_Train)
                 {
                     bs.wm.EquipWeapons.Clear();
                     for (int j = 0; j < 10; j++)
@@ -131,8 +131,8 @@ namespace ClientCSharp.Logic
 
                     // TeamID indexes TeamList directly, so it must be inside the list range. The
                     // Contains check stops duplicates when info is sent more than once.
-                    if (bs is Player && !MainGame.Instance.TeamList[(Int32)TeamID].agents.Contains(bs))
-                        MainGame.Instance.TeamList[(Int32)TeamID].agents.Add(bs);
+                    if (bs is Player && !MainGame.Instance.TeamList[TeamID].agents.Contains(bs))
+                        MainGame.Instance.TeamList[TeamID].agents.Add(bs);
 
                     // Health and action points are reset to full along with their maxima. A
                     // repeated info message therefore restores both.

@@ -321,14 +321,14 @@ namespace ClientCSharp.Logic
         public void On_CraftingItemOK(byte bagID, SItemInfo iteminfo)
         {
             LogManager.Log_Debug("On_CraftingItemOK");
-            Console.WriteLine("On_CraftingItemOK bag:{0}, slot:{1} id:{2} guid:{3} count:{4} flag:{5},renttime:{6}", bagID, iteminfo.slot, iteminfo.ID, ConvertGuidToString(iteminfo.guid), iteminfo.count, Convert.ToString((int)iteminfo.flag, 2), ConvertTimeToString(iteminfo.validTime));
+            Console.WriteLine("On_CraftingItemOK bag:{0}, slot:{1} id:{2} guid:{3} count:{4} flag:{5},renttime:{6}", bagID, iteminfo.slot, iteminfo.ID, ConvertGuidToString(iteminfo.guid), iteminfo.count, Convert.ToString(iteminfo.flag, 2), ConvertTimeToString(iteminfo.validTime));
 
             if (iteminfo.property.Count > 0)
             {
                 Console.WriteLine("Base: ");
                 foreach (SItemAttributeInfo attr in iteminfo.property)
                 {
-                    SItemAttribTypeEnum item = new SItemAttribTypeEnum((int)attr.attrID);
+                    SItemAttribTypeEnum item = new SItemAttribTypeEnum(attr.attrID);
                     Console.Write("Attrib :{0} baseValue:{1} ", item.GetString(), attr.attrVal);
                 }
                 Console.WriteLine(string.Empty);
@@ -339,7 +339,7 @@ namespace ClientCSharp.Logic
                 Console.WriteLine("Special:");
                 foreach (SItemAttributeInfo attr in iteminfo.specialproperty)
                 {
-                    SItemAttribTypeEnum item = new SItemAttribTypeEnum((int)attr.attrID);
+                    SItemAttribTypeEnum item = new SItemAttribTypeEnum(attr.attrID);
                     Console.Write("Attrib :{0} baseValue:{1} ", item.GetString(), attr.attrVal);
                 }
                 Console.WriteLine(string.Empty);
@@ -681,7 +681,7 @@ namespace ClientCSharp.Logic
             GameObject loadingObj = UnityEngine.Object.Instantiate(Resources.Load("GameLoadingScreenMobile", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
 
             
-            GameLoading loading = (GameLoading)loadingObj.GetComponent<GameLoading>();
+            GameLoading loading = loadingObj.GetComponent<GameLoading>();
             loading.LoadScene = levelData.ToLower();
             GUI_PopUpManager.Instance.HideWaitPopup();
         }
