@@ -61,8 +61,7 @@ public abstract class InputController
         {
             float width = Screen.width * 0.87f;
             float height = Screen.height * 0.75f;
-            Rect rect = new Rect((Screen.width - width) / 2f, Screen.height - height, width, height);
-            return rect;
+            return new Rect((Screen.width - width) / 2f, Screen.height - height, width, height);
         }
     }
 

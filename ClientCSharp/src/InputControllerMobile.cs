@@ -46,8 +46,7 @@ public class InputControllerMobile : InputController
 
     public override Vector3 getAimVector()
     {
-        Vector3 vector = Vector3.zero;
-        return vector;
+        return Vector3.zero;
     }
 
 

@@ -78,8 +78,7 @@ public class InputControllerMobile_New : InputController {
 	
 	public override Vector3 getAimVector()
 	{
-        Vector3 aimVector = Vector3.zero; 
-		return aimVector;
+		return Vector3.zero;
 	}
 	
 	public override bool isButtonDown(ControllerButtons buttonName) 

@@ -22,8 +22,7 @@ public class InputControllerMobile_NewController : InputController {
 	public override Vector3 getMoveVector()
 	{
         // Negated so the view moves opposite to the drag, as in the ScreenPad controller.
-        Vector3 moveVector = -GUI_AimBoard.Instance.moveVector;
-		return moveVector;
+		return -GUI_AimBoard.Instance.moveVector;
 	}
 	
 	/// <summary>
@@ -53,8 +52,7 @@ public class InputControllerMobile_NewController : InputController {
 	
 	public override Vector3 getAimVector()
 	{
-        Vector3 aimVector = GUI_AimBoard.Instance.aimVector; 
-		return aimVector;
+		return GUI_AimBoard.Instance.aimVector;
 	}
 	
 	public override bool isButtonDown(ControllerButtons buttonName) 

@@ -19,7 +19,6 @@ public class SyncTime : MonoBehaviour
         var startTime = new DateTime(1970, 1, 1);
         var endTime = startTime.AddSeconds(validTime);
         // Negative once the Unix-seconds expiry has passed.
-        var untilNow = endTime.Subtract(UtcNow);
-        return untilNow;
+        return endTime.Subtract(UtcNow);
     }
 }

@@ -12,8 +12,7 @@ namespace ClientCSharp.Logic
         /// </summary>
         public string ConvertGuidToString(ItemGuid guid)
         {
-            string Guid = Convert.ToString(guid.worldID) + "-" + Convert.ToString(guid.gameID) + "-" + Convert.ToString(guid.serialID);
-            return Guid;
+            return Convert.ToString(guid.worldID) + "-" + Convert.ToString(guid.gameID) + "-" + Convert.ToString(guid.serialID);
         }
 
         /// <summary>
