@@ -628,7 +628,7 @@ public class GUI_Arena : MonoBehaviour
 
         // Shows the level 1 tutorial tooltips. The quick-join tooltip returns early, so the daily
         // login reward is not requested on that call.
-        if( PanelTutorial.Instance.GetTutorialCompleteFlag(16) && PlayerInfomation.Instance.Level == 1 )
+        if( PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_TUTORIAL) && PlayerInfomation.Instance.Level == 1 )
         {
             if( PanelTutorial.Instance.GetTutorialCompleteFlag( (int)TutorialCompleteFlag.TUTORIAL_QUICKJOIN ) == false )
             {

@@ -97,7 +97,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 		NGUITools.SetActive(m_DeadEyeIcon.gameObject, false);
 		// Game mode 1 is PVE; its level comes from the first map's level data, so mapIDs must hold
 		// at least one entry.
-		if (info.gameMode.Get() == 1)
+		if (info.gameMode.Get() == EGameMode.eGameMode_PvE)
 		{
 			m_RoomTypeText.text = "PVE";
 			m_RoomTypeText.color = PVEColor;
@@ -259,7 +259,7 @@ public class GUI_ArenaRoomItem : MonoBehaviour {
 		LogManager.Log_Debug("check and join");
 		if (RoomInfo != null)
 		{
-			if (RoomInfo.gameMode.Get() == 1)
+			if (RoomInfo.gameMode.Get() == EGameMode.eGameMode_PvE)
 			{
 				// couldn't join PVE if your level is not enough
 				int mapLevel = DataManager.Instance.LevelData[(int)RoomInfo.mapIDs[0]].Level;

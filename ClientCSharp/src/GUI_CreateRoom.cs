@@ -256,19 +256,19 @@ public class GUI_CreateRoom : MonoBehaviour
             // gives 2 | 16 = 18.
             if (m_OptionItemButton[0].isChecked)
             {
-                setting |= 2;
+                setting |= EGameSetting.eGameSetting_Item;
             }
             if (m_OptionWindButton[0].isChecked)
             {
-                setting |= 1;
+                setting |= EGameSetting.eGameSetting_Wind;
             }
             if (m_OptionFriendFireButton[0].isChecked)
             {
-                setting |= 4;
+                setting |= EGameSetting.eGameSetting_FriendDmg;
             }
             if (m_OptionDeadEyeButton[0].isChecked)
             {
-                setting |= 16;
+                setting |= EGameSetting.eGameSetting_DeadEye;
             }
         }
 

@@ -53,7 +53,7 @@ public class GUI_GemCraft : MonoBehaviour
 		ResetInfo(iteminfo);
 		SetAmount();
 		// Tutorial step 10 stays active until the first exchange is sent.
-		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(10))
+		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CRAFTGEM))
 		{
 			PanelTutorial.Instance.ShowToolTip(1002);
 		}
@@ -63,7 +63,7 @@ public class GUI_GemCraft : MonoBehaviour
 	void On_Start(EZTransition trans)
 	{
 		Reset();
-		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(10))
+		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CRAFTGEM))
 		{
 			PanelTutorial.Instance.ShowToolTip(1001);	
 		}
@@ -198,10 +198,10 @@ public class GUI_GemCraft : MonoBehaviour
 		// A wait popup is shown after the request is sent.
 		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.DecomposeGem(2,(uint)m_Slot.ItemInfo.slot,(uint)m_UseAmount,m_SelectGem));
 		GUI_PopUpManager.Instance.ShowWaitPopup();	
-		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(10))
+		if(!PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CRAFTGEM))
 		{
 			PanelTutorial.Instance.HideToolTip(1002);
-			PanelTutorial.Instance.SetTutorialCompleteFlag(10);
+			PanelTutorial.Instance.SetTutorialCompleteFlag(PanelTutorial.STEP_CRAFTGEM);
 		}
 	}
 }

@@ -91,7 +91,7 @@ public class GUI_InRoomPanel : MonoBehaviour {
 
         // gameMode 1 is treated as PVE throughout this panel. It picks the map list, the
         // difficulty display and the seat styling.
-        m_InPVE = PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1;
+        m_InPVE = PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE;
         if(m_InPVE){
             Populate(DataManager.Instance.PVELevelDict);
         } else {
@@ -185,19 +185,19 @@ public class GUI_InRoomPanel : MonoBehaviour {
             }
             // Bits 1, 2 and 4 of setting drive icons 0, 1 and 2, so m_RoomSettingIcon needs at
             // least three entries when the room is not PVE.
-            if ((info.setting & 1) > 0) {
+            if ((info.setting & EGameSetting.eGameSetting_Wind) > 0) {
                 m_RoomSettingIcon[0].controlIsEnabled = true;
             }
             else {
                 m_RoomSettingIcon[0].controlIsEnabled = false;
             }
-            if ((info.setting & 2) > 0) {
+            if ((info.setting & EGameSetting.eGameSetting_Item) > 0) {
                 m_RoomSettingIcon[1].controlIsEnabled = true;
             }
             else {
                 m_RoomSettingIcon[1].controlIsEnabled = false;
             }
-            if ((info.setting & 4) > 0) {
+            if ((info.setting & EGameSetting.eGameSetting_FriendDmg) > 0) {
                 m_RoomSettingIcon[2].controlIsEnabled = true;
             }
             else {
@@ -490,7 +490,7 @@ public class GUI_InRoomPanel : MonoBehaviour {
 
                     // Outside PVE, a master alone in the room cannot start even though
                     // AllPlayersAreReady is true for a single player.
-                    if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 1 && PlayerInfomation.Instance.RoomPlayerCount == 1) {
+                    if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_PvE && PlayerInfomation.Instance.RoomPlayerCount == 1) {
                         GUI_PopUpManager.Instance.ShowErrorPopup(string.Empty, "You cannot start game until another player joins the room", null);
                         return;
                     }

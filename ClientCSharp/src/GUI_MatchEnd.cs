@@ -86,7 +86,7 @@ public class GUI_MatchEnd : MonoBehaviour
 
 		// For a nonzero game type, winners fill slots from 0 and losers always start at slot 4, so
 		// four winner slots are assumed.
-		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() != 0)
+		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() != EGameType.eGameType_Single)
 		{
 			int count = 0;
 			// m_Win is set only if MatchEndMe is among the winners, compared by reference.
@@ -103,7 +103,7 @@ public class GUI_MatchEnd : MonoBehaviour
 				m_PlayerItemsList[count2 + 4].Set(PlayerInfomation.Instance.MatchEndLosers[count2].AgentName, false, PlayerInfomation.Instance.MatchEndLosers[count2].teamId, true);
 			}
 		}
-		else if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() == 0)
+		else if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameType.Get() == EGameType.eGameType_Single)
 		{
 			// For game type 0, losers follow straight after the winners and every row uses team 1.
 			for (int count = 0; count < PlayerInfomation.Instance.MatchEndWinners.Count; count++)
@@ -122,7 +122,7 @@ public class GUI_MatchEnd : MonoBehaviour
 
 		// The post button is scaled to zero rather than deactivated, and shows only for game mode
 		// 1 on a win.
-		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1 && m_Win)
+		if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE && m_Win)
 		{
 			m_PostButtonTransform.localScale = Vector3.one;
 		}
@@ -131,7 +131,7 @@ public class GUI_MatchEnd : MonoBehaviour
 			m_PostButtonTransform.localScale = Vector3.zero;
 		}
 
-		if (!m_Win && PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2 && PlayerInfomation.Instance.Level >= 5)
+		if (!m_Win && PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train && PlayerInfomation.Instance.Level >= 5)
 		{
 
 			// Range(0, 2) returns 0 or 1, so the lose tip appears on about half of eligible

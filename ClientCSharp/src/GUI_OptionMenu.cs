@@ -244,7 +244,7 @@ public class GUI_OptionMenu : MonoBehaviour {
 		{
 			// A tutorial suggestion is offered only when the control type actually changes and
 			// that control's tutorial is not yet done.
-			if(PlayerPrefs.GetInt("ControlType") != 0 && !PanelTutorial.Instance.GetTutorialCompleteFlag(17))
+			if(PlayerPrefs.GetInt("ControlType") != 0 && !PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL1))
 				bDisplaySuggestion = true;
 
 			PlayerPrefs.SetInt("ControlType", 0);	
@@ -252,7 +252,7 @@ public class GUI_OptionMenu : MonoBehaviour {
 		}
 		else if(m_ControlTypeBtn[1].isChecked)
 		{
-			if(PlayerPrefs.GetInt("ControlType") != 1 && !PanelTutorial.Instance.GetTutorialCompleteFlag(18))
+			if(PlayerPrefs.GetInt("ControlType") != 1 && !PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL2))
 				bDisplaySuggestion = true;
 			
 			PlayerPrefs.SetInt("ControlType", 1);	

@@ -353,7 +353,7 @@ public class GameUI : MonoBehaviour
 
         if (PlayerInfomation.Instance.RoomSetting != null)
         {
-            if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 2)
+            if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_Train)
             {
                 // The arrow is pulled 30 units toward the camera in training so it draws over the
                 // weapon slot.
@@ -616,7 +616,7 @@ public class GameUI : MonoBehaviour
                 if ((MainGame.Instance.targets[i].AchExpFlag & (1 << AchievementID)) == 0)
                 {
                     MainGame.Instance.targets[i].AchExpFlag |= 1 << AchievementID;
-                    if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2)
+                    if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train)
                     {
                         // Achievement 6 grants 100 experience and all others grant 10. Training
                         // mode (gameMode 2) grants none.
@@ -723,7 +723,7 @@ public class GameUI : MonoBehaviour
             cardItem.MakeEmpty();
         }
 
-        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 2)
+        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_Train)
         {
             Count.gameObject.SetActiveRecursively(false);
             m_TraingningItem.localPosition = Vector3.zero;
@@ -738,11 +738,11 @@ public class GameUI : MonoBehaviour
             m_RoundTitleText.text = string.Empty;
             NGUITools.SetActive(m_RoundTitleText.transform.parent.gameObject, false);
             SRoomSettingInfo info = PlayerInfomation.Instance.RoomSetting;
-            if (info != null && info.gameMode.Get() == 0)
+            if (info != null && info.gameMode.Get() == EGameMode.eGameMode_PvP)
             {
                 // Bit 1 of the room setting, when clear, locks items in mode-0 rooms. Dead-eye
                 // rooms always start locked here.
-                if ((info.setting & (1 << 1)) == 0 || PlayerInfomation.Instance.RoomIsDeadEye)
+                if ((info.setting & EGameSetting.eGameSetting_Item) == 0 || PlayerInfomation.Instance.RoomIsDeadEye)
                 {
                     LogManager.Log_Debug("setting="+PlayerInfomation.Instance.RoomSetting.setting);
                     m_ItemLock.transform.localPosition = Vector3.zero;
@@ -1028,7 +1028,7 @@ public class GameUI : MonoBehaviour
             }
         }
 
-        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 2)
+        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_Train)
         {
             TrainingArrowUpdate(m_Weapon1Item.transform.position + new Vector3(0, 6.5f, -26));
         }
@@ -1581,7 +1581,7 @@ public class GameUI : MonoBehaviour
             kp.Value.SetActive(false);
         }
         roundText.text = "" + CurRound;
-        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2)
+        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train)
         {
             m_RoundTitleText.text = "ROUND " + CurRound;
             NGUITools.SetActive(m_RoundTitleText.transform.parent.gameObject, true);
@@ -1630,7 +1630,7 @@ public class GameUI : MonoBehaviour
             // have at least one agent.
             float multiploer = (float)expvalue / MainGame.Instance.TeamList[teamID].agents.Count;
             float levelBonus = 1.0f;
-            if ((room != null) && (room.gameType.Get() != 4))
+            if ((room != null) && (room.gameType.Get() != EGameType.eGameType_DemonRush))
             {
                 // The experience share is scaled 10% per level of difference from the defeated
                 // level. A negative difference is softened by 4 levels in gameMode 1 and by 2
@@ -1639,7 +1639,7 @@ public class GameUI : MonoBehaviour
                 float levelscale = level - MainGame.Instance.minePlayer.level;
                 if (levelscale < 0)
                 {
-                    if (room.gameMode.Get() == 1)
+                    if (room.gameMode.Get() == EGameMode.eGameMode_PvE)
                     {
                         levelscale = levelscale + 4;
                     }
@@ -1659,7 +1659,7 @@ public class GameUI : MonoBehaviour
             {
                 multiploer = 0;
             }
-            if ((room != null) && (room.gameMode.Get() == 1) && (room.gameType.Get() != 4) && (PlayerInfomation.Instance.InLock((int)room.mapIDs[0])))
+            if ((room != null) && (room.gameMode.Get() == EGameMode.eGameMode_PvE) && (room.gameType.Get() != EGameType.eGameType_DemonRush) && (PlayerInfomation.Instance.InLock((int)room.mapIDs[0])))
             {
                 // A further 20% cut in gameMode 1 when InLock holds for the room's first map.
                 multiploer *= 0.8f;
@@ -1674,7 +1674,7 @@ public class GameUI : MonoBehaviour
         NGUIPanel panel = m_YourTurnAnimation.GetComponent<NGUIPanel>();
         panel.enabled = true;
 
-        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2)
+        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train)
         {
             m_YourTurnAnimation.Play();
             SoundManager.Instance.UISounds.Play("YourTurn", gameObject);
@@ -1835,7 +1835,7 @@ public class GameUI : MonoBehaviour
         bool isIngame = true;
         if (PlayerInfomation.Instance.RoomSetting!=null)
         {
-            if (PlayerInfomation.Instance.RoomSetting.gameType.Get() == 0 || PlayerInfomation.Instance.RoomSetting.gameType.Get() == 2)
+            if (PlayerInfomation.Instance.RoomSetting.gameType.Get() == EGameType.eGameType_Single || PlayerInfomation.Instance.RoomSetting.gameType.Get() == EGameType.eGameType_Quick)
             {
                 isIngame = false;
             }
@@ -1864,7 +1864,7 @@ public class GameUI : MonoBehaviour
         }
         if (PlayerInfomation.Instance.RoomSetting != null)
         {
-            if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1)
+            if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE)
             {
                 m_HeadItems[8].Set(null, false);
                 m_HeadItems[8].SetActive(false);
@@ -1914,7 +1914,7 @@ public class GameUI : MonoBehaviour
         {
             m_HeadItemDict[MainGame.Instance.cur_player.id].SetActive(true);
         }
-        else if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1 && MainGame.Instance.cur_player.teamId != MainGame.Instance.minePlayer.teamId)
+        else if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE && MainGame.Instance.cur_player.teamId != MainGame.Instance.minePlayer.teamId)
         {
             m_HeadItems[8].SetActive(true);
         }

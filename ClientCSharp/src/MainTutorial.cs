@@ -729,12 +729,12 @@ public class MainTutorial : MainGame {
 		GameEnd = true;
 		if(s_FirstTutorial)
 		{
-			PanelTutorial.Instance.SetTutorialCompleteFlag(16);
+			PanelTutorial.Instance.SetTutorialCompleteFlag(PanelTutorial.STEP_TUTORIAL);
 		}
 		if(InputController.controlType == InputController.ControllerType.Mobile)
-			PanelTutorial.Instance.SetTutorialCompleteFlag(18);
+			PanelTutorial.Instance.SetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL2);
 		else
-			PanelTutorial.Instance.SetTutorialCompleteFlag(17);
+			PanelTutorial.Instance.SetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL1);
 
 		MenuObject.Instance.On_TutorialEnd(tutorialPlayer);
 		CS_Main.Instance.g_commModule.SendMessage(ProtocolGame_SendRequest.TutorialComplete(0));

@@ -235,7 +235,7 @@ public partial class MenuObject : MonoBehaviour
             // Returning players are offered the new-control tutorial only if tutorial step 18 is
             // incomplete and no control type was ever saved. Mobile controls are then set either
             // way.
-            if (!PanelTutorial.Instance.GetTutorialCompleteFlag(18) && PlayerPrefs.HasKey("ControlType") == false)
+            if (!PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL2) && PlayerPrefs.HasKey("ControlType") == false)
             {
                 GUI_PopUpManager.Instance.HideWaitPopup();
                 GUI_PopUpManager.Instance.ShowSimplePopup(string.Empty, Localization.instance.Get("Confirm_NewControl"), MainTutorial.BeginTutorialSession);
@@ -323,7 +323,7 @@ public partial class MenuObject : MonoBehaviour
             m_InQuickGame = false;
         }
         // Game mode 2 leaves the panels and wait popup untouched here.
-        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2)
+        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train)
         {
             // Tournament joins keep the wait popup up. If the player was busy, one panel is popped
             // first and the busy flag is cleared.
@@ -375,7 +375,7 @@ public partial class MenuObject : MonoBehaviour
 
     public void On_CreateRoomOK(int roomID, SRoomSettingInfo roomSettingInfo)
     {
-        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != 2 && !PlayerInfomation.Instance.InTournament)
+        if (PlayerInfomation.Instance.RoomSetting.gameMode.Get() != EGameMode.eGameMode_Train && !PlayerInfomation.Instance.InTournament)
         {
             PanelManagerCtrl.BringIn("Room_Panel");
             PanelManagerCtrl.DestroyDialog("CreateRoom_Dlg");
@@ -610,7 +610,7 @@ public partial class MenuObject : MonoBehaviour
 
         // Swaps touching bag 3 leave the equipment list alone. Any other swap rebuilds it from
         // scratch out of EquipmentDict.
-        if (dstbagID == 3 || srcbagID == 3) // Home Bag
+        if (dstbagID == GUI_Inventory.HomeBag || srcbagID == GUI_Inventory.HomeBag) // Home Bag
         {
             return;
         }
@@ -639,7 +639,7 @@ public partial class MenuObject : MonoBehaviour
         // A slot not seen before counts as a new item. The count goes into one of four categories:
         // 0 for weapons, 1 for gear, wings and avatars, 2 for cards, 3 for the rest. Types not
         // listed are not counted.
-        if (bagID == 2)
+        if (bagID == GUI_Inventory.MainItemBag)
         {
             if (PlayerInfomation.Instance.PlayerBagItemDict.ContainsKey(iteminfo.slot))
             {
@@ -681,7 +681,7 @@ public partial class MenuObject : MonoBehaviour
             PanelTutorial.Instance.SetBagNotify(true);
         }
 
-        if (bagID == 3) //HOME BAG
+        if (bagID == GUI_Inventory.HomeBag) //HOME BAG
         {
             // Remove then Add acts as an overwrite, so a repeated slot never throws.
             if (PlayerInfomation.Instance.DecoBagItemDict.ContainsKey(iteminfo.slot))
@@ -690,7 +690,7 @@ public partial class MenuObject : MonoBehaviour
             }
             PlayerInfomation.Instance.DecoBagItemDict.Add(iteminfo.slot, iteminfo);
         }
-        else if (bagID == 4) //HOME DECO
+        else if (bagID == GUI_Inventory.HomeEquipBag) //HOME DECO
         {
             if (PlayerInfomation.Instance.DecoHomeItemDict.ContainsKey(iteminfo.slot))
             {
@@ -698,7 +698,7 @@ public partial class MenuObject : MonoBehaviour
             }
             PlayerInfomation.Instance.DecoHomeItemDict.Add(iteminfo.slot, iteminfo);
         }
-        else if (bagID == 1)    // Equipment Bag, needs to update main character equip list
+        else if (bagID == GUI_Inventory.EquipmentBag)    // Equipment Bag, needs to update main character equip list
         {
             vectorPlayerSimpleEquipment simpleequips = PlayerInfomation.Instance.m_myCharacterData[PlayerInfomation.Instance.CharacterID].simpleEquipmentlist;
 
@@ -741,15 +741,15 @@ public partial class MenuObject : MonoBehaviour
     public void On_NotifyItemDestroy(byte bagID, uint slot)
     {
         ItemType type = ItemType.ANY;
-        if (bagID == 3)     // Home Deco Bag
+        if (bagID == GUI_Inventory.HomeBag)     // Home Deco Bag
         {
             PlayerInfomation.Instance.DecoBagItemDict.Remove((int)slot);
         }
-        else if (bagID == 4)     // Home Deco Equip
+        else if (bagID == GUI_Inventory.HomeEquipBag)     // Home Deco Equip
         {
             PlayerInfomation.Instance.DecoHomeItemDict.Remove((int)slot);
         }
-        else if (bagID == 1) // Equipment
+        else if (bagID == GUI_Inventory.EquipmentBag) // Equipment
         {
             PlayerInfomation.Instance.EquipmentDict.Remove((int)slot);
             // Destroying equipment slots 11 to 16 also tells GameUI through CardItemDestroyed.
@@ -758,7 +758,7 @@ public partial class MenuObject : MonoBehaviour
                 GameUI.Instance.CardItemDestroyed((int)slot);
             }
         }
-        else if (bagID == 2) // Personal Bag
+        else if (bagID == GUI_Inventory.MainItemBag) // Personal Bag
         {
             if (PlayerInfomation.Instance.PlayerBagItemDict.ContainsKey((int)slot) == false)
             {
@@ -1747,7 +1747,7 @@ public partial class MenuObject : MonoBehaviour
             // when escaping while in a room, or when game mode or game type is 2. Otherwise it
             // pops one panel.
             if (PlayerInfomation.Instance.RoomSetting == null || (MainGame.Instance.EndFlag & 2) != 0 || (
-                (PlayerInfomation.Instance.InRoom && escape) || (PlayerInfomation.Instance.RoomSetting != null && (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 2 || PlayerInfomation.Instance.RoomSetting.gameType.Get() == 2))
+                (PlayerInfomation.Instance.InRoom && escape) || (PlayerInfomation.Instance.RoomSetting != null && (PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_Train || PlayerInfomation.Instance.RoomSetting.gameType.Get() == EGameType.eGameType_Quick))
                 ))
             {
                 PanelManagerCtrl.MoveBackTo("Arena_Panel");

@@ -358,7 +358,7 @@ public class Player : Agent {
 		for(sbyte i =0;i<10;i++)
 		{
 			if(((Input.GetKeyDown ((KeyCode)('1'+i))) && i<9)||(Input.GetKeyDown ((KeyCode)('0')) && i==9)) {
-				if(PlayerInfomation.Instance.RoomSetting.gameMode.Get()==2){
+				if(PlayerInfomation.Instance.RoomSetting.gameMode.Get()==EGameMode.eGameMode_Train){
 					if(IsControllable()){
 						CS_Main.Instance.g_commModule.SendMessage(ProtocolBattle_SendRequest.AgentTrainingWeapon((byte)i));
 					}
@@ -643,7 +643,7 @@ public class Player : Agent {
 		if(isMine() && !MainGame.Instance.GameEnd) {
 			SRoomSettingInfo roomSetting = PlayerInfomation.Instance.RoomSetting;
 			if (roomSetting == null || ((roomSetting.setting & EGameSetting.eGameSetting_Item) != 0 &&
-				PlayerInfomation.Instance.RoomIsDeadEye == false && roomSetting.gameMode.Get() != 2))
+				PlayerInfomation.Instance.RoomIsDeadEye == false && roomSetting.gameMode.Get() != EGameMode.eGameMode_Train))
 			{
 				foreach(SItemInfo info in MenuObject.Instance.GetCurrentEquipmentList())
 				{

@@ -175,11 +175,11 @@ public class PlayerInfomation
 		{
 			if (this.RoomSetting != null)
 			{
-				if (this.RoomSetting.gameType.Get() == 5)
+				if (this.RoomSetting.gameType.Get() == EGameType.eGameType_Angel)
 				{
 					return true;
 				}
-				if ((this.RoomSetting.setting & 16) > 0)
+				if ((this.RoomSetting.setting & EGameSetting.eGameSetting_DeadEye) > 0)
 				{
 					return true;
 				}
@@ -579,23 +579,23 @@ public class PlayerInfomation
 				// mode-1 rooms whose first map needs a higher level.
 				if (PlayerInfomation.Instance.Level < 9)
 				{
-					if (sroomInfo.gameMode.Get() != 1 && sroomInfo.roomChangeInfo.masterLevel >= 9)
+					if (sroomInfo.gameMode.Get() != EGameMode.eGameMode_PvE && sroomInfo.roomChangeInfo.masterLevel >= 9)
 					{
 						continue;
 					}
 					// Needs at least one map id, and that id must be a key in LevelData, or this
 					// throws.
-					if (sroomInfo.gameMode.Get() == 1 && DataManager.Instance.LevelData[(int)sroomInfo.mapIDs[0]].Level > PlayerInfomation.Instance.Level)
+					if (sroomInfo.gameMode.Get() == EGameMode.eGameMode_PvE && DataManager.Instance.LevelData[(int)sroomInfo.mapIDs[0]].Level > PlayerInfomation.Instance.Level)
 					{
 						continue;
 					}
 				}
-				else if (sroomInfo.gameMode.Get() != 1 && sroomInfo.roomChangeInfo.masterLevel < 9)
+				else if (sroomInfo.gameMode.Get() != EGameMode.eGameMode_PvE && sroomInfo.roomChangeInfo.masterLevel < 9)
 				{
 					continue;
 				}
 				// Players above level 10 do not see rooms with setting bit 8.
-				if (PlayerInfomation.Instance.Level <= 10 || (sroomInfo.setting & 8) <= 0)
+				if (PlayerInfomation.Instance.Level <= 10 || (sroomInfo.setting & EGameSetting.eGameSetting_Robot) <= 0)
 				{
 					PlayerInfomation.Instance.m_myRoomInfo.Add(sroomInfo);
 				}

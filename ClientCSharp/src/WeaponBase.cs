@@ -324,7 +324,7 @@ public class WeaponBase : MonoBehaviour
         }
         // Game mode 1 with team 0 turns friendly fire off: the bullet ignores every live target on
         // the owner's team. Null entries in targets are skipped.
-        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1 && owner.teamId == 0)
+        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE && owner.teamId == 0)
         {
             for (int i = 0; i < MainGame.Instance.targets.Count; i++)
             {
@@ -523,7 +523,7 @@ public class WeaponBase : MonoBehaviour
                                 Physics.IgnoreCollision(MainGame.Instance.bullets[i].collider, terrain.collider);
                             }
                         }
-                        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == 1 && owner.teamId == 0)
+                        if (PlayerInfomation.Instance.RoomSetting != null && PlayerInfomation.Instance.RoomSetting.gameMode.Get() == EGameMode.eGameMode_PvE && owner.teamId == 0)
                         {
                             for (int j = 0; j < MainGame.Instance.targets.Count; j++)
                             {

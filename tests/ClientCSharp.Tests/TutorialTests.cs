@@ -93,7 +93,7 @@ public class TutorialTests
 			Character hero = run.Server.State.Accounts["alice"].Characters[0];
 			run.StepUntil(() => { lock (run.Server.State) return hero.TutorialsCompleted == 1; }, "the completion at the server");
 			Assert.Equal("yes", PlayerPrefs.GetString("TutorialFinished"));
-			run.StepUntil(() => PanelTutorial.Instance.GetTutorialCompleteFlag(17), "the PC tutorial's bit echoed back");
+			run.StepUntil(() => PanelTutorial.Instance.GetTutorialCompleteFlag(PanelTutorial.STEP_CONTROL1), "the PC tutorial's bit echoed back");
 			lock (run.Server.State) Assert.Equal(2 | 1 << 17, hero.Tutorial);	// declined first offer, PC controls learnt
 			GUI_MatchEnd end = null;
 			run.StepUntil(() => (end = (GUI_MatchEnd)UnityEngine.Object.FindObjectOfType(typeof(GUI_MatchEnd))) != null && end.gameObject.activeInHierarchy, "the match-end dialog");
