@@ -56,9 +56,9 @@ public class AccuracyAlignWeapon : WeaponBase
 			if (state == 0)
 			{
 				this.weaponState = 1;
-				Vector3 vector = targetPos - this.owner.GetGunpoint();
+				Vector3 toTarget = targetPos - this.owner.GetGunpoint();
 				// Radians to degrees, measured from the gunpoint to the target.
-				this.shootAngle = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+				this.shootAngle = Mathf.Atan2(toTarget.y, toTarget.x) * 57.29578f;
 				this.aim3DPos = targetPos;
 				this.aimPos = UnityEngine.Random.Range(-1f, 1f);
 				this._speed = this.miniGameSpeed;

@@ -22,20 +22,20 @@ public class ArcTossWeapon : WeaponBase
 		}
 		if (state == 1 && this.Ready)
 		{
-			float num = this.MaxPower / 3f;
-			float num2 = 0f;
-			// num2 is always 0 at this check, so the first branch always runs.
-			if (num2 < num)
+			float rateCap = this.MaxPower / 3f;
+			float rate = 0f;
+			// rate is always 0 at this check, so the first branch always runs.
+			if (rate < rateCap)
 			{
 				// Rate rises with power; MaxPower 60 at Power 0 gives 10 per second, halved while
 				// MoveSlow.
-				num2 = this.Power * 0.3f + this.MaxPower / 6f;
+				rate = this.Power * 0.3f + this.MaxPower / 6f;
 			}
 			else
 			{
-				num2 = num;
+				rate = rateCap;
 			}
-			this.Power += num2 * ((!this.owner.MoveSlow) ? 1f : 0.5f) * Time.deltaTime;
+			this.Power += rate * ((!this.owner.MoveSlow) ? 1f : 0.5f) * Time.deltaTime;
 			// Reaching full charge fires automatically at MaxPower.
 			if (this.Power > this.MaxPower)
 			{

@@ -187,7 +187,7 @@ public class GUI_DraggableItem : MonoBehaviour
 			}
 			if (this.m_WearOutPic != null)
 			{
-				bool flag = false;
+				bool worn = false;
 				// Only the first attribute with ID 15 counts; the marker shows when its value is
 				// zero, and stays hidden if the attribute is absent.
 				foreach (SItemAttributeInfo current in item.property)
@@ -196,12 +196,12 @@ public class GUI_DraggableItem : MonoBehaviour
 					{
 						if (current.attrVal == 0)
 						{
-							flag = true;
+							worn = true;
 						}
 						break;
 					}
 				}
-				this.m_WearOutPic.Hide(!flag);
+				this.m_WearOutPic.Hide(!worn);
 			}
 		}
 		this.Count = item.count;
@@ -330,26 +330,26 @@ public class GUI_DraggableItem : MonoBehaviour
 	/// </summary>
 	private int FindEmptySlot(ItemType _type)
 	{
-		int num = GUI_DraggableItem.TargetSlot[(int)_type];
-		int num2 = GUI_DraggableItem.TargetSlotMax[(int)_type];
+		int slot = GUI_DraggableItem.TargetSlot[(int)_type];
+		int lastSlot = GUI_DraggableItem.TargetSlotMax[(int)_type];
 		Dictionary<int, SItemInfo> equipmentDict = PlayerInfomation.Instance.EquipmentDict;
-		for (int i = num; i <= num2; i++)
+		for (int i = slot; i <= lastSlot; i++)
 		{
 			if (!equipmentDict.ContainsKey(i))
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
-		return num;
+		return slot;
 	}
 	public void OnClick()
 	{
 		if (this.m_ItemInfo != null && this.Slot != null)
 		{
 			// Passes 1 for an equip slot and 2 for a bag slot.
-			int flag = (!this.Slot.GetComponent<GUI_ItemEquipSlot>().IsEquipSlot) ? 2 : 1;
-			MenuObject.Instance.On_UserClickItem(this.m_ItemInfo, flag);
+			int bagID = (!this.Slot.GetComponent<GUI_ItemEquipSlot>().IsEquipSlot) ? 2 : 1;
+			MenuObject.Instance.On_UserClickItem(this.m_ItemInfo, bagID);
 		}
 	}
 	public void OnDoubleClick()
@@ -437,19 +437,19 @@ public class GUI_DraggableItem : MonoBehaviour
 				// The rent entry key is the ID rounded down to the hundreds plus 1, e.g. 12345
 				// becomes 12301.
 				ShopItemRentData shopItemRentData = ItemManager.Instance.ShopRentItems[this.m_ItemInfo.ID / 100 * 100 + 1];
-				string text = (shopItemRentData.BaseCost * shopItemRentData.onedaysTime).ToString();
-				string text2 = (shopItemRentData.BaseCost * shopItemRentData.sevendaysTime).ToString();
+				string oneDayPrice = (shopItemRentData.BaseCost * shopItemRentData.onedaysTime).ToString();
+				string sevenDayPrice = (shopItemRentData.BaseCost * shopItemRentData.sevendaysTime).ToString();
 				if (shopItemRentData.CurrencyType == 1)
 				{
-					text = "#$Gold#" + text;
-					text2 = "#$Gold#" + text2;
+					oneDayPrice = "#$Gold#" + oneDayPrice;
+					sevenDayPrice = "#$Gold#" + sevenDayPrice;
 				}
 				else
 				{
-					text = "[ffdd00]#$Gold#[-]" + text;
-					text2 = "[ffdd00]#$Gold#[-]" + text2;
+					oneDayPrice = "[ffdd00]#$Gold#[-]" + oneDayPrice;
+					sevenDayPrice = "[ffdd00]#$Gold#[-]" + sevenDayPrice;
 				}
-				GUI_PopUpManager.Instance.ShowAltPopup(string.Empty, string.Format(Localization.instance.Get("Confirm_RenewItem"), text, text2), "CANCEL", "1 DAY", "7 DAYS", new PopUpEndEvent(this.RentRenewPopupDelegate));
+				GUI_PopUpManager.Instance.ShowAltPopup(string.Empty, string.Format(Localization.instance.Get("Confirm_RenewItem"), oneDayPrice, sevenDayPrice), "CANCEL", "1 DAY", "7 DAYS", new PopUpEndEvent(this.RentRenewPopupDelegate));
 				return;
 			}
 			// Items without bit 1 ask for binding confirmation before equipping.

@@ -56,15 +56,15 @@ public class GUI_HealthBar : MonoBehaviour
 	public void SetPlayerName(string name)
 	{
 		this.PlayerName.text = name;
-		Vector3 vector = this.mBGScaleDefault;
+		Vector3 bgScale = this.mBGScaleDefault;
 		// Width grows with text length; the background only widens past its default, never shrinks
 		// below it.
-		float num = this.PlayerName.relativeSize.x * this.PlayerName.fontSize / 0.7f + this.PlayerName.fontSize;
-		if (num > vector.x)
+		float nameWidth = this.PlayerName.relativeSize.x * this.PlayerName.fontSize / 0.7f + this.PlayerName.fontSize;
+		if (nameWidth > bgScale.x)
 		{
-			vector.x = num;
+			bgScale.x = nameWidth;
 		}
-		this.PlayerNameBG.localScale = vector;
+		this.PlayerNameBG.localScale = bgScale;
 	}
 	/// <summary>
 	/// Doubles the bar to 386 units, with the foreground anchored at -193 so its left edge stays at

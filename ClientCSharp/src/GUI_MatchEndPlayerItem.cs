@@ -55,16 +55,16 @@ public class GUI_MatchEndPlayerItem : MonoBehaviour
 	private void LoadModel(int avatarId, int weaponId, bool lose, vectorPlayerSimpleEquipment equiplist)
 	{
 		this.m_Lose = lose;
-		int num = GUI_AvatarModelManager.Instance.CalculateSetID(equiplist);
+		int setId = GUI_AvatarModelManager.Instance.CalculateSetID(equiplist);
 		int wingID = GUI_AvatarModelManager.Instance.GetWingID(equiplist);
 		// Reloads only when avatar, weapon, set, wing, lose flag or a missing model changed; otherwise the
 		// existing child is reused and the callback is called directly.
-		if (this.m_PeviousAvatarId != avatarId || weaponId != this.m_PrevWeaponID || num != this.m_PrevSetID || wingID != this.m_PrevWingID || lose != this.m_PrevLose || this.m_ModelHolder.childCount == 0)
+		if (this.m_PeviousAvatarId != avatarId || weaponId != this.m_PrevWeaponID || setId != this.m_PrevSetID || wingID != this.m_PrevWingID || lose != this.m_PrevLose || this.m_ModelHolder.childCount == 0)
 		{
 			GUI_AvatarModelManager.Instance.LoadAvatarModel(GUI_AvatarModelManager.Instance.AvatarNames[avatarId], this.m_ModelHolder, lose, new On_AvatarLoadedDelegate(this.On_AvatarLoadedDelegate), equiplist);
 			this.m_PeviousAvatarId = avatarId;
 			this.m_PrevWeaponID = weaponId;
-			this.m_PrevSetID = num;
+			this.m_PrevSetID = setId;
 			this.m_PrevWingID = wingID;
 			this.m_PrevLose = lose;
 		}

@@ -77,19 +77,19 @@ public class GUI_NumberField : MonoBehaviour
         text = Regex.Replace (text, "[^0-9]", string.Empty);
         if (text != string.Empty)
         {
-            int num = int.Parse(text);
-            while (num < m_MinValue || num > m_MaxValue)
+            int value = int.Parse(text);
+            while (value < m_MinValue || value > m_MaxValue)
             {
                 text = text.Substring(0, text.Length - 1);
                 if (text == string.Empty)
                 {
                     break;
                 }
-                num = int.Parse(text);
+                value = int.Parse(text);
             }
             if (text != string.Empty)
             {
-                Value = num;
+                Value = value;
             }
         }
 		return text;

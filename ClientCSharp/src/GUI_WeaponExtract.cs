@@ -40,18 +40,18 @@ public class GUI_WeaponExtract : MonoBehaviour
 
 	public void On_CraftItemChange(SItemInfo itemInfo)
 	{
-		int num = 0;
+		int cost = 0;
 		// With flag bit 2 set the cost is 2000 per special property, or 6000 when there are none;
 		// for example, 3 properties cost 6000.
 		if ((itemInfo.flag & 2) > 0)
 		{
 			if (itemInfo.specialproperty.Count > 0)
 			{
-				num = itemInfo.specialproperty.Count * 2000;
+				cost = itemInfo.specialproperty.Count * 2000;
 			}
 			else
 			{
-				num = 6000;
+				cost = 6000;
 			}
 		}
 		else
@@ -61,20 +61,20 @@ public class GUI_WeaponExtract : MonoBehaviour
 			switch (itemInfo.specialproperty.Count)
 			{
 			case 1:
-				num = 1500;
+				cost = 1500;
 				break;
 			case 2:
-				num = 3000;
+				cost = 3000;
 				break;
 			case 3:
-				num = 5000;
+				cost = 5000;
 				break;
 			case 4:
-				num = 7000;
+				cost = 7000;
 				break;
 			}
 		}
-		m_CostText.text = string.Format(Localization.instance.Get("Craft_Cost"), num);
+		m_CostText.text = string.Format(Localization.instance.Get("Craft_Cost"), cost);
 		m_HintText.enabled = false;
 	}
 

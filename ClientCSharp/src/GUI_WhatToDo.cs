@@ -56,14 +56,14 @@ public class GUI_WhatToDo : MonoBehaviour
 		PVPText.Text = "You have " + PlayerInfomation.Instance.TotalPvpExp + " PVP point. Next rank is ";
 		// This gives an icon index of PvpRank minus 2, with a floor of 0. Ranks 1 and 2 both use
 		// icon 0, and rank 5 uses icon 3.
-		int num = PlayerInfomation.Instance.PvpRank - 1;
-		if (num == 0)
+		int nextRank = PlayerInfomation.Instance.PvpRank - 1;
+		if (nextRank == 0)
 		{
-			num = 1;
+			nextRank = 1;
 		}
 		if (m_RankIcon != null)
 		{
-			m_RankIcon.mainTexture = IconManager.Instance.RankIcon[num - 1];
+			m_RankIcon.mainTexture = IconManager.Instance.RankIcon[nextRank - 1];
 		}
 		// The crafting button is enabled only from level 6 upward.
 		if (PlayerInfomation.Instance.Level > 5)
@@ -86,26 +86,26 @@ public class GUI_WhatToDo : MonoBehaviour
 
 	private int UpgradableWeaponCount()
 	{
-		int num = 0;
+		int count = 0;
 		// The tier is (Level-1)/5+1, so levels 1-5 give 1 and levels 6-10 give 2. At level 12 the
 		// tier is 3, and an ID ending in 00, 01 or 02 counts.
-		int num2 = (PlayerInfomation.Instance.Level - 1) / 5 + 1;
+		int tier = (PlayerInfomation.Instance.Level - 1) / 5 + 1;
 		// Bag items and equipped items are both counted.
 		foreach (SItemInfo current in MenuObject.Instance.GetCurrentBagItemList())
 		{
-			if (current.ID > 200000 && current.ID < 700000 && current.ID % 100 < num2)
+			if (current.ID > 200000 && current.ID < 700000 && current.ID % 100 < tier)
 			{
-				num++;
+				count++;
 			}
 		}
 		foreach (SItemInfo current2 in MenuObject.Instance.GetCurrentEquipmentList())
 		{
-			if (current2.ID > 200000 && current2.ID < 700000 && current2.ID % 100 < num2)
+			if (current2.ID > 200000 && current2.ID < 700000 && current2.ID % 100 < tier)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	private void CloseDelegate(IUIObject obj)

@@ -588,8 +588,8 @@ public partial class MenuObject : MonoBehaviour
     {
         // The subtraction is done on ulong and the result is cast to long. A rise from 1200 to
         // 1250 adds 50. A drop from 1200 to 1000 wraps and then casts back to -200.
-        long num = (long)(pvpExp - PlayerInfomation.Instance.TotalPvpExp);
-        PlayerInfomation.Instance.GainPvpExp += num;
+        long gained = (long)(pvpExp - PlayerInfomation.Instance.TotalPvpExp);
+        PlayerInfomation.Instance.GainPvpExp += gained;
         PlayerInfomation.Instance.TotalPvpExp = pvpExp;
     }
 

@@ -268,10 +268,10 @@ public class PlayerInfomation
 		// Returns true when the list order changed or an old entry was dropped; a plain append
 		// returns false.
 		bool result = false;
-		int num = this.ChatTargets.FindIndex((string x) => x.Equals(newTarget, StringComparison.OrdinalIgnoreCase));
-		if (num >= 0)
+		int index = this.ChatTargets.FindIndex((string x) => x.Equals(newTarget, StringComparison.OrdinalIgnoreCase));
+		if (index >= 0)
 		{
-			this.ChatTargets.RemoveAt(num);
+			this.ChatTargets.RemoveAt(index);
 			// Re-adds with the new spelling, so a case-only difference replaces the stored name.
 			this.ChatTargets.Add(newTarget);
 			result = true;

@@ -28,25 +28,25 @@ public class RandomAnimation : MonoBehaviour
 			this.loopIdle = base.animation.clip.name;
 			base.animation.Play();
 		}
-		int num = 0;
+		int candidateCount = 0;
 		// Every clip except the idle one and the names in exceptRandomAnim becomes a candidate;
 		// exceptRandomAnim must not be null.
 		foreach (object obj in base.animation)
 		{
 			AnimationState animationState = (AnimationState)obj;
-			bool flag = false;
+			bool excepted = false;
 			for (int i = 0; i < this.exceptRandomAnim.Length; i++)
 			{
 				if (animationState.name == this.exceptRandomAnim[i])
 				{
-					flag = true;
+					excepted = true;
 					break;
 				}
 			}
-			if (animationState.name != this.loopIdle && !flag)
+			if (animationState.name != this.loopIdle && !excepted)
 			{
 				this.SpecAnims.Add(animationState.name);
-				num++;
+				candidateCount++;
 			}
 		}
 	}

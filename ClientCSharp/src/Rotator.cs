@@ -39,14 +39,14 @@ public class Rotator : MonoBehaviour
 	{
 		// Speeds are in degrees per second: 90 over 0.5 s turns 45 degrees. The first Tick
 		// measures from startup.
-		float num = Time.realtimeSinceStartup - m_OldTime;
+		float elapsed = Time.realtimeSinceStartup - m_OldTime;
 		if (UseWorldSpace)
 		{
-			base.transform.Rotate(XAxisSpeed * num, YAxisSpeed * num, ZAxisSpeed * num, Space.World);
+			base.transform.Rotate(XAxisSpeed * elapsed, YAxisSpeed * elapsed, ZAxisSpeed * elapsed, Space.World);
 		}
 		else
 		{
-			base.transform.Rotate(XAxisSpeed * num, YAxisSpeed * num, ZAxisSpeed * num, Space.Self);
+			base.transform.Rotate(XAxisSpeed * elapsed, YAxisSpeed * elapsed, ZAxisSpeed * elapsed, Space.Self);
 		}
 		// Stored after rotating so that the next Tick covers only the time since this one.
 		m_OldTime = Time.realtimeSinceStartup;
