@@ -58,7 +58,7 @@ public class AccuracyAlignWeapon : WeaponBase
 				this.weaponState = 1;
 				Vector3 toTarget = targetPos - this.owner.GetGunpoint();
 				// Radians to degrees, measured from the gunpoint to the target.
-				this.shootAngle = Mathf.Atan2(toTarget.y, toTarget.x) * 57.29578f;
+				this.shootAngle = Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg;
 				this.aim3DPos = targetPos;
 				this.aimPos = UnityEngine.Random.Range(-1f, 1f);
 				this._speed = this.miniGameSpeed;

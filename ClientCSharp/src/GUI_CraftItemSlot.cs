@@ -92,7 +92,7 @@ public class GUI_CraftItemSlot : MonoBehaviour
                     // An avatar with attribute 13 is refused before it is placed in the slot.
                     foreach (SItemAttributeInfo att in dragItem.ItemInfo.property)
                     {
-                        if (att.attrID == 13)
+                        if (att.attrID == SItemAttribTypeEnum.SITEMATTR_TIME)
                         {
                             // item has expiration
                             GUI_PopUpManager.Instance.ShowErrorPopup(string.Empty, Localization.instance.Get("Warn_UnbindRentItem"), null);

@@ -192,7 +192,7 @@ public class GUI_DraggableItem : MonoBehaviour
 				// zero, and stays hidden if the attribute is absent.
 				foreach (SItemAttributeInfo current in item.property)
 				{
-					if (current.attrID == 15)
+					if (current.attrID == SItemAttribTypeEnum.SITEMATTR_DURABILITY)
 					{
 						if (current.attrVal == 0)
 						{

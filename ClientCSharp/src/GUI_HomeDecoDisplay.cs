@@ -196,9 +196,9 @@ public class GUI_HomeDecoDisplay : MonoBehaviour {
 				{
 					// Attribute 11 holds the x position and 12 the y; keeping them in step means a
 					// redraw matches the server.
-					if (attr.attrID == 11)
+					if (attr.attrID == SItemAttribTypeEnum.SITEMATTR_HOMEPOSX)
 						attr.attrVal = (ushort)item.screenPosition.x;
-					else if (attr.attrID == 12)
+					else if (attr.attrID == SItemAttribTypeEnum.SITEMATTR_HOMEPOSY)
 						attr.attrVal = (ushort)item.screenPosition.y;
 				}
 				PlayerInfomation.Instance.DecoHomeItemDict[item.ItemInfo.slot] = item.ItemInfo;
@@ -249,9 +249,9 @@ public class GUI_HomeDecoDisplay : MonoBehaviour {
 		float screenPosX = 0f, screenPosY = 0f;
 		foreach (SItemAttributeInfo attr in item.property)
 		{
-			if (attr.attrID == 11)
+			if (attr.attrID == SItemAttribTypeEnum.SITEMATTR_HOMEPOSX)
 				screenPosX = (attr.attrVal-32767) / 65536f;
-			else if (attr.attrID == 12)
+			else if (attr.attrID == SItemAttribTypeEnum.SITEMATTR_HOMEPOSY)
 				screenPosY = (attr.attrVal-32767) / 65536f;
 		}
 		

@@ -35,7 +35,7 @@ public class GUI_RepairButton : MonoBehaviour {
         foreach (SItemAttributeInfo attrItem in item.property)
         {
             //15 is the broken attr
-            if (attrItem.attrID == 15)
+            if (attrItem.attrID == SItemAttribTypeEnum.SITEMATTR_DURABILITY)
             {
                 BrokenDura = attrItem.attrVal;
                 break;
@@ -51,7 +51,7 @@ public class GUI_RepairButton : MonoBehaviour {
             int weaponId = -1;
             foreach (SItemAttributeInfo attrItem in item.property)
             {
-                if (attrItem.attrID == 2)
+                if (attrItem.attrID == SItemAttribTypeEnum.SITEMATTR_PHYATK)
                 {
                     weaponId = attrItem.attrVal;
                     break;

@@ -174,19 +174,19 @@ public class GUI_ToolTipItem : GUI_ToolTipItemBase
 			SItemAttribTypeEnum ss = new SItemAttribTypeEnum(iter.attrID);
 			switch(ss.Get())
 			{
-			case 1:
+			case SItemAttribTypeEnum.SITEMATTR_HP:
 				m_HPBonusText.text = "+" + iter.attrVal.ToString();
 				break;
-			case 2:
+			case SItemAttribTypeEnum.SITEMATTR_PHYATK:
 				m_AttackBonusText.text = "+" + iter.attrVal.ToString();
 				break;
-			case 4:
+			case SItemAttribTypeEnum.SITEMATTR_PHYDEF:
 				m_DefenseBonusText.text = "+" + iter.attrVal.ToString();
 				break;
-			case 14:
+			case SItemAttribTypeEnum.SITEMATTR_SKIN:
 				m_SkinID = iter.attrVal;
 				break;			
-			case 15:
+			case SItemAttribTypeEnum.SITEMATTR_DURABILITY:
 				maxDurability = iter.attrVal;
 				break;
 			default:

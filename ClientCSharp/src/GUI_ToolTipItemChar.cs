@@ -39,21 +39,21 @@ public class GUI_ToolTipItemChar : GUI_ToolTipItemBase
 			AttribTypeEnum ss = new AttribTypeEnum(iter.attrID);
 			switch(ss.Get())
 			{
-			case 1:	//attack
+			case AttribTypeEnum.ATTR_PHYATK:	//attack
 				attack = iter.finalattrVal.ToString();
 				break;
-			case 3:	//defence
+			case AttribTypeEnum.ATTR_PHYDEF:	//defence
 				defence = iter.finalattrVal.ToString();
 				// Defence adds 1% dodge per 200 using integer division, e.g. 450 defence adds 2.
 				dodge += iter.finalattrVal/200;
 				break;
-			case 0: //hp
+			case AttribTypeEnum.ATTR_MAXHP: //hp
 				hp = iter.finalattrVal.ToString();
 				break;
-			case 6:
+			case AttribTypeEnum.ATTR_DODGE:
 				dodge += iter.finalattrVal;
 				break;
-			case 7:
+			case AttribTypeEnum.ATTR_ATKCRITICAL:
 				critStr = iter.finalattrVal.ToString() + "%";
 				break;
 			default:

@@ -45,7 +45,7 @@ public class GUI_ToolTipItemTreasure : GUI_ToolTipItemBase
 				//if uses rent item
 				foreach (SItemAttributeInfo iter in itemInfo.property)
 				{
-					if(iter.attrID == 13)
+					if(iter.attrID == SItemAttribTypeEnum.SITEMATTR_TIME)
 					{
 						int totalTime = iter.attrVal / 60;
 

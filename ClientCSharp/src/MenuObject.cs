@@ -171,7 +171,7 @@ public partial class MenuObject : MonoBehaviour
         // Callers treat 0 as "no skin".
         foreach (SItemAttributeInfo info in _item.property)
         {
-            if(info.attrID == 14)
+            if(info.attrID == SItemAttribTypeEnum.SITEMATTR_SKIN)
             {
                 return info.attrVal;
             }
