@@ -151,13 +151,13 @@ public class GUI_DraggableItem : MonoBehaviour
 		{
 			// Checks run in priority order: bit 32 wins over bit 256, and bit 2 picks the set
 			// variant of either the 256 colour or the plain one.
-			if ((item.flag & 32) > 0)
+			if ((item.flag & (int)ItemFlag.ItemFlag_Epic) > 0)
 			{
 				this.m_IconBG.SetColor(ItemColor.Epic);
 			}
-			else if ((item.flag & 256) > 0)
+			else if ((item.flag & (int)ItemFlag.ItemFlag_Blue) > 0)
 			{
-				if ((item.flag & 2) > 0)
+				if ((item.flag & (int)ItemFlag.ItemFlag_Set) > 0)
 				{
 					this.m_IconBG.SetColor(ItemColor.EnhanceSet);
 				}
@@ -166,7 +166,7 @@ public class GUI_DraggableItem : MonoBehaviour
 					this.m_IconBG.SetColor(ItemColor.Enhance);
 				}
 			}
-			else if ((item.flag & 2) > 0)
+			else if ((item.flag & (int)ItemFlag.ItemFlag_Set) > 0)
 			{
 				this.m_IconBG.SetColor(ItemColor.Set);
 			}

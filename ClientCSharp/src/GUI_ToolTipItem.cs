@@ -369,11 +369,11 @@ public class GUI_ToolTipItem : GUI_ToolTipItemBase
 	
 		// The assignment order sets name color priority: epic over enhance over set yellow over
 		// special green over white.
-		if((itemInfo.flag & 32) > 0)
+		if((itemInfo.flag & (int)ItemFlag.ItemFlag_Epic) > 0)
 		{
 			m_WeaponNameText.color = m_EpicColor;
 		}
-		else if((itemInfo.flag & 256) > 0)
+		else if((itemInfo.flag & (int)ItemFlag.ItemFlag_Blue) > 0)
 		{
 			m_WeaponNameText.color = m_EnhanceColor;
 		}
