@@ -33,8 +33,8 @@ public class AccuracyAlignWeapon : WeaponBase
 		}
 		else if (this.weaponState == 2)
 		{
-			// Waits one second after the lock before the offset is applied and the weapon goes
-			// back to state 0.
+			// Waits one second after the lock before the offset is applied, the shot goes out along
+			// it and the weapon goes back to state 0.
 			if (this.timeDelay > 0f)
 			{
 				this.timeDelay -= Time.deltaTime;
@@ -44,6 +44,7 @@ public class AccuracyAlignWeapon : WeaponBase
 				// Offset up to plus or minus maxMissAngle; 0.5 with 20 gives 10 degrees.
 				this.shootAngle += this.aimPos * this.maxMissAngle;
 				Vector3 vector = Quaternion.Euler(0f, 0f, this.shootAngle) * Vector3.right;
+				this.ShootClient(this.owner.GetGunpoint() + vector, this.Power);
 				this.weaponState = 0;
 			}
 		}

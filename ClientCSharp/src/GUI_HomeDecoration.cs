@@ -241,13 +241,16 @@ public class GUI_HomeDecoration : MonoBehaviour
                 SItemInfo temp = PlayerInfomation.Instance.DecoBagItemDict[(int)srcslot];
                 PlayerInfomation.Instance.DecoBagItemDict.Remove( (int)srcslot );
 
-                // For a stack, the same object is put back with one fewer and then also used as
-                // the placed item, so both entries share one instance and its slot is overwritten
-                // below.
+                // For a stack, the bag keeps the item with one fewer and a copy of one is placed,
+                // so the bag entry keeps its own slot and count.
                 if (temp.count > 1)
                 {
                     temp.count--;
                     PlayerInfomation.Instance.DecoBagItemDict.Add(temp.slot, temp);
+                    Packet copy = new Packet();
+                    SItemInfo.Write(copy, temp);
+                    SItemInfo.Read(copy, out temp);
+                    temp.count = 1;
                 }
                 tempBagItem = temp;
             }

@@ -22,7 +22,7 @@ public class InputControllerMobile_NewTouch : InputController
 
     /// <summary>
     /// Returns a two-finger drag as a scroll vector. It returns zero unless exactly two touches are
-    /// down, their shared center has stayed put, and the two fingers move in nearly the same
+    /// down, their shared center has moved, and the two fingers move in nearly the same
     /// direction.
     /// </summary>
     public override Vector3 getMoveVector()
@@ -31,10 +31,10 @@ public class InputControllerMobile_NewTouch : InputController
         Vector3 diff = (TouchScreenController.Instance.centerPosition - TouchScreenController.Instance.lastCenterPos);
 
         Vector3 moveVector = Vector3.zero;
-        // A center shift above 0.1 counts as a pinch or twist, not a drag. Requiring exactly two
-        // touches keeps one-finger taps from scrolling.
+        // A drag moves the center with the fingers, so a center shift under 0.1 is no drag.
+        // Requiring exactly two touches keeps one-finger taps from scrolling.
         if (TouchScreenController.Instance.availableTouches.Count != 2
-            || diff.magnitude > 0.1f)
+            || diff.magnitude < 0.1f)
         {
             return moveVector;
         }
